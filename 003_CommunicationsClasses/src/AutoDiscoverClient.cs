@@ -1,0 +1,69 @@
+using System.Runtime.Serialization;
+using System.Net;
+using System.Net.Sockets;
+
+namespace CommunicationsClasses
+{
+    public class AutoDiscoverClient
+    {
+        public IPAddress FoundAddress { get; private set; }
+        public string ClinetName { get; private set; }
+
+        readonly int multicastPort;
+
+        public AutoDiscoverClient(int multicastPort)
+        {
+            this.multicastPort = multicastPort;
+        }
+
+        public void Find()
+        {
+            UdpClient client = new UdpClient();
+            client.EnableBroadcast = true;
+
+            byte[] data = new byte[0];
+
+            byte[] rp = null;
+
+            while (true)
+            {
+                try
+                {
+                    // Sends an empty datagram to the broadcast address; any reply from the
+                    // server's listener ends the search.
+                    client.Send(data, data.Length, new IPEndPoint(IPAddress.Parse(CommLibStrings.BROADCAST), multicastPort));
+                    IPEndPoint endPoint = new IPEndPoint(IPAddress.Any, multicastPort);
+                    // Each wait gives up after 10 seconds with a SocketException, which restarts
+                    // the loop with a fresh broadcast, so Find blocks until some server answers.
+                    client.Client.ReceiveTimeout = 10000;
+                    rp = client.Receive(ref endPoint);
+
+                    // The server's address is taken from the sender of the reply, not from the
+                    // message body.
+                    FoundAddress = endPoint.Address;
+
+                    break;
+                }
+                catch (SocketException)
+                {
+                    continue;
+                }
+            }
+
+            System.IO.MemoryStream stream = new System.IO.MemoryStream(rp);
+            try
+            {
+            DataContractSerializer serializer = new DataContractSerializer(typeof(AutoDiscoverMessage));
+            // The reply is expected to be an AutoDiscoverMessage; if it deserializes to something
+            // else, msg is null and the next line throws.
+            AutoDiscoverMessage msg = serializer.ReadObject(stream) as AutoDiscoverMessage;
+            ClinetName = msg.NameForClient;
+            }
+            finally
+            {
+                ((System.IDisposable)stream).Dispose();
+            }
+
+        }
+    }
+}

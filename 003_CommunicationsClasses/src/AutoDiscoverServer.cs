@@ -1,0 +1,107 @@
+using System;
+using System.Runtime.Serialization;
+using System.Net;
+using System.Net.Sockets;
+using CommunicationsClasses.Others;
+
+namespace CommunicationsClasses
+{
+    /// <summary>
+    /// Answers discovery broadcasts on the given port and can give each asker a numbered name.
+    /// </summary>
+    public class AutoDiscoverServer
+	{
+        bool setForceName;
+        readonly object syncObj = new object();
+        readonly int multicastPort;
+
+        AutoEnumerationStrategy strat;
+
+        public AutoDiscoverServer(int multicastPort, bool forceClientNaming = false)
+		{
+            strat = new AutoEnumerationStrategy();
+			this.multicastPort = multicastPort;
+            setForceName = forceClientNaming;
+		}
+
+		public void Start()
+		{
+			// Runs forever on the calling thread; the socket is bound to every local interface on
+			// the port.
+			UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Any, multicastPort));
+            IPEndPoint ep = new IPEndPoint(IPAddress.Any, 0);
+			Log.WriteVerbose(Strings.SERVER_UDP_LISTEN);
+			while (true)
+			{
+				try
+				{
+					byte[] buffer = listener.Receive(ref ep);
+					Log.WriteInfo(Strings.CONNECT_FROM, ep.Address);
+					
+					DataContractSerializer serializer = new DataContractSerializer(typeof(AutoDiscoverMessage));
+					System.IO.MemoryStream stream = new System.IO.MemoryStream(buffer);
+                    try
+                    {
+					    // Client requests are empty, so deserializing them normally throws; the
+					    // catch below then swallows the exception and no reply goes out for that
+					    // datagram.
+					    AutoDiscoverMessage msg = serializer.ReadObject(stream) as AutoDiscoverMessage;
+					    if (msg != null && msg.IsServer)
+                        {
+						    Log.WriteVerbose(Strings.SERVER_REQUEST, ep.Port);
+
+                        }
+                    }
+                    finally
+                    {
+                        ((System.IDisposable)stream).Dispose();
+                    }
+					// The reply goes back to the port the request came from, where the client is
+					// waiting on Receive.
+					byte[] data = GetServerName();
+					listener.Send(data, data.Length, ep);
+				}
+				catch
+				{
+				}
+			}
+		}
+
+		private byte[] GetServerName()
+        {
+            // Locked so that concurrent callers never get the same number.
+            lock (syncObj)
+            {
+                System.IO.MemoryStream stream = new System.IO.MemoryStream();
+                try
+                {
+                    DataContractSerializer serializer = new DataContractSerializer(typeof(AutoDiscoverMessage));
+
+                    // Every reply that reaches this line uses up a number, even if the client
+                    // never receives it.
+                    string clientName = setForceName ? strat.GetNextName() : string.Empty;
+                    AutoDiscoverMessage msg = new AutoDiscoverMessage(true, clientName);
+
+                    serializer.WriteObject(stream, msg);
+
+                    return stream.ToArray();
+                }
+                finally
+                {
+                    stream.Dispose();
+                }
+            }
+        }
+	}
+
+    partial class AutoEnumerationStrategy
+    {
+        int i;
+
+        public string GetNextName()
+        {
+            // Pre-increment makes the first name end in 1, e.g. Name + " 1", then " 2".
+            return Name + ' ' + ++i;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace CommunicationsClasses.Others
+{
+    using System;
+
+    [Flags]
+    public enum LogSeverity
+    {
+        Error = 0x00000002,
+        Warning = 0x00000004,
+        Information = 0x00000008,
+        Verbose = 0x00000010,
+    }
+
+    public interface ILog
+    {
+        void WriteException(Exception ex);
+        void WriteEntry(string message, LogSeverity severity);
+    }
+}

@@ -1,0 +1,9 @@
+namespace CommunicationsClasses.Others
+{
+    using System;
+
+    [AttributeUsage(AttributeTargets.Interface)]
+    public class NetDataContractAttribute : Attribute
+    {
+    }
+}

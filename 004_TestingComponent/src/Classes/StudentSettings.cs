@@ -1,0 +1,22 @@
+namespace TestingComponent.Classes
+{
+    /// <summary>
+    /// Process-wide settings shared through static properties.
+    /// </summary>
+    public class StudentSettings
+    {
+        public static int CurrentCategoryId { get; set; }
+
+        /// <summary>
+        /// False until set; nothing here sets it.
+        /// </summary>
+        static bool _hasServer = false;
+        public static bool HasServer
+        {
+            get { return _hasServer; }
+            set { _hasServer = value; }
+        }
+
+        public static bool DontResetStatistic { get; set; }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using TestingComponent.Classes;
+using CommunicationsClasses.Contracts;
+using TestingComponent.Views;
+using System.Windows;
+using CustomWpfControls;
+using CustomWpfControls.Classes;
+using CommunicationsClasses.Others;
+using System.Windows.Input;
+using TestingComponent.Classes.TestingImpl;
+
+namespace TestingComponent.Controllers
+{
+	/// <summary>
+	/// Drives the left-panel menu that either starts practice or returns to question review,
+	/// depending on test state, server link and form state transitions.
+	/// </summary>
+	public class StartStopPracticeController : BaseControllerViewModel
+	{
+		private  StudentTestState _state;
+		private MainFormStates _oldState;
+		private MainFormStates _state2;
+        private bool _isPracticeAvailable;
+		private bool _showBackButton;
+		private bool _isMenuVisible;
+
+		private StartStopPracticeView StartStopView { get { return (StartStopPracticeView)View; } }
+
+		public StartStopPracticeController()
+		{
+			IsActive = true;
+		}
+
+        protected override void OnInitController(BaseController source)
+        {
+            StartStopView.DataContext = this;
+            IsPracticeAvailable = false;
+            ShowBackButton = false;
+            MainWindow.AddControlToLeftPanel(View);
+            MenuCommand = new RelayCommand(RaiseMenuClicked);
+        }
+
+        public override void OnUpdateTestState(StudentTestState state)
+        {
+			bool finalResult = false;
+			// On the main window with no test loaded, practice is allowed; a loaded test below
+			// overrides this.
+			if (state.Controller == ControllerType.MainWindow && state.TestInformation == null) finalResult = true;
+			if (state.Controller == ControllerType.TrainingController) finalResult = true;
+
+			if (state.Controller == ControllerType.MainWindow && state.TestInformation != null)
+				finalResult = state.TestInformation.State.Has(TestStates.WarningPassed);
+			else if (state.TestInformation != null)
+			{
+				// Later branches only add permission; an ended test stays allowed only while
+				// waiting for start or when its theme is training.
+				if (state.TestInformation.State.Has(TestStates.WarningPassed)) finalResult = true; // Разрешаем начинать с окончательного предупреждения
+				else if (state.TestInformation.State.Has(TestStates.Blocked)) finalResult = true; // Разрешаем начинать из заблокированного состояния - если наш, то будет проверка на IP-адрес
+				else if (state.TestInformation.State.Has(TestStates.IsEnded))
+				{
+					if (state.TestInformation.State.Has(TestStates.WaitingForTestStart) || state.TestInformation.Theme.IsTraining) finalResult = true;
+					else finalResult = false;
+				}
+			}
+
+			// This check runs last so a lost server link overrides every earlier permission.
+			if (state.NetworkStatus == null || !state.NetworkStatus.NetworkState.Has(NetworkTestStates.Success)) finalResult = false; // Запрещаем при отсутствии связи с сервером
+
+			IsPracticeAvailable = finalResult;
+			// Menu visibility is reset together with availability on every test-state update.
+			IsMenuVisible = finalResult;
+
+			_state = state;
+        }
+
+		public override void OnKeyPressed(KeyEventArgs e)
+		{
+			if (IsMenuVisible)
+			{
+				// && binds tighter than ||, so Alt is required only for Left; Escape and Back
+				// alone are enough.
+				if (e.Key == Key.Escape || e.Key == Key.Back || e.SystemKey == Key.Back || e.SystemKey == Key.Left && Keyboard.Modifiers.Has(ModifierKeys.Alt))
+				{
+					e.Handled = true;
+					RaiseMenuClicked();
+				}
+			}
+
+			base.OnKeyPressed(e);
+		}
+
+        internal override void UpdateState(MainFormStates oldState, MainFormStates newState)
+        {
+			_oldState = oldState;
+			_state2 = newState;
+
+			// Back is offered only when leaving practice setup for anything other than the
+			// synopsis.
+			ShowBackButton = oldState == MainFormStates.InitializingPractice && newState != MainFormStates.Synopsis;
+			if (newState == MainFormStates.FinishedForcibly || oldState == MainFormStates.FinishedForcibly || newState == MainFormStates.Synopsis) IsMenuVisible = false;
+			// Leaving the synopsis forces the menu back on even if the last test-state update had
+			// disabled practice.
+			if (oldState == MainFormStates.Synopsis) IsMenuVisible = IsPracticeAvailable = true;
+			if (oldState == MainFormStates.ThemeTrainingDetails) ShowBackButton = IsMenuVisible = true;
+        }
+
+        public ICommand MenuCommand { get; set; }
+
+        /// <summary>
+        /// Notifies MenuText and IsMenuVisible rather than itself, because the text depends on this
+        /// flag.
+        /// </summary>
+        public bool IsPracticeAvailable { get { return _isPracticeAvailable; } set { _isPracticeAvailable = value; RaisePropertyChanged(() => MenuText); RaisePropertyChanged(() => IsMenuVisible); } }
+
+		/// <summary>
+		/// ShowBackButton takes precedence over availability when choosing the caption.
+		/// </summary>
+		public String MenuText { get { if (ShowBackButton) return "Вернуться к просмотру вопросов"; if (IsPracticeAvailable) return "На стартовую страницу"; return "Практика не доступна"; } }
+
+		public bool ShowBackButton { get { return _showBackButton; } set { _showBackButton = value; RaisePropertyChanged(() => MenuText); RaisePropertyChanged(() => IsMenuVisible); } }
+
+		public bool IsMenuVisible { get { return _isMenuVisible; } set { _isMenuVisible = value; RaisePropertyChanged(() => MenuText); RaisePropertyChanged(() => IsMenuVisible); } }
+
+		public void RaiseMenuClicked()
+		{
+			if (ShowBackButton)
+			{
+				if (this._oldState == MainFormStates.ThemeTrainingDetails)
+				{
+					Mediator.RaiseSwitchToState(MainFormStates.InitializingPractice, null);
+					return;
+				}
+
+				Mediator.RaiseRestoreCurrentState();
+				return;
+			}
+
+			if (IsPracticeAvailable) 
+			{
+				Mediator.RaiseSwitchToState(MainFormStates.InitializingPractice, null);
+				return;
+			}
+
+			// Reached only when neither back nor practice applies; callers must keep the menu
+			// hidden in that state.
+			throw new InvalidOperationException();
+		}
+	}
+}

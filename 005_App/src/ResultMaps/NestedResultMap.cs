@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace ResultMaps
+{
+    // Base class for the family of the question selection maps
+    internal class NestedResultMap
+    {
+        readonly Dictionary<int, Dictionary<int, List<int>>> _themeToThemeToQuestions;
+
+        int _index;
+
+        /// <summary>
+        /// This leaves the nested dictionary null. DefaultThemeFilter uses this constructor.
+        /// </summary>
+        public NestedResultMap()
+        {
+        }
+
+        public NestedResultMap(Dictionary<int, Dictionary<int, List<int>>> themeToThemeToQuestions)
+        {
+            // The caller's dictionary is kept by reference, not copied.
+            this._themeToThemeToQuestions = themeToThemeToQuestions;
+        }
+    }
+}

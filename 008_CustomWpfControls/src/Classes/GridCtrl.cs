@@ -1,0 +1,16 @@
+using System.Windows.Automation.Peers;
+
+namespace CustomWpfControls.Classes
+{
+    public class GridCtrl : Microsoft.Windows.Controls.DataGrid
+    {
+        /// <summary>
+        /// Returning null gives the grid no automation peer, so UI Automation clients see neither
+        /// it nor its rows.
+        /// </summary>
+        protected override AutomationPeer OnCreateAutomationPeer()
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace CustomWpfControls.Controls
+{
+    /// <summary>
+    /// Picture states of a button: normal, under the mouse, pressed, and blinking.
+    /// </summary>
+    public enum ImageSource
+    {
+        DefaultButton,
+        MouseOverButton,
+        ClickedButton,
+        Blinked
+    }
+}
