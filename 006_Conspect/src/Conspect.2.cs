@@ -34,6 +34,32 @@ namespace Conspect {
         public static string Decrypt(string encrypt_text) {            
             return String.IsNullOrEmpty(encrypt_text) ? String.Empty : Conspect.Encrypter.Decrypt(encrypt_text, key);
         }
+
+        /// <summary>
+        /// AES over the UTF-8 text, keyed by the SHA-256 of the key; the output is Base64 of IV + cipher text.
+        /// </summary>
+        public static string Encrypt(string text, string key) {
+            using (Aes aes = Aes.Create()) {
+                aes.Key = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(key));
+                byte[] plain = Encoding.UTF8.GetBytes(text);
+                byte[] cipher = aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
+                byte[] result = new byte[aes.IV.Length + cipher.Length];
+                aes.IV.CopyTo(result, 0);
+                cipher.CopyTo(result, aes.IV.Length);
+                return Convert.ToBase64String(result);
+            }
+        }
+
+        public static string Decrypt(string text, string key) {
+            using (Aes aes = Aes.Create()) {
+                aes.Key = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(key));
+                byte[] data = Convert.FromBase64String(text);
+                byte[] iv = new byte[16];
+                Array.Copy(data, iv, 16);
+                aes.IV = iv;
+                return Encoding.UTF8.GetString(aes.CreateDecryptor().TransformFinalBlock(data, 16, data.Length - 16));
+            }
+        }
     }
 
     [DebuggerNonUserCodeAttribute()]

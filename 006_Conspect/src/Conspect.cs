@@ -176,6 +176,35 @@ namespace Conspect
         }
 
         /// <summary>
+        /// The page last composed by LoadChapterHtml (the text given to the browser).
+        /// </summary>
+        public string PageHtml { get; private set; }
+
+        /// <summary>
+        /// Builds the page from the Conspect template: the contents (ThemesXSLT over themes.xml) and the
+        /// chapter's body, with the page script injected; shows it and raises UrlNavigated.
+        /// </summary>
+        private void LoadChapterHtml(string chapter)
+        {
+            var chapterDoc = new HtmlAgilityPack.HtmlDocument();
+            chapterDoc.LoadHtml(ReadConspectFile(Path.Combine(foldernameConsp, chapter)));
+            var doc = new HtmlAgilityPack.HtmlDocument();
+            doc.LoadHtml(Resource.Conspect);
+            doc.DocumentNode.SelectSingleNode("//base").SetAttributeValue("href", new Uri(Path.Combine(foldernameConsp, chapter)).AbsoluteUri);
+            var xslt = new XslCompiledTransform();
+            xslt.Load(thumesDoc);
+            var contents = new StringWriter();
+            xslt.Transform(xmlDocConsp, null, contents);
+            doc.GetElementbyId("toc").InnerHtml = contents.ToString();
+            HtmlNode body = chapterDoc.DocumentNode.SelectSingleNode("//body") ?? chapterDoc.DocumentNode;
+            doc.GetElementbyId("chapter").InnerHtml = body.InnerHtml;
+            InjectHtmlBlock(ref doc, Resource.ConspJS);
+            PageHtml = doc.DocumentNode.OuterHtml;
+            webBrowser.DocumentText = PageHtml;
+            if (UrlNavigated != null) UrlNavigated(this, new ConspUrlEventArgs(chapter));
+        }
+
+        /// <summary>
         /// The text goes in as a text node right after the first match; nothing happens when no
         /// node matches.
         /// </summary>

@@ -372,10 +372,7 @@ namespace IPDDLib
 
 					writer.Flush();
 
-					// GetBuffer returns the whole internal buffer, which can be longer than the
-					// written data, so the decoded text may carry trailing zero characters after
-					// the output.
-					text = Encoding.Default.GetString(((MemoryStream)writer.BaseStream).GetBuffer());
+					text = Encoding.Default.GetString(((MemoryStream)writer.BaseStream).ToArray());
 
 					// Remove markers from the output.
 					text = text.Replace((string)LookupStrings.ReadString1520x54(), string.Empty).Replace((string)LookupStrings.ReadString430x2(), string.Empty);
@@ -640,7 +637,7 @@ namespace IPDDLib
 					writer.WriteEndDocument();
 					writer.Flush();
 
-					MemoryStream ms = new MemoryStream(((MemoryStream)writer.BaseStream).GetBuffer());
+					MemoryStream ms = new MemoryStream(((MemoryStream)writer.BaseStream).ToArray());
 					try
 					{
 						XPathDocument doc = new XPathDocument(ms);
@@ -790,7 +787,7 @@ namespace IPDDLib
 					writer.WriteEndDocument();
 					writer.Flush();
 
-					MemoryStream ms = new MemoryStream(((MemoryStream)writer.BaseStream).GetBuffer());
+					MemoryStream ms = new MemoryStream(((MemoryStream)writer.BaseStream).ToArray());
 					try
 					{
 						XPathDocument doc = new XPathDocument(ms);
@@ -1288,9 +1285,7 @@ namespace IPDDLib
 
 					writer.Flush();
 
-					// The new stream reads the whole internal buffer, so any bytes past the
-					// written XML are read by the parser as well.
-					MemoryStream ms = new MemoryStream(((MemoryStream)writer.BaseStream).GetBuffer());
+					MemoryStream ms = new MemoryStream(((MemoryStream)writer.BaseStream).ToArray());
 					try
 					{
 						XPathDocument doc = new XPathDocument(ms);
@@ -1329,7 +1324,7 @@ namespace IPDDLib
 				(string)LookupStrings.ReadString288x52(), scriptParameters).Split('/');
 
 			// Get chapter by chapter
-			for (int xsltChapterIndex=0; xsltChapterIndex < allChaptersRoot.Length - 2; xsltChapterIndex++)
+			for (int xsltChapterIndex=0; xsltChapterIndex < allChaptersRoot.Length; xsltChapterIndex++)
 				text += this.GetHtmlPDD(allChaptersRoot[xsltChapterIndex]);
             
 			return text;		
