@@ -42,15 +42,20 @@ namespace CommunicationsClasses
 					System.IO.MemoryStream stream = new System.IO.MemoryStream(buffer);
                     try
                     {
-					    // Client requests are empty, so deserializing them normally throws; the
-					    // catch below then swallows the exception and no reply goes out for that
-					    // datagram.
+					    // Client requests are empty and do not deserialize; they are answered all the
+					    // same.
 					    AutoDiscoverMessage msg = serializer.ReadObject(stream) as AutoDiscoverMessage;
 					    if (msg != null && msg.IsServer)
                         {
 						    Log.WriteVerbose(Strings.SERVER_REQUEST, ep.Port);
 
                         }
+                    }
+                    catch (SerializationException)
+                    {
+                    }
+                    catch (System.Xml.XmlException)
+                    {
                     }
                     finally
                     {

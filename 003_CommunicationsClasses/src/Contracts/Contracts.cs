@@ -27,7 +27,11 @@ namespace CommunicationsClasses.Contracts
         Reserved2 = 1024,
         Saved = 2048,
 
-        SendingErrorOccured = 4096
+        SendingErrorOccured = 4096,
+        Failed = 8192,
+        DownLoaded = 16384,
+        WarningPassed = 32768,
+        Blocked = 65536
     }
 
     [Flags]

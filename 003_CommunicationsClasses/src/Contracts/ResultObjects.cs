@@ -47,6 +47,7 @@ namespace CommunicationsClasses.Contracts
         public StudentProgressInfoComm()
         {          
             QuestionToResultsMap = new Dictionary<int, QuestionAnsweringAttempt>();
+            ChapterCategoryQuestionsMap = new SerializableDictionary<int, SerializableDictionary<int, List<int>>>();
         }
 
         //questionId->date->passed

@@ -108,9 +108,7 @@ namespace CommunicationsClasses.Contracts
         {
             if (other == null) return false;
             if (ReferenceEquals(this, other)) return true;
-            // QuestionsState is compared by list reference, so two tickets with separately built
-            // but identical lists are not equal.
-            return Equals(other.State, State) && Equals(other.QuestionsState, QuestionsState) && other.DefaultTime.Equals(DefaultTime) && other.CurrentQuestionIndex == CurrentQuestionIndex;
+            return Equals(other.State, State) && Utils.IsArraysEquals(other.QuestionsState, QuestionsState) && other.DefaultTime.Equals(DefaultTime) && other.CurrentQuestionIndex == CurrentQuestionIndex;
         }
 
         public override bool Equals(object obj)
@@ -125,7 +123,7 @@ namespace CommunicationsClasses.Contracts
         {
             unchecked
             {
-                return ((((State.GetHashCode() * 397) ^ (QuestionsState != null ? QuestionsState.GetHashCode() : 0)) * 397) ^ DefaultTime.GetHashCode()) * 397 ^ CurrentQuestionIndex;
+                return ((((State.GetHashCode() * 397) ^ (QuestionsState != null ? QuestionsState.Count : 0)) * 397) ^ DefaultTime.GetHashCode()) * 397 ^ CurrentQuestionIndex;
             }
         }
     }

@@ -9,6 +9,7 @@ namespace CommunicationsClasses.Others
         Warning = 0x00000004,
         Information = 0x00000008,
         Verbose = 0x00000010,
+        ErrorMsg = 0x00000001,
     }
 
     public interface ILog

@@ -59,5 +59,13 @@ namespace CommunicationsClasses.Others
                 return -1;
             return 0;
         }
+
+        private static int natural(string left, string right)
+        {
+            int x, y;
+            if (int.TryParse(left, out x) && int.TryParse(right, out y))
+                return x.CompareTo(y);
+            return left.CompareTo(right);
+        }
     }
 }

@@ -2,8 +2,8 @@ namespace CommunicationsClasses.Others
 {
     using System;
 
-    [AttributeUsage(AttributeTargets.Interface)]
-    public class NetDataContractAttribute : Attribute
+    [AttributeUsage(AttributeTargets.Interface | AttributeTargets.Class)]
+    public partial class NetDataContractAttribute : Attribute
     {
     }
 }

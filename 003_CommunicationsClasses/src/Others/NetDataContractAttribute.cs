@@ -7,7 +7,7 @@ using System.Runtime.Serialization;
 
 namespace CommunicationsClasses.Others
 {
-    public class NetDataContractAttribute : Attribute, IOperationBehavior
+    public partial class NetDataContractAttribute : Attribute, IOperationBehavior
     {
         public void AddBindingParameters(OperationDescription description, BindingParameterCollection parameters)
         {

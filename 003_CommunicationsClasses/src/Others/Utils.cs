@@ -86,7 +86,7 @@ namespace CommunicationsClasses.Others
             {
                 var config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                 var section = config.GetSectionGroup("system.serviceModel").Sections["client"];
-                Regex regex = new Regex(@"(\d{1,3}.){3}\d{1,3}");
+                Regex regex = new Regex(@"\w[\w.]*://(\d{1,3}\.){3}\d{1,3}:\d+");
                 var address = section.SectionInformation.GetRawXml();
                 if (string.IsNullOrEmpty(address))
                 {
@@ -199,7 +199,7 @@ namespace CommunicationsClasses.Others
         {
             try
             {
-                Log.Add(new CommunicationsClasses.NLog());
+                Log.Add(new CommunicationsClasses.Others.NLog());
             }
             catch
             {
