@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -21,6 +22,11 @@ namespace CustomWpfControls
             // and the call cannot cause a null invocation.
             PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected void RaisePropertyChanged<T>(Expression<Func<T>> property)
+        {
+            RaisePropertyChanged(((MemberExpression)property.Body).Member.Name);
         }
     }
 
@@ -58,6 +64,32 @@ namespace CustomWpfControls
     /// </summary>
     public class GroupedQuestionsViewModel : BaseModel
     {
+        /// <summary>
+        /// One question button: its state and Index.
+        /// </summary>
+        public class QuestionButtonState : BaseModel
+        {
+            private QuestionStates _state;
+
+            public QuestionButtonState(QuestionStates state, int index)
+            {
+                _state = state;
+                Index = index;
+            }
+
+            public int Index { get; private set; }
+
+            public QuestionStates state
+            {
+                get { return _state; }
+                set
+                {
+                    _state = value;
+                    RaisePropertyChanged("state");
+                }
+            }
+        }
+
         private StudentTestInformation _source;
         private Action<int> _questionSelected;
         private SelectableList<SelectableModel<QuestionButtonState>> _state;
@@ -166,7 +198,7 @@ namespace CustomWpfControls
                 for (int i = 0; i < newState.Count; i++)
                 {
                     if (
-                        ((newState[i].State & TestStates.QuestionIsSelected) == TestStates.QuestionIsSelected))
+                        ((newState[i].State & QuestionStates.Current) == QuestionStates.Current))
                     {
                         // CurrentIndex is 1-based. If several questions carry the selected flag,
                         // the last one wins. If none does, the previous value stays.
@@ -177,10 +209,10 @@ namespace CustomWpfControls
                     // Counts answered questions that are not selected. The selected question
                     // therefore always counts as left. Example: 10 questions, 4 answered, one of
                     // them selected gives left = 3 and LeftCount = 7.
-                    if (((newState[i].State & TestStates.QuestionIsCorrectAnswered) == TestStates.QuestionIsCorrectAnswered) ||
-                        ((newState[i].State & TestStates.QuestionIsMistakenAnswered) == TestStates.QuestionIsMistakenAnswered))
+                    if (((newState[i].State & QuestionStates.Correct) == QuestionStates.Correct) ||
+                        ((newState[i].State & QuestionStates.Mistaken) == QuestionStates.Mistaken))
                     {
-                        if ((newState[i].State & TestStates.QuestionIsSelected) != TestStates.QuestionIsSelected)
+                        if ((newState[i].State & QuestionStates.Current) != QuestionStates.Current)
                             left++;
                     }
                 }
@@ -259,7 +291,7 @@ namespace CustomWpfControls
             DateTime finishDate = info.FinishDate;
             // This check comes first, so a test flagged Passed but not yet Finished still shows as
             // running.
-            if (info.State.HasFlag(TestStates.Testing)
+            if (info.State.HasFlag(TestStates.Started)
                 && !info.State.HasFlag(TestStates.Finished))
             {
                 isPass = "Тестируется";
@@ -344,9 +376,9 @@ namespace CustomWpfControls
 
                 // The counts test single bits, so a question carrying both flags counts in both.
                 ticketModel.CorrectCount = ticket.QuestionsState.Count(n =>
-                    (n.State & TestStates.QuestionIsCorrectAnswered) > 0);
+                    (n.State & QuestionStates.Correct) > 0);
                 ticketModel.MistakeCount = ticket.QuestionsState.Count(n =>
-                    (n.State & TestStates.QuestionIsMistakenAnswered) > 0);
+                    (n.State & QuestionStates.Mistaken) > 0);
 
                 foreach (var question in ticket.QuestionsState)
                 {

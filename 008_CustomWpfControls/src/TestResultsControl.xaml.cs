@@ -11,7 +11,7 @@ using CommunicationsClasses.Others;
 using TestingComponent.Classes;
 using CommunicationsClasses.Contracts;
 using CustomWpfControls.Message;
-using TestingResult = CommunicationsClasses.Contracts.TestingResult;
+using TestingResult = CustomWpfControls.TestingResult;
 
 namespace CustomWpfControls
 {

@@ -32,6 +32,12 @@ namespace CustomWpfControls.Classes
         public static Func<int, AnsweredQuestionDescriptionComm> GetQuestionFromServer;
         public static Func<string, Stream> GetImageStreamByName;
 
+        public new event PropertyChangedEventHandler PropertyChanged
+        {
+            add { base.PropertyChanged += value; }
+            remove { base.PropertyChanged -= value; }
+        }
+
         public int ID
         {
             get { return _id; }

@@ -2,7 +2,7 @@ using System.Windows.Automation.Peers;
 
 namespace CustomWpfControls.Classes
 {
-    public class GridCtrl : Microsoft.Windows.Controls.DataGrid
+    public class GridCtrl : System.Windows.Controls.DataGrid
     {
         /// <summary>
         /// Returning null gives the grid no automation peer, so UI Automation clients see neither

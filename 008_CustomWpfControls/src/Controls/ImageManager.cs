@@ -16,17 +16,17 @@ namespace CustomWpfControls.Controls
 
         public static BitmapSource GetDefaultButtonImage(string buttonName)
         {
-            return GetImage(GetFullKeyName(buttonName, ImageSource.DefaultButton));
+            return GetImage(GetFullKeyName(buttonName, ImageSource.Normal));
         }
 
         public static BitmapSource GetMouseOverButtonImage(string buttonName)
         {
-            return GetImage(GetFullKeyName(buttonName, ImageSource.MouseOverButton));
+            return GetImage(GetFullKeyName(buttonName, ImageSource.Mouseover));
         }
 
         public static BitmapSource GetClickedButtonImage(string buttonName)
         {
-            return GetImage(GetFullKeyName(buttonName, ImageSource.ClickedButton));
+            return GetImage(GetFullKeyName(buttonName, ImageSource.Pressed));
         }
 
         public static BitmapSource GetImage(string key)
@@ -68,7 +68,7 @@ namespace CustomWpfControls.Controls
 
         public static string GetFullKeyName(string button, ImageSource imageSource)
         {
-            // E.g. "ok" with DefaultButton gives "ok_DefaultButton".
+            // E.g. "ok" with Normal gives "ok_Normal".
             return $"{button}_{imageSource}";
         }
 

@@ -5,9 +5,9 @@ namespace CustomWpfControls.Controls
     /// </summary>
     public enum ImageSource
     {
-        DefaultButton,
-        MouseOverButton,
-        ClickedButton,
+        Normal,
+        Mouseover,
+        Pressed,
         Blinked
     }
 }

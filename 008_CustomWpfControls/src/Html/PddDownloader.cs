@@ -13,7 +13,7 @@ namespace CustomWpfControls.Html
     /// </summary>
     public class PddDownloader
     {
-        private static IPDD _ipdd;
+        private static IPDDLib.IPDD _ipdd;
         private static string _htmlTemplate;
         private static string _htmlCss;
         private static string _htmlJs;
@@ -42,7 +42,7 @@ namespace CustomWpfControls.Html
                 // C:\App\PDD, which also holds the XML template folder.
                 var parentDir = Path.GetDirectoryName(Path.GetDirectoryName(Path.Combine(baseDir, pathToPdd)));
                 PDDPath = parentDir;
-                _ipdd = new IPDD(parentDir, Path.GetFileName(pathToPdd), parentDir, true);
+                _ipdd = new IPDDLib.IPDD(parentDir, Path.GetFileName(pathToPdd), parentDir, true);
 
                 _htmlTemplate = File.ReadAllText(Path.Combine(parentDir, @"XML\HelpPDDTemplate.html"));
                 _htmlCss = File.ReadAllText(Path.Combine(parentDir, @"XML\HelpPDD.css"));

@@ -1,5 +1,3 @@
-using CustomWpfControls.Interfaces;
-
 namespace CustomWpfControls.Message
 {
     /// <summary>
