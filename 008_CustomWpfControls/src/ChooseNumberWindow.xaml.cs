@@ -40,11 +40,10 @@ namespace CustomWpfControls
             _model.UserSelectedItem = ItemSelectedAction;
             foreach (var item in source)
                 _model.Add(item);
-            // source must hold at least one item. The first item starts selected and is the
-            // initial result.
+            // source must hold at least one item. The first item starts selected; the result
+            // stays -1 (cancelled) until a number is chosen.
             _model[0].IsSelected = true;
             _model.SelectedItem = _model[0];
-            SelectedValue = _model[0].Item;
             DataContext = _model;
         }
 

@@ -58,5 +58,11 @@ namespace CustomWpfControls
             // Ok becomes enabled on the first selection change and stays enabled after that.
             btOk.IsEnabled = true;
         }
+
+        protected override void EscapeKeyPressed(System.Windows.Input.Key key)
+        {
+            // Escape cancels, whatever was picked in the list.
+            SelectedValue = null;
+        }
     }
 }

@@ -17,9 +17,9 @@ namespace CustomWpfControls.Classes
         public string Comment { get; set; }
         public bool IsCorrect { get; set; }
 
-        public CurrentQuestion Clone()
+        public AnsweredQuestionVM Clone()
         {
-            return (CurrentQuestion)MemberwiseClone();
+            return (AnsweredQuestionVM)MemberwiseClone();
         }
 
         /// <summary>

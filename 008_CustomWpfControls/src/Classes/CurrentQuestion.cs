@@ -149,8 +149,8 @@ namespace CustomWpfControls.Classes
             get { return _correctAnswer; }
             set
             {
-                IsCorrect = Equals(_selectedItem, _correctAnswer);
                 _correctAnswer = value;
+                IsCorrect = Equals(_selectedItem, _correctAnswer);
                 OnPropertyChanged(new PropertyChangedEventArgs("CorrectAnswer"));
                 OnPropertyChanged(new PropertyChangedEventArgs("CorrectAnswerIndex"));
             }

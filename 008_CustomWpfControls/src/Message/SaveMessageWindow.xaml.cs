@@ -16,6 +16,7 @@ namespace CustomWpfControls.Message
         public SaveMessageWindow()
         {
             InitializeComponent();
+            DialogWorkResult = DialogResults.Cancel;
             // Default prompt; SetTitle replaces it after construction.
             tbTitle.Text = "Сохранить изменения?";
         }
