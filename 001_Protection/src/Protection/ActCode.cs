@@ -47,6 +47,12 @@ namespace Protection
             }
         }
 
+        // for a code that comes from elsewhere than the dialog (AcceptCode)
+        protected ActCode(string path)
+        {
+            FilePath = path;
+        }
+
         // проверка наличия кода регистрации
         public static void CheckCodOnDisk(string path)
         {

@@ -70,7 +70,8 @@ namespace Protection
         {
             get
             {
-                return string.Empty;
+                // Group 2: GroupCount groups of DigitCount characters joined by the separator.
+                return string.Format(@"(^|\W)(\w{{{0}}}(?:{1}\w{{{0}}}){{{2}}})(?!\w)", DigitCount, SEPARATOR, GroupCount - 1);
             }
         }
 
@@ -101,7 +102,9 @@ namespace Protection
         {
             get
             {
-                return new char[][] {};
+                // Canonical character first, then its look-alikes (Latin and Cyrillic).
+                return new char[][] { new[] { '0', 'O', 'О' }, new[] { '1', 'I' }, new[] { '3', 'З' }, new[] { 'A', 'А' },
+                    new[] { 'B', 'В' }, new[] { 'C', 'С' }, new[] { 'E', 'Е' }, new[] { '-', '–', '—' } };
             }
         }
 
@@ -117,6 +120,15 @@ namespace Protection
         public static Number GetNumber(Number num, int aGroupCount, int aDigitCount)
         {
             return (Number)num.GetNum(aGroupCount, aDigitCount);
+        }
+
+        /// <summary>
+        /// Reads this number's Value again as a number of its own type with the given counts.
+        /// </summary>
+        public object GetNum(int aGroupCount, int aDigitCount)
+        {
+            return typeof(Number).GetMethod("GetNum", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .MakeGenericMethod(GetType()).Invoke(null, new object[] { Value, aGroupCount, aDigitCount });
         }
 
         /// <summary>

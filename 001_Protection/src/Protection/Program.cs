@@ -77,7 +77,7 @@ namespace Protection
 
                 if (File.Exists(s))
                 {
-                    actCode = new AcceptCode(s, Program.ProductNumber, Application.UserAppDataPath);
+                    actCode = new AcceptCode(s, Program.ProductNumber, nsOther.Other.GetFolderPathCurUser());
                 }
                 else
                 {
@@ -105,7 +105,7 @@ namespace Protection
 
                     if (File.Exists(s))
                     {
-                        actCode = new AcceptCode(s, Program.ProductNumber, Application.UserAppDataPath);
+                        actCode = new AcceptCode(s, Program.ProductNumber, nsOther.Other.GetFolderPathCurUser());
                     }
                 }
 

@@ -58,6 +58,12 @@ namespace nsOther
                 return a - b;
             }
 
+            // Seconds since aDateOptionApp.
+            public static double GetTimeApp()
+            {
+                return Subtract(GetCurrentTime(), aDateOptionApp).TotalSeconds;
+            }
+
             public static object OpenConfig(ConfigurationUserLevel a)
             {
                 return ConfigurationManager.OpenExeConfiguration(a);

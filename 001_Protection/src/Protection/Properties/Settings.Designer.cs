@@ -12,5 +12,16 @@ namespace Protection.Properties
                 return defaultInstance;
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://customer.vendor.example/MTools/Service1.asmx")]
+        public string Protection_Service1
+        {
+            get
+            {
+                return ((string)(this["Protection_Service1"]));
+            }
+        }
     }
 }
