@@ -195,9 +195,9 @@ namespace Conspect
             xslt.Load(thumesDoc);
             var contents = new StringWriter();
             xslt.Transform(xmlDocConsp, null, contents);
-            doc.GetElementbyId("toc").InnerHtml = contents.ToString();
+            doc.DocumentNode.SelectSingleNode("//div[@id='toc']").InnerHtml = contents.ToString();
             HtmlNode body = chapterDoc.DocumentNode.SelectSingleNode("//body") ?? chapterDoc.DocumentNode;
-            doc.GetElementbyId("chapter").InnerHtml = body.InnerHtml;
+            doc.DocumentNode.SelectSingleNode("//div[@id='chapter']").InnerHtml = body.InnerHtml;
             InjectHtmlBlock(ref doc, Resource.ConspJS);
             PageHtml = doc.DocumentNode.OuterHtml;
             webBrowser.DocumentText = PageHtml;
