@@ -59,6 +59,7 @@ namespace CommunicationsClasses.Contracts
         public bool asOneTicket { get; set; }
         public bool continueOnError { get; set; }
 		public int Level { get; set; }
+		public int parentID { get; set; }
 		public List<ExternalThemeComm> ExternalThemes { get; set; }
 		/// <summary>
 		/// Используется при сессиях для определения номера первого билета, с которого должен идти этот тест.

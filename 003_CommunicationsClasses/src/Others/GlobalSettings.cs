@@ -66,6 +66,15 @@ namespace CommunicationsClasses.Others
             return GetAppDataFolder() + "\\Data";
         }
 
+        public static string ShouldCompleteTesting = "Завершить тестирование?";
+
+        private static readonly Lazy<LearningProgsNode> learningProgsData = new Lazy<LearningProgsNode>(LearningProgsNode.Load);
+
+        /// <summary>
+        /// The learning programmes' settings tree, read once from LearningProgs.xml.
+        /// </summary>
+        public static LearningProgsNode LearningProgsData => learningProgsData.Value;
+
         public static bool IsStandAlone { get; set; }
         public static bool IsChildrenApp { get; set; }
         public static bool IsStudentApplication { get; set; }
