@@ -7,10 +7,10 @@ using CustomWpfControls.Classes;
 using TestingComponent.Classes;
 using TestingComponent.Controllers;
 using nsProtection;
-using Themes;
-using HostFactory;
-using Layouts;
-using Subjects;
+using TeacherGroups;
+using StudentTesting;
+using XmlStorage;
+using QuestionCaching;
 using Questions;
 namespace Communication {
     internal partial class StudentCommunicationController : ICommunicationController {
@@ -25,13 +25,13 @@ namespace Communication {
         /// </summary>
         public StudentCommunicationController() {
             _status = new ClientNetworkStatus();
-            themeService = new ThemeService();
+            themeService = new GroupManager();
 
             // Placeholder identity: id -1 and groupID -5000 are what the test service and the
             // layout calls receive until something replaces _studentInfo.
             _studentInfo = new StudentComm {id = -1, groupID = -5000};
-            layoutService = new LayoutService(ProxyFactory.GetInstance());
-            testService = new TestService(new TestingTypeComm(),
+            layoutService = new XmlDataStore(QuestionDataCache.GetInstance());
+            testService = new TestSession(new TestingTypeComm(),
                 new StudentTestId
                 {
                     Student = _studentInfo,
@@ -40,7 +40,7 @@ namespace Communication {
             // Every change the test service reports is turned into a fresh state push to the main
             // screen.
             testService.update += UpdateState;
-            _status.NetworkState = NetworkTestStates.SERVER_NOT_FOUND;
+            _status.NetworkState = NetworkTestStates.Unknown;
 
             // Question objects fetch images and question text through this controller, so these
             // hooks must be set before any question is shown.
@@ -54,7 +54,7 @@ namespace Communication {
             Log.WriteMethodInfo(type);
             // An empty state goes out first so the screens drop the previous session before the
             // new practice state arrives.
-            _stateUpdater.RaiseUpdateTestState(new StudentTestState(), ControllerType.Main);
+            _stateUpdater.RaiseUpdateTestState(new StudentTestState(), ControllerType.Local);
             testService.StartTestPractice(type);
             UpdateState();
             Log.WriteMethodSuccessfulInfo();
@@ -88,25 +88,23 @@ namespace Communication {
         }
 
         public List<SubjectComm> GetSubjects() {
-            return ProxyFactory.GetInstance().GetSubjects();
+            return QuestionDataCache.GetInstance().GetSubjects();
         }
         public List<CatTicketComm> GetTickets() {
-            return ProxyFactory.GetInstance().GetTickets();
+            return QuestionDataCache.GetInstance().GetTickets();
         }
         public void StopTestPractice() {
             Log.WriteMethodInfo();
             testService.SetStarted(false);
             testService.UpdateDecisionStatisticForTicket();
 
-            // The screens get a clone, so toggling the flag below leaves the service's own
+            // The screens get a clone, so clearing the flag below leaves the service's own
             // TestInformation unchanged.
             var testInformation = (StudentTestInformation)testService.TestInformation.Clone();
-            // XOR toggles Started rather than clearing it: if the flag is already off, this sets
-            // it again.
-            testInformation.State = testInformation.State ^ TestStates.Started;
+            testInformation.State = testInformation.State & ~TestStates.Started;
             var stateUpdater = _stateUpdater;
             var state = new StudentTestState(){TestInformation = testInformation, NetworkStatus = _status};
-            stateUpdater.RaiseUpdateTestState(state, ControllerType.Main);
+            stateUpdater.RaiseUpdateTestState(state, ControllerType.Local);
             Log.WriteMethodSuccessfulInfo();
         }
         
@@ -187,7 +185,7 @@ namespace Communication {
             // still throws here.
             var stateUpdater = _stateUpdater;
             var state = new StudentTestState(){TestInformation = testInformation, NetworkStatus = _status};
-            stateUpdater.RaiseUpdateTestState(state, ControllerType.Main);
+            stateUpdater.RaiseUpdateTestState(state, ControllerType.Local);
         }
 
         #endregion События
@@ -232,7 +230,7 @@ namespace Communication {
 
         public Directories GetDirectories()
         {
-            var serviceTeacherGetDirectories = ProxyFactory.GetInstance().GetDirectories();
+            var serviceTeacherGetDirectories = QuestionDataCache.GetInstance().GetDirectories();
             return serviceTeacherGetDirectories;
         }
 

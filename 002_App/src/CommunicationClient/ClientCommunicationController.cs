@@ -22,7 +22,7 @@ namespace CommunicationClient
         public ClientCommunicationController()
         {
             archiverService = new ClientController();
-            ticketService = new StudentCommunicationController();
+            ticketService = StudentCommunicationController.Instance;
 
             // The lambda re-raises the archiver's connection event with its own sender and args,
             // so listeners subscribe here rather than to the inner controller.
@@ -161,12 +161,12 @@ namespace CommunicationClient
             ticketService.SaveLayout(userLayout);
         }
         /// <summary>
-        /// Goes through a fresh proxy from Subjects.ProxyFactory, not through either held
+        /// Goes to the local data (QuestionDataCache), not through either held
         /// controller.
         /// </summary>
         public Directories GetDirectories()
         {
-            return Subjects.ProxyFactory.CreateInstance().GetDirectories();
+            return QuestionCaching.QuestionDataCache.GetInstance().GetDirectories();
         }
         public SerializableDictionary<string, long> GetFileList(string folderpath)
         {

@@ -15,7 +15,7 @@ namespace StateUpdating
         {
             this.updater = updater;
             // Starts with Server as the active controller until something changes it.
-            ActiveController = ControllerType.Server;
+            ActiveController = ControllerType.Network;
         }
 
 
@@ -32,7 +32,7 @@ namespace StateUpdating
             {
                 // Last states are stored only for forwarded states, so a filtered state never
                 // replaces the cached one.
-                if (controllerType == ControllerType.Server)
+                if (controllerType == ControllerType.Network)
                     archiverLastState = state;
                 else
                     ticketLastState = state;

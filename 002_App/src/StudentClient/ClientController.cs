@@ -203,11 +203,11 @@ namespace StudentClient
             var state = GetCurrentHost().GetTestStatus(m_PcDescription);
             var testInformation = state.TestInformation;
 
-            var studentTestId = testInformation.StudentTestId;
+            var studentTestId = testInformation != null ? testInformation.StudentTestId : null;
             m_StudentTestId = studentTestId;
 
             // Requires InitStateUpdater to have run first; until then the updater is null.
-            m_StateUpdater.RaiseUpdateTestState(state, ControllerType.Server);
+            m_StateUpdater.RaiseUpdateTestState(state, ControllerType.Network);
             Log.WriteWarning(state.ToString());
         }
 

@@ -30,7 +30,7 @@ namespace App.Startup
         {
             // Standalone mode gets the student controller; otherwise the client controller, which
             // is the only kind that runs the server lookup in WindowLoaded.
-            if (!GlobalSettings.IsStandAlone) communicationController = new ClientCommunicationController(); else communicationController = new StudentCommunicationController();
+            if (!GlobalSettings.IsStandAlone) communicationController = new ClientCommunicationController(); else communicationController = StudentCommunicationController.Instance;
             statusBar = new StatusBarViewModel((StatusBarView)((MainWindow)MainWnd).StatusBarView, communicationController);
             HeaderBarController 
                 headerBar = new HeaderBarController((HeaderBarView)((MainWindow)MainWnd).HeaderBarView, false);
@@ -50,7 +50,7 @@ namespace App.Startup
             // FirstOrDefault yields null when no category matches the current category id, and
             // this dereference then throws before the splash screen is closed.
             PddDownloader.Load(category.ConspectPath, category.PddPath);
-            ((CommandMediator)((BaseController)FormController).Mediator).RaiseSwitchToState(MainFormStates.Login, null);
+            ((CommandMediator)((BaseController)FormController).Mediator).RaiseSwitchToState(MainFormStates.InitializingPractice, null);
             // A zero TimeSpan closes the splash screen at once, after the main form has switched
             // to the login state.
             splashScreen.Close(new TimeSpan(0));

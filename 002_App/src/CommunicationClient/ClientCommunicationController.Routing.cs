@@ -1,0 +1,28 @@
+using CommunicationsClasses.Contracts;
+using CommunicationsClasses.Others;
+using TestingComponent.Classes;
+
+namespace CommunicationClient
+{
+    public partial class ClientCommunicationController
+    {
+        /// <summary>
+        /// A server is known when the IStudentHost endpoint holds an address.
+        /// </summary>
+        public bool cs()
+        {
+            StudentSettings.HasServer = Utils.GetServerIp() != string.Empty;
+            return StudentSettings.HasServer;
+        }
+
+        /// <summary>
+        /// The side whose states the relay shows; the server side until the relay exists.
+        /// </summary>
+        ICommunicationController GetActiveController()
+        {
+            if (localStateUpdater != null && localStateUpdater.ActiveController == ControllerType.Local)
+                return ticketService;
+            return archiverService;
+        }
+    }
+}
