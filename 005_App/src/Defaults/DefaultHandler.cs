@@ -10,5 +10,18 @@ namespace Defaults
         public DefaultHandler()
         {
         }
+
+        public void Initialize()
+        {
+        }
+
+        public bool HasPendingWork()
+        {
+            return false;
+        }
+
+        public void Complete()
+        {
+        }
     }
 }

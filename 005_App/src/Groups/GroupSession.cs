@@ -5,6 +5,7 @@ using Services;
 using StudentTesting;
 using Testing;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Groups
 {
@@ -93,6 +94,15 @@ namespace Groups
             // Each session gets its own lookup wrapping the cache from
             // QuestionDataCache.GetInstance().
             testingTypeLookup = new SessionHost(QuestionDataCache.GetInstance());
+        }
+
+        /// <summary>
+        /// The testing types open to students, read once.
+        /// </summary>
+        public List<TestingTypeComm> GetTestingTypes()
+        {
+            return testingTypes ?? (testingTypes = QuestionDataCache.GetInstance().GetTestingTypes()
+                .Where(t => t.forStudent).Select(t => testingTypeLookup.GetTestingType(t.id)).ToList());
         }
     }
 }

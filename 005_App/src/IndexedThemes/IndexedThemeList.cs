@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using Identifiers;
+using QuestionCaching;
 
 namespace IndexedThemes
 {
@@ -18,5 +20,13 @@ namespace IndexedThemes
             _ext_themes = new List<int>(themes);
         }
         #endregion
+
+        /// <summary>
+        /// Question ids of every theme in the one category, in theme order.
+        /// </summary>
+        public List<int> GetIdentifiers()
+        {
+            return _ext_themes.SelectMany(theme => QuestionDataCache.Instance.GetQuestionsIDsFromTheme(theme, new List<int> { _external_category_id })).ToList();
+        }
     }
 }

@@ -1,9 +1,7 @@
 using System.Data.Common;
 using CommunicationsClasses;
 using CommunicationsClasses.Contracts;
-using CommunicationsClasses.Tools;
 using CommunicationsClasses.Others;
-using CommunicationsClasses.WebElements;
 
 namespace Lessons
 {
@@ -21,6 +19,21 @@ namespace Lessons
         public LessonRecord(DbDataReader customReader)
         {
             ReadLesson(customReader);
+        }
+
+        /// <summary>
+        /// Reads the current Lesson row; Theme carries only the testing type's id.
+        /// </summary>
+        private void ReadLesson(DbDataReader reader)
+        {
+            int id = System.Convert.ToInt32(reader["id"]);
+            var date = System.Convert.ToDateTime(reader["Date"]);
+            Lesson = new LessonComm
+            {
+                id = id, LessonType = System.Convert.ToInt32(reader["LessonType"]), Name = reader["Name"] as string, Date = date,
+                Theme = new TestingTypeComm { id = System.Convert.ToInt32(reader["ThemeId"]) },
+                LessonResults = new[] { new LessonResultComm { LessonID = id, Date = date, Mark = new MarkComm { Value = System.Convert.ToInt32(reader["Mark"]) } } }
+            };
         }
     }
 }

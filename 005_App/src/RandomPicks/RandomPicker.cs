@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using CommunicationsClasses.Others;
 using Search;
 
 namespace RandomPicks
@@ -9,6 +11,11 @@ namespace RandomPicks
         /// </summary>
         public RandomPicker()
         {
+        }
+
+        public int FindIndex(int testNumber, List<int> clients)
+        {
+            return Randomize.Next(clients.Count);
         }
     }
 }

@@ -18,5 +18,10 @@ namespace Resources2
                 filePath
             });
         }
+
+        public System.IO.Stream OpenStream(string path)
+        {
+            return packedReader.GetFile(path);
+        }
     }
 }

@@ -27,5 +27,14 @@ namespace ResultGrouping
                 _groupAttempts[attempt.QuestionGroupId].Add(attempt);
             }
         }
+
+        /// <summary>
+        /// Prefers the first question the student has not yet passed; otherwise any.
+        /// </summary>
+        public int FindIndex(int testNumber, List<int> clients)
+        {
+            int index = clients.FindIndex(id => !_groupAttempts.Values.Any(list => list.Any(a => a.QuestionId == id && a.IsPassed)));
+            return index >= 0 ? index : CommunicationsClasses.Others.Randomize.Next(clients.Count);
+        }
     }
 }

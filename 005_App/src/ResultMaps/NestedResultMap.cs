@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CommunicationsClasses.Contracts;
 
 namespace ResultMaps
 {
@@ -20,6 +21,11 @@ namespace ResultMaps
         {
             // The caller's dictionary is kept by reference, not copied.
             this._themeToThemeToQuestions = themeToThemeToQuestions;
+        }
+
+        internal virtual bool IsAvailable(ExternalThemeComm theme)
+        {
+            return _themeToThemeToQuestions == null || _themeToThemeToQuestions.ContainsKey(theme.id);
         }
     }
 }

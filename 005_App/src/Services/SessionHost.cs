@@ -14,5 +14,10 @@ namespace Services
         {
             questionCache = placement;
         }
+
+        public CommunicationsClasses.Contracts.TestingTypeComm GetTestingType(int clientNum)
+        {
+            return questionCache.GetTestingType(clientNum);
+        }
     }
 }

@@ -3,6 +3,7 @@ using CommunicationsClasses.Others;
 using QuestionCaching;
 using StudentTesting;
 using System.Collections.Generic;
+using System.Linq;
 using TicketSessions;
 using Workflow;
 
@@ -32,6 +33,53 @@ namespace Sessions
         {
             questionCache = slot;
             session = student;
+        }
+
+        private List<int> questionIds;
+
+        /// <summary>
+        /// Takes the question ids of the training's themes and builds the first batch.
+        /// </summary>
+        public void Initialize()
+        {
+            questionIds = new ThemeSelection.ThemeIdCollector(session.Theme).GetIdentifiers().Distinct().ToList();
+            processedIds = new HashSet<int>();
+            AddNextTicket();
+        }
+
+        public bool HasPendingWork()
+        {
+            return processedCount < questionIds.Count;
+        }
+
+        /// <summary>
+        /// Records the batch that just ended and builds the next one while questions remain.
+        /// </summary>
+        public void Complete()
+        {
+            new TestEngine.StateMapping.TicketStateMapper(questionCache).SaveLesson(session.StudentTestId.Student.id, session.Theme,
+                new List<TicketState> { session.CurrentTicket.TicketState });
+            if (HasPendingWork())
+            {
+                AddNextTicket();
+            }
+        }
+
+        /// <summary>
+        /// The next questionsPerTicketCount questions (all when 0) as one ticket.
+        /// </summary>
+        private void AddNextTicket()
+        {
+            var type = session.Theme.Clone();
+            int size = type.questionsPerTicketCount > 0 ? type.questionsPerTicketCount : questionIds.Count;
+            var batch = questionIds.Skip(lastIndex + 1).Take(size).ToList();
+            lastIndex += batch.Count;
+            processedCount += batch.Count;
+            processedIds.UnionWith(batch);
+            type.asOneTicket = true;
+            type.StartFromTicket = session.Tickets.Count;
+            ticketSession = Requests.RequestHandler.CreateTickets(type, batch, questionCache.QuestionsCache, new RandomPicks.RandomPicker()).Single();
+            session.AddTicket(ticketSession);
         }
     }
 }

@@ -52,7 +52,8 @@ namespace StudentTesting
         {
             overallTestProgress = new SerializableDictionary<int, CommunicationsClasses.Contracts.QuestionStates>();
             TestInformation = new StudentTestInformation();
-            currentTestState = TestStates.Initial;
+            State = TestStates.Initialized;
+            ticketsCreator = new Defaults.DefaultHandler();
 
             StudentTestId = stId;
             // A null theme throws here, so Theme and TestInformation.Theme are never null once

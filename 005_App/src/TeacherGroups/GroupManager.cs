@@ -69,7 +69,64 @@ namespace TeacherGroups
             {
                 Log.WriteVerbose(StringResources.DecodeStringAt6614Len60(), new object[0]);
                 Log.WriteWarning(string.Concat(StringResources.DecodeStringAt8236Len94(), ConfigHelper.GetResourcesFilePath()));
+                streamProvider = new AppStartup();
             }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// The testing types of a group session (GlobalSettings.PracticeGroupTest for practice).
+        /// </summary>
+        public List<TestingTypeComm> GetTestingTypes(GroupTestDescriptionComm description)
+        {
+            lock (syncRoot)
+            {
+                return groupSessions.First(s => s.id == description.testID).GetTestingTypes();
+            }
+        }
+
+        public List<TestingTypeComm> GetTestingTypes(GroupTestDescriptionComm description, int categoryId)
+        {
+            return GetTestingTypes(description).Where(t => t.Category.Contains(categoryId)).ToList();
+        }
+
+        /// <summary>
+        /// The child testing types (chapters) of the theme with the given underlying id.
+        /// </summary>
+        public List<TestingTypeComm> GetTestingTypes(int parentId)
+        {
+            return QuestionDataCache.GetInstance().GetChildTestingTypes(parentId);
+        }
+
+        public object GetQuestion(int id)
+        {
+            return new Questions.QuestionItem(QuestionDataCache.GetInstance().GetQuestion(id), false);
+        }
+
+        public StudentProgressInfoComm GetStudentProgress(int studentId, int category)
+        {
+            return ticketStateMapper.GetStudentProgress(studentId, category);
+        }
+
+        /// <summary>
+        /// The history with each lesson's theme taken from the testing types.
+        /// </summary>
+        public StudentHistoryComm GetStudentHistory(int studentId, int? themeId)
+        {
+            var history = ticketStateMapper.GetStudentHistory(studentId, themeId);
+            foreach (var lesson in history.TestHistory)
+            {
+                lesson.Theme = QuestionDataCache.GetInstance().GetTestingType(lesson.Theme.id);
+            }
+            return history;
+        }
+
+        public System.IO.Stream GetFile(string name)
+        {
+            return streamProvider.OpenStream(name);
         }
 
         #endregion

@@ -7,9 +7,14 @@ namespace ThemeFilters
     {
         protected int OwnedTicket;
 
-        public DefaultThemeFilter()
+        public DefaultThemeFilter(int ownedTicket)
         {
+            OwnedTicket = ownedTicket;
+        }
 
+        internal override bool IsAvailable(ExternalThemeComm theme)
+        {
+            return IsAvailableTheme(theme);
         }
 
         private bool IsAvailableTheme(ExternalThemeComm theme)

@@ -29,5 +29,10 @@ namespace ThemeSelection
             // kept.
             _externalQuestions.Sort();
         }
+
+        public List<int> GetIdentifiers()
+        {
+            return _externalQuestions;
+        }
 	}
 }

@@ -47,7 +47,7 @@ namespace ThemeSelectionLogic
             }
             else
             {
-                ResultMap = new DefaultThemeFilter();
+                ResultMap = new DefaultThemeFilter(testType.StartFromTicket);
             }
 
             // This runs after every field is set. CategoryPickSelection reads

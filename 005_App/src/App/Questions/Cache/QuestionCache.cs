@@ -38,6 +38,94 @@ namespace App.Questions.Cache
 			this.database = database;
 		}
 
+		/// <summary>
+		/// Reads questions, answers, PDD items and the group and order maps once, then sets
+		/// loadedEvent.
+		/// </summary>
+		private void Load()
+		{
+			lock (loadedIds)
+			{
+				if (loadedEvent.WaitOne(0))
+				{
+					return;
+				}
+				var reader = database.ExecuteQuery("SELECT * FROM Question", null);
+				while (Helpers.ReadNextRow(reader))
+				{
+					var question = new QuestionComm();
+					Helpers.SetRecordId(question, Convert.ToInt32(Helpers.GetKeyColumn(reader, "id")));
+					Helpers.SetQuestionText(question, Helpers.ToDisplayText(Helpers.GetColumn(reader, "text")));
+					Helpers.SetQuestionFileName(question, Helpers.ToFileNameText(Helpers.GetFileColumn(reader, "fileName")));
+					Helpers.SetQuestionGroupId(question, Convert.ToInt32(Helpers.GetGroupColumn(reader, "groupId")));
+					Helpers.SetQuestionComment(question, Helpers.ToRawText(Helpers.GetCommentColumn(reader, "Comment")));
+					Helpers.SetQuestionCategory(question, Convert.ToInt32(Helpers.GetColumn(reader, "Category")));
+					questions[question.id] = question;
+					loadedIds.Add(question.id);
+				}
+				Helpers.DisposeReader(reader);
+
+				reader = database.ExecuteQuery("SELECT * FROM Answer ORDER BY QuestionId, SortOrder", null);
+				while (Helpers.AdvanceReader(reader))
+				{
+					var answer = new AnswerComm();
+					Helpers.SetRecordKey(answer, Convert.ToInt32(Helpers.GetAnswerColumn(reader, "id")));
+					Helpers.SetAnswerQuestionId(answer, Convert.ToInt32(Helpers.GetAnswerColumn(reader, "QuestionId")));
+					Helpers.SetAnswerText(answer, Helpers.ToSafeText(Helpers.GetAnswerTextColumn(reader, "Text")));
+					Helpers.SetAnswerSortOrder(answer, Convert.ToInt32(Helpers.GetOrderColumn(reader, "SortOrder")));
+					Helpers.SetAnswerIsTrue(answer, Convert.ToInt32(Helpers.GetFlagColumn(reader, "IsTrue")) != 0);
+					questions[answer.QuestionId].answers.Add(answer);
+				}
+				Helpers.DisposeResource(reader);
+
+				reader = database.ExecuteQuery("SELECT * FROM PddItem ORDER BY QuestionId, ItemSortOrder", null);
+				while (Helpers.ReadNextResult(reader))
+				{
+					questions[Convert.ToInt32(Helpers.GetExtraColumn(reader, "QuestionId"))].PddItems.Add(new PddItem(
+						Helpers.ToCleanText(Helpers.GetNameColumn(reader, "Number")), Helpers.ToCleanText(Helpers.GetLabelColumn(reader, "UrlName")),
+						Convert.ToInt32(Helpers.GetFlagColumn(reader, "IsBasic")) != 0, Helpers.ToTrimmedText(Helpers.GetTitleColumn(reader, "ItemSortOrder"))));
+				}
+				Helpers.CloseResource(reader);
+
+				reader = database.ExecuteQuery("SELECT Category, GroupId, QuestionId, Position FROM QuestionOrder ORDER BY Category, Position", null);
+				while (Helpers.ReadNextRow(reader))
+				{
+					int category = Convert.ToInt32(Helpers.GetValueAtIndex(reader, 0));
+					int group = Convert.ToInt32(Helpers.GetValueAtSlot(reader, 1));
+					int questionId = Convert.ToInt32(Helpers.GetValueAtPosition(reader, 2));
+					if (!questionGroups.ContainsKey(category))
+					{
+						questionGroups[category] = new CommunicationsClasses.SerializableDictionary<int, List<int>>();
+						questionOrders[category] = new CommunicationsClasses.SerializableDictionary<int, int>();
+					}
+					if (!questionGroups[category].ContainsKey(group))
+					{
+						questionGroups[category][group] = new List<int>();
+					}
+					questionGroups[category][group].Add(questionId);
+					questionOrders[category][questionId] = Convert.ToInt32(Helpers.GetValueAtOffset(reader, 3));
+				}
+				Helpers.DisposeReader(reader);
+				Helpers.SignalEvent(loadedEvent);
+			}
+		}
+
+		public QuestionComm GetQuestion(int id)
+		{
+			Load();
+			Helpers.WaitForSignal(loadedEvent);
+			return questions[id];
+		}
+
+		/// <summary>
+		/// Category to (question id to its position in the category).
+		/// </summary>
+		public CommunicationsClasses.SerializableDictionary<int, CommunicationsClasses.SerializableDictionary<int, int>> GetCategoryMaps()
+		{
+			Load();
+			return questionOrders;
+		}
+
 		#region Nested type: Helpers
 		/// <summary>
 		/// Every helper casts its object argument, so a value of the wrong type throws
