@@ -8,23 +8,13 @@ using System.Windows.Media.Effects;
 using CustomWpfControls.Classes;
 using CustomWpfControls.Controls;
 
-using Values = TestingComponent.Classes.TestApplication.TestValues;
 
-using Video = TestingComponent.Views.VideoMetrica;
-using VimeVideo = TestingComponent.Views.VimeoVideo;
-using YouTubeVideo = TestingComponent.Views.YoutubeVideo;
 
-using Test = TestingComponent.Views.TestPage;
 using StatusBar = TestingComponent.Views.StatusBarView;
-using TestContainer = TestingComponent.Views.TestPageContainer;
-using TestResults = TestingComponent.Views.TestResultsPage;
 
-using D8Test.Classes;
 
-using Page = TestingComponent.Classes.PageType;
 using System.Windows.Threading;
 using TestingComponent.Views;
-using TestingComponent.Helpers;
 using TestingComponent.Classes;
 using System.Windows.Interop;
 
@@ -86,16 +76,16 @@ namespace TestingComponent
       StatusBarView = this.Template.FindName("PART_stack_screens", this) as StatusBar;
       HeaderBarView = this.Template.FindName("PART_stack_panels", this) as HeaderBarView;
 
-      // Behavior must already be assigned when the template is applied. It runs after the status
-      // and header bars are found, so the controllers can use them.
-      Behavior.CreateControllers();
-
       Blur = new BlurEffect();
       WorkGrid = this.Template.FindName("PART_Grid", this) as Grid;
       // A radius of 0 shows no blur until SetBlur changes it. The same effect instance is kept so
       // SetBlur only adjusts its radius.
       Blur.Radius = 0;
       WorkGrid.Effect = Blur;
+
+      // Behavior must already be assigned when the template is applied. It runs after the status
+      // and header bars and the work grid are found, so the controllers can draw into them.
+      Behavior.CreateControllers();
     }
 
     protected override void OnKeyUp(KeyEventArgs e)

@@ -85,7 +85,7 @@ namespace TestingComponent
       }
 
 
-      var bmp = new BitmapImage(new Uri(logo));
+      var bmp = new BitmapImage(new Uri(logo, UriKind.Relative));
 
       var img = new Image
       {
@@ -131,7 +131,7 @@ namespace TestingComponent
       if (isUpdateChecking || UpdateAttempts > 4){return false;}
       
       isUpdateChecking = true;
-      Protection.CheckForUpdateAsync(new Protection.Act_CheckForUpdateCompleted((s, e) =>
+      nsProtection.Protection.CheckForUpdateAsync(new nsProtection.Protection.Act_CheckForUpdateCompleted((s, e) =>
         {
           // An update counts only when the call succeeded, was not cancelled, and returned both a
           // version and a link. Otherwise UpdateAvailable stays false, but the attempt is still
@@ -144,9 +144,9 @@ namespace TestingComponent
             UpdateAvailable = true;
           }
           UpdateAttempts++;
+          isUpdateChecking = false;
         })
         );
-      isUpdateChecking = false;
 
       // Returns whatever the flag holds at this moment.
       return UpdateAvailable;

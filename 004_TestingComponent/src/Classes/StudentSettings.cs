@@ -18,5 +18,12 @@ namespace TestingComponent.Classes
         }
 
         public static bool DontResetStatistic { get; set; }
+
+        public static string CurrentIP { get; set; }
+
+        /// <summary>The appSettings key of the favourite category, the one the subject menu reads.</summary>
+        public static string CategoryIdKey { get { return strings.FavorityCategoryId; } }
+
+        public const string SettingsSourceProblemWarningText = "Не удалось прочитать категорию из настроек";
     }
 }

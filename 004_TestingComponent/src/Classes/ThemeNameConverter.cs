@@ -26,7 +26,7 @@ namespace TestingComponent.Classes
 
                     // With exactly seven external themes in training, only the bare theme name is
                     // shown, skipping group, ticket and total markers.
-                    if (theme.ExternalThemes != null && theme.ExternalThemes.Count == 7 && studentTest.State.Has(TestStates.Training))
+                    if (theme.ExternalThemes != null && theme.ExternalThemes.Count == 7 && studentTest.State.Has(TestStates.Practice))
                         return builder.ToString();
 
                     // если есть список экзаменационных вопросов
@@ -74,7 +74,7 @@ namespace TestingComponent.Classes
                                           StudentTestInformation info,
                                           ICommunicationController communicationCtrl)
         {
-            if (info.State.Has(TestStates.Training))
+            if (info.State.Has(TestStates.Practice))
             {
                 string resultName = null;
 
@@ -84,7 +84,7 @@ namespace TestingComponent.Classes
 
                 // Same seven-external-themes rule as in GetLongThemeName, so both titles agree in
                 // training.
-                if (theme.ExternalThemes != null && theme.ExternalThemes.Count == 7 && info.State.Has(TestStates.Training))
+                if (theme.ExternalThemes != null && theme.ExternalThemes.Count == 7 && info.State.Has(TestStates.Practice))
                 {
                     resultName = builder.ToString();
                 }

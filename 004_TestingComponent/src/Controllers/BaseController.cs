@@ -166,5 +166,12 @@ using System.Collections.Concurrent;
                 handler(this, new PropertyChangedEventArgs(propertyName));
             }
         }
+
+        protected void RaisePropertyChanged(string propertyName) { OnPropertyChanged(propertyName); }
+
+        protected void RaisePropertyChanged<T>(System.Linq.Expressions.Expression<Func<T>> property)
+        {
+            OnPropertyChanged(((System.Linq.Expressions.MemberExpression)property.Body).Member.Name);
+        }
     }
 }

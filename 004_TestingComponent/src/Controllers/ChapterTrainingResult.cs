@@ -1,10 +1,7 @@
 using CustomWpfControls;
 using CommunicationsClasses.Contracts;
 using CommunicationsClasses.Others;
-using Conspect.Classes;
-using CustomWpfControls.Behaviors.Scroll;
 using TestingComponent.Classes;
-using CustomWpfControls.Extensions;
 using System.Net.Cache;
 using System.Windows.Threading;
 using System.Windows;

@@ -3,6 +3,7 @@ namespace TestingComponent.Controllers {
     using System.Windows.Controls;
     using CommunicationsClasses.Others;
     using TestingComponent.Views;
+    using HeaderBarViewModel = TestingComponent.BeginTestPractice.Models.TimerModel;
 
     /// <summary>
     /// Active from construction, because it never gets Load and must still receive mediator events

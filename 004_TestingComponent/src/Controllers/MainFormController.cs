@@ -6,13 +6,13 @@ using System.Windows.Input;
 using CommunicationsClasses.Contracts;
 using TestingComponent.Classes;
 using CustomWpfControls.Classes;
-using CustomWpfControls.Consts;
 using CustomWpfControls;
 using TestingComponent.Views;
 using System.Windows.Threading;
 using TestingComponent.Controllers;
 using TestingComponent.Models;
 using CommunicationsClasses.Others;
+using TestingComponent.Properties;
 
 namespace TestingComponent.Controllers
 {
@@ -33,6 +33,8 @@ namespace TestingComponent.Controllers
         /// recovery.
         /// </summary>
         private bool repeatTry;
+
+        public const string TestControlsLoadedTag = "TestControlsLoaded";
         /// <summary>
         /// Background brush for each state; StartStopPractice has no entry here, so a switch to it
         /// fails at the lookup below and is handled in the catch block.
@@ -66,9 +68,9 @@ namespace TestingComponent.Controllers
             Dispatcher = Dispatcher.CurrentDispatcher;
             Mediator.RegListener(this);
             CommunicationCtrl = communication;
-            StatusBarData = statusViewModel;
-            HeaderBarCtrl = headerCntr;
-            HeaderBarCtrl.InitController(this);
+            StatusBarViewModel = statusViewModel;
+            HeaderController = headerCntr;
+            HeaderController.InitController(this);
 
             // The first screen is set before the state updater starts, so updates from the server
             // arrive with a view already shown.
@@ -94,14 +96,14 @@ namespace TestingComponent.Controllers
                 {
 
                     // обрабатываем случай,когда сервер недоступен 
-                    if (state.NetworkStatus.NetworkState.Has(NetworkTestStates.ServerIsUnavailible))
+                    if (state.NetworkStatus.NetworkState.Has(NetworkTestStates.Disconnected))
                     {
                         SwitchToState(MainFormStates.ServerIsUnavailable);
                         Log.WriteMethodSuccessfulInfo();
                         return;
                     }
                     // работа сервера в норме
-                    else if (state.NetworkStatus.NetworkState.Has(NetworkTestStates.ServerIsActive))
+                    else if (state.NetworkStatus.NetworkState.Has(NetworkTestStates.Connected))
                     {
 
                         // With the server active, missing test information means the computer is
@@ -112,7 +114,7 @@ namespace TestingComponent.Controllers
                             Log.WriteMethodSuccessfulInfo();
                             return;
                         }
-                        else if (state.TestInformation.State.Has(TestStates.LocalTestForcibedEnded))
+                        else if (state.TestInformation.State.Has(TestStates.EndedForcibly))
                         {
                             SwitchToState(MainFormStates.FinishedForcibly);
                             Log.WriteMethodSuccessfulInfo();
@@ -126,9 +128,9 @@ namespace TestingComponent.Controllers
                 // test state not handled above.
                 if (state.TestInformation != null)
                 {
-                    if (state.TestInformation.State.Has(TestStates.ShowingResults))
+                    if (state.TestInformation.State.Has(TestStates.LookingThroughResults))
                     {
-                        if (state.TestInformation.State.Has(TestStates.LocalTestPassed))
+                        if (state.TestInformation.State.Has(TestStates.Passed))
                         {
                             SwitchToState(MainFormStates.FinishedAndPassed);
                         }
@@ -139,7 +141,7 @@ namespace TestingComponent.Controllers
                     }
                     // Если произошла смена билета, то выводим соответствующее
                     // окно и закрываем диалог
-                    else if (state.TestInformation.State.Has(TestStates.TicketStart))
+                    else if (state.TestInformation.State.Has(TestStates.WaitingForTicketStart))
                     {
                         // Any open dialog, such as the ticket picker, is closed before the
                         // new-ticket screen is shown.
@@ -147,8 +149,8 @@ namespace TestingComponent.Controllers
                         SwitchToState(MainFormStates.StartNewTicket);
                     }
                     // когда начинаем тестирование - то отменяем состояние, когда не готов к тестированию
-                    else if (state.TestInformation.State.Has(TestStates.ComputerReadyTesting) &&
-                             !state.TestInformation.State.Has(TestStates.ShowingResults))
+                    else if (state.TestInformation.State.Has(TestStates.Started) &&
+                             !state.TestInformation.State.Has(TestStates.LookingThroughResults))
                     {
                         SwitchToState(MainFormStates.Testing);
                     }
@@ -195,8 +197,8 @@ namespace TestingComponent.Controllers
             Log.WriteInfo("Load({0})", Enum.GetName(typeof(MainFormStates), state));
             // Status text is cleared before the lock, so it is cleared even when the switch is
             // then skipped.
-            StatusBarData.SetText("");
-            StatusBarData.SetGlobalText("");
+            StatusBarViewModel.SetText("");
+            StatusBarViewModel.SetGlobalText("");
             lock(thisLock)
             {
                 try
@@ -226,7 +228,7 @@ namespace TestingComponent.Controllers
 
                     // The mediator gets both the new and the previous state before the previous
                     // state is updated.
-                    Mediator.gs(state, prevUrloadableState);
+                    Mediator.RaiseSwitchToState(state, prevUrloadableState);
                     prevUrloadableState = state;
                     // Loaded runs last, after the view is drawn, focus is set and listeners are
                     // told.
@@ -245,8 +247,10 @@ namespace TestingComponent.Controllers
                         SwitchToState(MainFormStates.InitializingPractice);
                         repeatTry = false;
                     }
-                    // The contact-teacher message is set even when the fallback worked.
-                    StatusBarData.SetText(Resources.ContactTeacher);
+                    // The start-up switch to StartStopPractice fails on purpose, so it shows no
+                    // contact-teacher message.
+                    if (state != MainFormStates.StartStopPractice)
+                        StatusBarViewModel.SetText(Resources.ContactTeacher);
                 }
             }
             Log.WriteMethodSuccessfulInfo();
@@ -322,7 +326,7 @@ namespace TestingComponent.Controllers
                     new StartStopPracticeView()) },
 
                  {MainFormStates.ThemeTrainingDetails, new Tuple<BaseController, Control>(
-                    new ThemeTrainingDetailsController(),
+                    new PracticeViewModel(),
                     new ThemeTrainingDetailsView()) },
             };
         }

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using TestingComponent.Classes;
 using TestingComponent.Models;
 using CommunicationsClasses.Others;
+using TestingComponent.Properties;
 namespace TestingComponent.Controllers
 {
     /// <summary>
@@ -153,7 +154,7 @@ namespace TestingComponent.Controllers
         public override void Load()
         {
             base.Load();
-            StatusBarData.SetText(Resources.ChooseThemeForTraining);
+            StatusBarViewModel.SetText(Resources.ChooseThemeForTraining);
             // The model is rebuilt on every Load, so each visit to the menu fetches the themes
             // again from the server.
             InitDataContext();

@@ -5,7 +5,7 @@ using TestingComponent.Controllers;
 
 namespace TestingComponent.Controllers
 {
-    internal partial class PracticeViewModel : BaseControllerViewModel
+    public partial class PracticeViewModel : BaseControllerViewModel
     {
         #region Private Members
         private TestingTypeComm theme;

@@ -72,7 +72,7 @@ namespace TestingComponent.Controllers
             // Correct wins over Mistake if both flags are set; with neither flag, IsCorrect stays
             // null to mark an unanswered question.
             IsCorrect = (state & QuestionStates.Correct) != 0 ? true :
-                        (state & QuestionStates.Mistake) != 0 ? false : (bool?)null;
+                        (state & QuestionStates.Mistaken) != 0 ? false : (bool?)null;
         }
     }
 }

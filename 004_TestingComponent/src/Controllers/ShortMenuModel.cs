@@ -56,7 +56,7 @@ namespace TestingComponent.Controllers
 		{
 			// The count picker shows only when the already selected theme is chosen again and that
 			// theme has more than chapters.
-			TicketCountVisible = Equals(SelectedItem, selected) && !selectedItem.containOnlyChapters;
+			TicketCountVisible = Equals(SelectedItem, selected) && !SelectedItem.Item.Theme.containOnlyChapters;
 			base.ProcessItemSelected(selected);
 		}
 		

@@ -164,7 +164,7 @@ namespace TestingComponent.Controllers
             {
                 // Only the last ticket in the list that is both started and ended becomes the
                 // result ticket. Earlier finished tickets are overwritten.
-                if (ticket.State.Has(TestStates.Started) && ticket.State.Has(TestStates.Ended))
+                if (ticket.State.Has(TestStates.Started) && ticket.State.Has(TestStates.Finished))
                 {
                     resulttest = ticket;
                 }
@@ -181,7 +181,7 @@ namespace TestingComponent.Controllers
                 throw new ArgumentNullException(Resources.ShowResultsController_Load_None_of_StudentTestingInformation_has_passed_tests);
             }
 
-            IsPassed = test.State.Has(TestStates.Success);
+            IsPassed = test.State.Has(TestStates.Passed);
             // The beep plays once per result ticket. The last ticket is remembered, so reloading
             // the same result stays silent, and training themes never beep.
             if ((!Equals(laststateticket, resulttest)) && !(test.Theme.IsTraining))
@@ -205,7 +205,7 @@ namespace TestingComponent.Controllers
             // questions that have at least one student answer. For example, 2 tickets with 3
             // answered questions each, 1 of them failed, give Mistakes = 1 and AllQuestions = 6.
             Mistakes =
-               test.TicketsState.SelectMany(q => q.QuestionsState).Where(q => q.State.Has(QuestionStates.Failed)).Count();
+               test.TicketsState.SelectMany(q => q.QuestionsState).Where(q => q.State.Has(QuestionStates.Mistaken)).Count();
             AllQuestions = test.TicketsState.SelectMany(q => q.QuestionsState).Where(q => !q.StudentAnswerIDs.IsNullOrEmpty()).Count();
 
             // Chapter training is handled only for theme id 134 in stand-alone mode. All other
@@ -271,8 +271,8 @@ namespace TestingComponent.Controllers
                 var resultTextBuilder = new StringBuilder();
                 ShowMessage = true;
                 resultTextBuilder.AppendLine(string.Format(Resources.ShowResultsController_Load_Your_are_answered_on__0__questions, AllQuestions));
-                // The value shown on this line is Mistakes, the number of failed questions.
-                resultTextBuilder.AppendLine(string.Format(Resources.ShowResultsController_Load_Your_are_answered_on__0__questions_rigth, Mistakes));
+                // The value shown on this line is the number of questions answered right.
+                resultTextBuilder.AppendLine(string.Format(Resources.ShowResultsController_Load_Your_are_answered_on__0__questions_rigth, AllQuestions - Mistakes));
                 Message = resultTextBuilder.ToString();
                 // Retest is offered only when there is at least one failed question to resend.
                 IsRetestAvailable = Mistakes > 0;
@@ -280,13 +280,13 @@ namespace TestingComponent.Controllers
             else
             {
                 IsImageVisible = true;
-                Message = test.State.Has(TestStates.Success) ? Resources.ShowResultsController_Load_You_are_passed_the_test_rigth : Resources.ShowResultsController_Load_You_are_not_passed_the_test;
+                Message = test.State.Has(TestStates.Passed) ? Resources.ShowResultsController_Load_You_are_passed_the_test_rigth : Resources.ShowResultsController_Load_You_are_not_passed_the_test;
                 IsResultsAvailable = true;
                 ShowMessage = false;
                 var score = CustomWpfControls.TestingResult.GetScore(test.TicketsState);
                 // The mark line is shown only for a passed test with a non-empty score, so
                 // ExamResults stays null otherwise.
-                if (test.State.Has(TestStates.Success) && !(String.IsNullOrEmpty(score)))
+                if (test.State.Has(TestStates.Passed) && !(String.IsNullOrEmpty(score)))
                 {
                     ExamResults = Resources.ShowResultsController_Load_Your_mark + score;
                 }
@@ -314,14 +314,14 @@ namespace TestingComponent.Controllers
 
             base.Load();
 
-            gk.SetTestingModeText(mm.GetThemeName(theme,test,CommunicationCtrl));
+            HeaderController.SetTestingModeText(ThemeNameConverter.GetThemeName(theme,test,CommunicationCtrl));
             if (IsResultsAvailable)
             {
                 // The F1 hint is shown only when F1 can actually open the results, which matches
                 // the check in OnKeyPressed.
-                gi.SetText(Resources.ShowResultsController_Load_To_view_the_results_press_F1);
+                StatusBarViewModel.SetText(Resources.ShowResultsController_Load_To_view_the_results_press_F1);
             }
-            gi.SetGlobalText(Resources.ShowResultsController_Load_Global_Text_Sush);
+            StatusBarViewModel.SetGlobalText(Resources.ShowResultsController_Load_Global_Text_Sush);
         }
 
         /// <summary>
@@ -370,7 +370,7 @@ namespace TestingComponent.Controllers
             {
                 foreach (var question in ticket.QuestionsState)
                 {
-                    if (question.State.Has(QuestionStates.Failed))
+                    if (question.State.Has(QuestionStates.Mistaken))
                     {
                         theme.QuestionsToRetest.Add(question.ID);
                     }
@@ -431,8 +431,8 @@ namespace TestingComponent.Controllers
         /// </summary>
         public override void Unload()
         {
-            gi.SetText("");
-            gk.SetTestingModeText("");
+            StatusBarViewModel.SetText("");
+            HeaderController.SetTestingModeText("");
             base.Unload();
         }
 

@@ -7,7 +7,6 @@ using CustomWpfControls;
 using CustomWpfControls.Classes;
 using CommunicationsClasses.Others;
 using System.Windows.Input;
-using TestingComponent.Classes.TestingImpl;
 
 namespace TestingComponent.Controllers
 {
@@ -36,7 +35,7 @@ namespace TestingComponent.Controllers
             StartStopView.DataContext = this;
             IsPracticeAvailable = false;
             ShowBackButton = false;
-            MainWindow.AddControlToLeftPanel(View);
+            HeaderController.AddControlToLeftPanel(View);
             MenuCommand = new RelayCommand(RaiseMenuClicked);
         }
 
@@ -45,10 +44,10 @@ namespace TestingComponent.Controllers
 			bool finalResult = false;
 			// On the main window with no test loaded, practice is allowed; a loaded test below
 			// overrides this.
-			if (state.Controller == ControllerType.MainWindow && state.TestInformation == null) finalResult = true;
-			if (state.Controller == ControllerType.TrainingController) finalResult = true;
+			if (state.Controller == ControllerType.Local && state.TestInformation == null) finalResult = true;
+			if (state.Controller == ControllerType.Local) finalResult = true;
 
-			if (state.Controller == ControllerType.MainWindow && state.TestInformation != null)
+			if (state.Controller == ControllerType.Local && state.TestInformation != null)
 				finalResult = state.TestInformation.State.Has(TestStates.WarningPassed);
 			else if (state.TestInformation != null)
 			{
@@ -56,15 +55,15 @@ namespace TestingComponent.Controllers
 				// waiting for start or when its theme is training.
 				if (state.TestInformation.State.Has(TestStates.WarningPassed)) finalResult = true; // Разрешаем начинать с окончательного предупреждения
 				else if (state.TestInformation.State.Has(TestStates.Blocked)) finalResult = true; // Разрешаем начинать из заблокированного состояния - если наш, то будет проверка на IP-адрес
-				else if (state.TestInformation.State.Has(TestStates.IsEnded))
+				else if (state.TestInformation.State.Has(TestStates.Finished))
 				{
-					if (state.TestInformation.State.Has(TestStates.WaitingForTestStart) || state.TestInformation.Theme.IsTraining) finalResult = true;
+					if (state.TestInformation.State.Has(TestStates.WaitingForTicketStart) || state.TestInformation.Theme.IsTraining) finalResult = true;
 					else finalResult = false;
 				}
 			}
 
 			// This check runs last so a lost server link overrides every earlier permission.
-			if (state.NetworkStatus == null || !state.NetworkStatus.NetworkState.Has(NetworkTestStates.Success)) finalResult = false; // Запрещаем при отсутствии связи с сервером
+			if (state.NetworkStatus == null || !state.NetworkStatus.NetworkState.Has(NetworkTestStates.Connected)) finalResult = false; // Запрещаем при отсутствии связи с сервером
 
 			IsPracticeAvailable = finalResult;
 			// Menu visibility is reset together with availability on every test-state update.
@@ -89,19 +88,31 @@ namespace TestingComponent.Controllers
 			base.OnKeyPressed(e);
 		}
 
-        internal override void UpdateState(MainFormStates oldState, MainFormStates newState)
+        /// <summary>
+        /// The mediator passes the state being entered first and the state left second, so
+        /// oldState is the new screen and newState the one before it.
+        /// </summary>
+        internal override void SwitchControlersTo(MainFormStates oldState, MainFormStates newState)
         {
 			_oldState = oldState;
 			_state2 = newState;
 
-			// Back is offered only when leaving practice setup for anything other than the
+			// Back is offered when practice setup is entered from anything other than the
 			// synopsis.
 			ShowBackButton = oldState == MainFormStates.InitializingPractice && newState != MainFormStates.Synopsis;
 			if (newState == MainFormStates.FinishedForcibly || oldState == MainFormStates.FinishedForcibly || newState == MainFormStates.Synopsis) IsMenuVisible = false;
-			// Leaving the synopsis forces the menu back on even if the last test-state update had
-			// disabled practice.
+			// Entering the synopsis forces the menu on, so the student can leave it, even if the last
+			// test-state update had disabled practice.
 			if (oldState == MainFormStates.Synopsis) IsMenuVisible = IsPracticeAvailable = true;
 			if (oldState == MainFormStates.ThemeTrainingDetails) ShowBackButton = IsMenuVisible = true;
+        }
+
+        /// <summary>
+        /// Stays active when the work area changes: its view lives in the header, not in the work
+        /// grid, so it must keep getting the mediator's events.
+        /// </summary>
+        public override void Unload()
+        {
         }
 
         public ICommand MenuCommand { get; set; }

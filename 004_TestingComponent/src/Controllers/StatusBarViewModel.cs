@@ -46,15 +46,14 @@ namespace TestingComponent.Controllers
 			GlobalMessage = textToSet;
 		}
 
-        public String ContextMessage { get { return _contextMessage; } set { _contextMessage = value; RaisePropertyChanged(() => StatusMessage); } }
+        public String ContextMessage { get { return _contextMessage; } set { _contextMessage = value; RaisePropertyChanged(() => ContextMessage); } }
 
-		public String GlobalMessage { get { return _globalMessage; } set { _globalMessage = value; RaisePropertyChanged(() => StatusMessage); } }
+		public String GlobalMessage { get { return _globalMessage; } set { _globalMessage = value; RaisePropertyChanged(() => GlobalMessage); } }
 
-        public bool IsConnected { get { return _connected; } set { _connected = value; RaisePropertyChanged(() => StatusMessage); } }
+        public bool IsConnected { get { return _connected; } set { _connected = value; RaisePropertyChanged(() => IsConnected); } }
 
         /// <summary>
-        /// Rebuilt on every read; connection and message changes only trigger the refresh and do
-        /// not appear in the text.
+        /// Rebuilt on every read from the server address, the local addresses and the version.
         /// </summary>
         public String StatusMessage { get { return String.Format("Сервер: {0} Адрес: {1} Версия: {2}", Utils.GetServerIp(), CurrentIp, Utils.AppVersion); } }
 

@@ -287,11 +287,11 @@ namespace TestingComponent.Controllers
     {
       get
       {
-        if (IsChapterMode) return LessonTypes.Chapter;
-        if (IsTicketMode) return LessonTypes.Ticket;
+        if (IsChapterMode) return LessonTypes.ChapterTraining;
+        if (IsTicketMode) return LessonTypes.ThemeTicket;
         if (IsComplexTicketMode) return LessonTypes.ComplexTicket;
         // Zachet and complex test modes, and a state with no mode on, all map to Exam.
-        return LessonTypes.Exam;
+        return LessonTypes.Zachet;
       }
     }
     #endregion
@@ -409,7 +409,7 @@ namespace TestingComponent.Controllers
       var HomeExam = thems.FirstOrDefault(m => m.IsHomeExam);
       if (HomeExam != null) {
         HomeExam = clonTestingTypeComm(HomeExam);
-        HomeExam.LessonType = LessonTypes.Exam;
+        HomeExam.LessonType = LessonTypes.Zachet;
         CommunicationCtrl.StartTestPractice(HomeExam);
       }
     }
@@ -498,13 +498,13 @@ namespace TestingComponent.Controllers
             if (ticket != null)
             {
               int quCount = ticket.Item.Ticket.QuestionIds.Count;
-              ticket.Item.IsCorrect = ticketHist.QuestionsState.Count == quCount && ticketHist.QuestionsState.All(q => q.State == QuestionStates.Viewed);
+              ticket.Item.IsCorrect = ticketHist.QuestionsState.Count == quCount && ticketHist.QuestionsState.All(q => q.State == QuestionStates.Correct);
               // A ticket counts as wrong only if it failed and never reached the finished state.
               ticket.Item.IsWrong = ticketHist.State.HasFlag(TestStates.Failed) && (ticketHist.State & TestStates.Finished) == 0;
               // Progress is viewed questions times 100 divided by the ticket's question count,
               // using integer division: 7 of 20 viewed gives 35. A ticket with no questions throws
               // here and stops the whole update.
-              ticket.Item.Progress = ticketHist.QuestionsState.Count(q => q.State == QuestionStates.Viewed) * 100 / quCount;
+              ticket.Item.Progress = ticketHist.QuestionsState.Count(q => q.State == QuestionStates.Correct) * 100 / quCount;
             }
           }
         }

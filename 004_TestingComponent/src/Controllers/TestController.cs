@@ -288,13 +288,13 @@ namespace TestingComponent.Controllers
 
 			if (studentTestInformation.State.Has(TestStates.DownLoaded))
 			{
-				HeaderCtrl.SetHeader(String.Empty);
+				HeaderController.SetHeader(String.Empty);
 			}
 			else
 			{
-				HeaderCtrl.SetHeader(studentTestInformation.StudentTestId.Student.ToString());
+				HeaderController.SetHeader(studentTestInformation.StudentTestId.Student.ToString());
 			}
-			HeaderCtrl.ShowHideTime(true);
+			HeaderController.ShowHideTime(true);
 
 			// The header is refreshed after base.Load so that the hint text reflects the mode
 			// flags set above.
@@ -324,8 +324,8 @@ namespace TestingComponent.Controllers
 				TestApplication.SetFullscreenOnOff(false);
 			}
 			studentTestInformation = null;
-			HeaderCtrl.ShowHideTime(false);
-			HeaderCtrl.SetTestingModeText(String.Empty);
+			HeaderController.ShowHideTime(false);
+			HeaderController.SetTestingModeText(String.Empty);
 		}
 
 		private void Accept_Button_Click()
@@ -358,8 +358,8 @@ namespace TestingComponent.Controllers
 			{
 				// A failed or completed test, or a ticket with no current question, leaves the
 				// current view untouched.
-				if (newTestState.TestInformation.State.Has(TestStates.FailEndTest) ||
-					newTestState.TestInformation.State.Has(TestStates.TestingCompleted))
+				if (newTestState.TestInformation.State.Has(TestStates.Failed) ||
+					newTestState.TestInformation.State.Has(TestStates.Finished))
 					return;
 
 				if (newTestState.TestInformation.GetCurrentTicketState().CurrentQuestion == null)
@@ -458,11 +458,11 @@ namespace TestingComponent.Controllers
 
 			if (!state.Theme.IsTraining)
 			{
-				HeaderCtrl.SetTestingModeText(String.Format(GlobalSettings.LearningProgsData.TryFindChildByUid(studentTestInformation.Theme.id)["TestTickets"].Value("TicketText", false), state.Theme, state.GetCurrentTicketState().TicketNumber));
+				HeaderController.SetTestingModeText(String.Format(GlobalSettings.LearningProgsData.TryFindChildByUid(studentTestInformation.Theme.id)["TestTickets"].Value("TicketText", false), state.Theme, state.GetCurrentTicketState().TicketNumber));
 			}
 			else
 			{
-				HeaderCtrl.SetTestingModeText(GlobalSettings.GetThemeName(state.Theme, state, CommunicationCtrl));
+				HeaderController.SetTestingModeText(ThemeNameConverter.GetThemeName(state.Theme, state, CommunicationCtrl));
 			}
 
 			UpdateTestState(state);
@@ -482,16 +482,16 @@ namespace TestingComponent.Controllers
 			{
 				// Training counts up from the time already spent. A test counts down from the
 				// remaining time, e.g. a 1200 s limit with 300 s spent starts at 900 s.
-				HeaderCtrl.StartTimer(ticketState.SpentTime, true);
+				HeaderController.StartTimer(ticketState.SpentTime, true);
 			}
 			else
 			{
 				//если не обучение
-				HeaderCtrl.StartTimer(ticketState.DefaultTime - ticketState.SpentTime, false);
+				HeaderController.StartTimer(ticketState.DefaultTime - ticketState.SpentTime, false);
 				//если время вышло
 				if (ticketState.EndTime != DateTime.MinValue)
 				{
-					HeaderCtrl.StopTimer();
+					HeaderController.StopTimer();
 				}
 			}
 		}
@@ -542,13 +542,13 @@ namespace TestingComponent.Controllers
 						int cntAnsQ = 0;
 						index = 0;
 						// вообще должно быть достаточно
-						for (; index < state.AllQuestionsState.Count; index++)
+						for (; index < currentTicket.QuestionsState.Count; index++)
 						{
-							if (currentTicket.QuestionsState[index].State == QuestionStates.NotAnswered ||
+							if (currentTicket.QuestionsState[index].State == QuestionStates.UnAnswered ||
 								currentTicket.QuestionsState[index].State == QuestionStates.Current)
 							{
 								var cor = currentTicket.QuestionsState[index];
-								if (state.AllQuestionsState[cor.ID] == QuestionStates.IsGood || state.AllQuestionsState[cor.ID] == QuestionStates.NotAnswered)
+								if (state.AllQuestionsState[cor.ID] == QuestionStates.Correct || state.AllQuestionsState[cor.ID] == QuestionStates.UnAnswered)
 									cntAnsQ++;
 							}
 						}
@@ -620,7 +620,7 @@ namespace TestingComponent.Controllers
 				}
 				else
 				{
-					testingModeText += "Вопрос 1";
+					testingModeText += "Вопрос " + (Question.QuestionIndex + 1);
 				}
 			}
 			testingIsUrootText = String.Empty;
@@ -634,12 +634,11 @@ namespace TestingComponent.Controllers
 			{
 				testingIsUrootText += GetSeparator(testingIsUrootText) + "СТРАНИЦА 1.22 ~ Повторяй правила ПДД. Используй описания и рисунки, расположенные в конце билетов, чтобы запомнить математические задачи на движение.\n";
 			}
-			
-			testingIsUrootText += GetSeparator(testingIsUrootText) + "IsUrootT";
+
 			if (IsActive)
 			{
-				HintCtrl.SetText(testingModeText);
-				HintCtrl.SetGlobalText(testingIsUrootText);
+				StatusBarViewModel.SetText(testingModeText);
+				StatusBarViewModel.SetGlobalText(testingIsUrootText);
 			}
 		}
 
@@ -654,7 +653,7 @@ namespace TestingComponent.Controllers
 		{
 			// Only unanswered questions can be opened from the number buttons; for any other state
 			// the buttons are just re-rendered.
-			if (item.BaseObject.State == QuestionStates.NotAnswered)
+			if (item.BaseObject.State == QuestionStates.UnAnswered)
 				LoadQuestion(item.BaseObject.Index);
 			else
 				QuestionsState.UpdateState();

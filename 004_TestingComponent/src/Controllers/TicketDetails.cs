@@ -45,9 +45,7 @@ namespace TestingComponent.Controllers
             {
                 answeredQuestionsCount = value;
 
-                // Raises QuestionsCount as well, so bindings on the total also refresh when the
-                // answered count changes.
-                RaisePropertyChanged(() => this.QuestionsCount);
+                RaisePropertyChanged(() => this.AnsweredQuestionsCount);
                 RaisePropertyChanged(() => this.Persentage);
             }
         }

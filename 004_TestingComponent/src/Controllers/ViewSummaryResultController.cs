@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using CommunicationsClasses.Contracts;
+using CommunicationsClasses.Others;
 using System.Windows.Controls;
 using System.Windows.Input;
 using CustomWpfControls;
@@ -90,11 +93,12 @@ namespace TestingComponent.Controllers
             State=TestingResult.CreateModel(state);
             // Only the first ticket's spent time is shown; an empty TicketsState list throws here.
             ElapsedTime = state.TicketsState[0].SpentTime.ToString();
-            MistakenAnswerCount = 9;
+            MistakenAnswerCount = state.TicketsState.SelectMany(t => t.QuestionsState).Count(q => q.State.Has(QuestionStates.Mistaken));
+            CorrectAnswerCount = state.TicketsState.SelectMany(t => t.QuestionsState).Count(q => q.State.Has(QuestionStates.Correct));
             // DataContext is set after all properties are filled, so bindings read complete
             // values.
             View.DataContext = this;
-            InfoPanelCtrl.SetText(TextResource.ViewSummaryResultManual);
+            StatusBarViewModel.SetText(TextResource.ViewSummaryResultManual);
         }
 
         /// <summary>
@@ -102,7 +106,7 @@ namespace TestingComponent.Controllers
         /// </summary>
         public override void Unload()
         {
-            InfoPanelCtrl.SetText("");
+            StatusBarViewModel.SetText("");
             View.DataContext = null;
             GC.Collect();
             base.Unload();

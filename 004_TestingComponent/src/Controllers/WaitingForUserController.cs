@@ -13,20 +13,20 @@ namespace TestingComponent.Controllers
         public override void Load()
         {
             base.Load();
-            InfoPanelCtrl.SetText(TextResource.ProgramTitle);
+            StatusBarViewModel.SetText(TextResource.ProgramTitle);
             var data = Mediator.NewTestState;
             // Outside training, the header shows the student and the text shows theme and ticket
             // number; training shows only the theme name.
             if (!data.Theme.IsTraining)
             {
                 //пишем инфу на вью, параметры Жребий №, Фамилия студента
-                HeaderPanelCtrl.SetHeader(data.StudentTestId.Student.ToString());
+                HeaderController.SetHeader(data.StudentTestId.Student.ToString());
                 ((WaitingForUserView)View).SetText(String.Format(TextResource.ViewWaitingForUserTopicNameFormat,
                     data.Theme, data.GetCurrentTicketState().TicketNumber));
             }
             else
                 ((WaitingForUserView) View).SetText(
-                    ThemesModel.GetThemeName(data.Theme, data, CommunicationCtrl));
+                    Classes.ThemeNameConverter.GetThemeName(data.Theme, data, CommunicationCtrl));
             // Exam and thematic exam both get a warning, built from a shared prefix, a
             // type-specific middle and a shared manual text.
             var isExam = data.Theme.id == (int)TypeThemes.Exam || 

@@ -25,7 +25,7 @@ namespace TestingComponent.Models
             /// Options shown for this theme; IsMultiSelect decides whether more than one may be
             /// checked.
             /// </summary>
-            public List<CheckedItem> Items { get; set; }
+            public List<CheckItem> Items { get; set; }
             /// <summary>
             /// Может ли пользователь выбирать множество пунктов
             /// </summary>

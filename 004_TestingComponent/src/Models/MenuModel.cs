@@ -21,7 +21,7 @@ namespace TestingComponent.Models
 
         protected override void ProcessItemSelected(object selected)
         {
-            ThemeWithStatistic statItem = selected as ThemeWithStatistic;
+            ThemeWithStatistic statItem = (selected as CustomWpfControls.Classes.SelectableItem<ThemeWithStatistic>)?.Item;
             if (this.Children == null)
             {
                 if (statItem != null)

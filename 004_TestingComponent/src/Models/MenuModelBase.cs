@@ -44,7 +44,7 @@ namespace TestingComponent.Models
         /// <summary>
         /// Удаление обработчиков и ресурсов
         /// </summary>
-        protected void PerformDestuct()
+        protected void RemoveChildren()
         {
             // With no child menu open there is nothing to tear down, and selectedValue is kept.
             if (Children == null)

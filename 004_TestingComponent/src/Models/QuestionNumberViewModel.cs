@@ -22,21 +22,21 @@ namespace TestingComponent.Models
             QuestionButtonState buttonState = null;
             // Creates one button per question, numbered from 1; the ticket state is fetched again
             // on each pass.
-            for (int i = 0; i < testInfo.GetCurrentTicketState().Count; i++)
+            for (int i = 0; i < testInfo.GetCurrentTicketState().QuestionsState.Count; i++)
             {
-                QuestionStateComm state = (QuestionStateComm)testInfo.GetCurrentTicketState()[i];
+                QuestionStateComm state = (QuestionStateComm)testInfo.GetCurrentTicketState().QuestionsState[i];
                 buttonState = new QuestionButtonState();
                 buttonState.IsCorrect = state.State == QuestionStates.Correct;
-                buttonState.IsWrong = state.State == QuestionStates.Wrong;
+                buttonState.IsWrong = state.State == QuestionStates.Mistaken;
                 // In an exam, a correct or wrong question is marked answered; in practice, wrong
                 // and Compliance questions are marked current.
                 if (testInfo.Theme.isExam)
                 {
-                    buttonState.IsAnswered = (state.State == QuestionStates.Correct || state.State == QuestionStates.Wrong);
+                    buttonState.IsAnswered = (state.State == QuestionStates.Correct || state.State == QuestionStates.Mistaken);
                 }
                 else
                 {
-                    buttonState.IsCurrent = ((state.State == QuestionStates.Wrong) || (state.State == QuestionStates.Compliance));
+                    buttonState.IsCurrent = ((state.State == QuestionStates.Mistaken) || (state.State == QuestionStates.Current));
                 }
 
                 buttonState.Text = (i + 1).ToString();
@@ -49,10 +49,10 @@ namespace TestingComponent.Models
         {
             // Clicking a question already marked correct or wrong does not select it; the buttons
             // are rebuilt from the ticket state instead.
-            if (Extensions.Has(((QuestionStateComm) (this.SelectedItem.Item.BaseObject)).State,
+            if (Extensions.Has(((QuestionStateComm) (((SelectableItem<QuestionButtonState>)selected).Item.BaseObject)).State,
                 QuestionStates.Correct)
-                || Extensions.Has(((QuestionStateComm) (this.SelectedItem.Item.BaseObject)).State,
-                QuestionStates.Wrong))
+                || Extensions.Has(((QuestionStateComm) (((SelectableItem<QuestionButtonState>)selected).Item.BaseObject)).State,
+                QuestionStates.Mistaken))
             {
                 this.UpdateState();
             }

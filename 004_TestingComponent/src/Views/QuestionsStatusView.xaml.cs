@@ -6,6 +6,8 @@ namespace TestingComponent.Views
 {
     public partial class QuestionsStatusView : UserControl
     {
+        public const string ButtonsUpdateTag = "QuestionsStatusButtonsUpdate";
+
         public QuestionsStatusView()
         {
             InitializeComponent();
