@@ -200,8 +200,8 @@ namespace TicketSessions
         public bool IsDone => AllAnswered || (IsFailed && !_continueOnError);
 
         /// <summary>
-        /// Stops the clock. An answered ticket is Finished and Passed or Failed; one cut short
-        /// (errors, time, stop) is Failed.
+        /// Stops the clock and clears the current mark. An answered ticket is Finished and Passed or
+        /// Failed; one cut short (errors, time, stop) is Failed.
         /// </summary>
         public void End()
         {
@@ -213,6 +213,7 @@ namespace TicketSessions
             UpdateSpentTime();
             _endTime = DateTime.Now;
             _ticketState.EndTime = _endTime;
+            CurrentQuestion.QuestionState.State &= ~QuestionStates.Current;
             _ticketState.State = AllAnswered ? TestStates.Finished | (IsFailed ? TestStates.Failed : TestStates.Passed) : TestStates.Failed;
         }
 
