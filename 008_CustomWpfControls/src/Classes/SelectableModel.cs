@@ -55,7 +55,7 @@ namespace CustomWpfControls.Classes
     /// </summary>
     public class SelectableModel<T> : ObservableCollection<SelectableItem<T>>
     {
-        private SelectableItem<T> _selectedItem;
+        protected SelectableItem<T> selectedItem;
 
         public GenericDelegate<T> UserSelectedItem;
 
@@ -80,10 +80,10 @@ namespace CustomWpfControls.Classes
 
         public SelectableItem<T> SelectedItem
         {
-            get { return _selectedItem; }
+            get { return selectedItem; }
             set
             {
-                _selectedItem = value;
+                selectedItem = value;
                 RaisePropertyChanged("SelectedItem");
             }
         }
