@@ -10,7 +10,7 @@ namespace Protection
     /// </summary>
     public class ActivationForm : Form
     {
-        readonly TextBox _code = new TextBox { Dock = DockStyle.Top, Multiline = true, Height = 48, CharacterCasing = CharacterCasing.Upper };
+        readonly TextBox _code = new TextBox { Dock = DockStyle.Top, Multiline = true, Height = 48 };
         readonly Label _status = new Label { Dock = DockStyle.Top, Height = 24 };
 
         public event EventHandler<AcceptCodeEventArgs> Accept;
@@ -34,7 +34,7 @@ namespace Protection
 
         void OnAccept()
         {
-            AcceptCodeEventArgs e = new AcceptCodeEventArgs(_code.Text.Trim());
+            AcceptCodeEventArgs e = new AcceptCodeEventArgs(_code.Text.Trim().ToUpper());
             if (Accept != null) Accept(this, e);
             if (!e.Valid)
             {

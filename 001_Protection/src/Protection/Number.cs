@@ -71,7 +71,7 @@ namespace Protection
             get
             {
                 // Group 2: GroupCount groups of DigitCount characters joined by the separator.
-                return string.Format(@"(^|\W)(\w{{{0}}}(?:{1}\w{{{0}}}){{{2}}})(?!\w)", DigitCount, SEPARATOR, GroupCount - 1);
+                return string.Format(@"(^|[^\w{1}])(\w{{{0}}}(?:{1}\w{{{0}}}){{{2}}})(?![\w{1}])", DigitCount, SEPARATOR, GroupCount - 1);
             }
         }
 

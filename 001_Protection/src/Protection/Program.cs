@@ -48,7 +48,8 @@ namespace Protection
             }
 
             Thread thread = Thread.CurrentThread;
-            thread.SetApartmentState(ApartmentState.STA);
+            // Mono refuses this on a started thread even when it is already STA; .NET does nothing then.
+            if (thread.GetApartmentState() != ApartmentState.STA) thread.SetApartmentState(ApartmentState.STA);
 
             // With no arguments the command is 0.
             int iCommand = (args.Length > 0) ? (int)Type.GetType("f.GuardSample").GetMethod("GetCommandByArg",
