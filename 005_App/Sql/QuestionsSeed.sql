@@ -1,6 +1,6 @@
 -- A small seed: category 1 with one subject, theme 'Road signs' (underlying theme 100) of chapters 101 and 102,
--- 24 questions in 12 groups (two per group), 3 answers each with one right; testing types 1 (theme), 11 and 12
--- (chapters), 134 (chapter training), 135 (ticket base), 200 (complex test); two tickets of theme 100.
+-- 24 questions in 12 groups (two per group), 3 answers each with one right, testing types 1 (theme), 11 and 12
+-- (chapters), 134 (chapter training), 135 (ticket base), 200 (complex test), two tickets of theme 100.
 INSERT INTO Category (id, Name, Description, ConspectPath, PddPath) VALUES (1, 'B', 'Cars', '', '');
 INSERT INTO Subject (id, Name, Tag, SortOrder) VALUES (1, 'Rules', 'rules', 1);
 INSERT INTO SubjectTheme (SubjectId, ThemeId, SortOrder) VALUES (1, 1, 1);

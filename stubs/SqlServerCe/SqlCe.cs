@@ -51,11 +51,6 @@ namespace System.Data.SqlServerCe
             return inner.ExecuteReader();
         }
 
-        public int ExecuteNonQuery()
-        {
-            return inner.ExecuteNonQuery();
-        }
-
         public void Dispose()
         {
             inner.Dispose();
