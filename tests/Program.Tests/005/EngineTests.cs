@@ -78,6 +78,7 @@ namespace Program.Tests.Engine
             Assert.True(state.HasFlag(TestStates.Finished | TestStates.LookingThroughResults | TestStates.Passed));
             Assert.True(ticket.State.HasFlag(TestStates.Finished | TestStates.Passed));
             Assert.Equal(7.5m, ticket.Score);
+            Assert.Equal(ticket.Score, session.TestInformation.Clone().GetCurrentTicketState().Score);
         }
 
         [Theory]
