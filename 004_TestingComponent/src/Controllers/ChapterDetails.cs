@@ -52,6 +52,17 @@ namespace TestingComponent.Controllers
             // Recounted on every read; Attempts must not be null, or this throws.
             get { return Attempts.Count(a => a.IsPassed); }
         }
+
+        /// <summary>The passed share of the attempted questions, in whole percent.</summary>
+        public int Percentage
+        {
+            get { return Attempts.Count == 0 ? 0 : PassedCount * 100 / Attempts.Count; }
+        }
+
+        public string PersentageString
+        {
+            get { return Percentage + "%"; }
+        }
         #endregion Public Properties
     }
 }

@@ -386,6 +386,8 @@ namespace TestingComponent.Controllers
       if (!IsZachets) return;
       getThemes();
       IsZachetMode = TicketCountVisible = true;
+      // The zachet themes are offered as chapters; picking one starts it (ChapterChanged).
+      foreach (var theme in zach) Chapters.Add(theme);
     }
     private void getThemes() {
       Themes.Clear();
@@ -400,8 +402,14 @@ namespace TestingComponent.Controllers
       {
         getThemes();
         IsComplexTestMode = TicketCountVisible = true;
+        // The complex tests are offered as chapters; picking one starts it (ChapterChanged).
+        foreach (var theme in spec) Chapters.Add(theme);
         return;
       }
+      if (Equals(state, strings.ВнутреннийЭкзамен))
+        CommunicationCtrl.StartTestPractice(clonTestingTypeComm(internalExam));
+      if (Equals(state, strings.ПовторныйЭкзамен))
+        CommunicationCtrl.StartTestPractice(clonTestingTypeComm(pererostka));
     }
     /// <summary>Метод для запуска тестирования по внутренним экзаменам</summary>
     private void ExamMode()
