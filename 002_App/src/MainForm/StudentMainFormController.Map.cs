@@ -30,7 +30,7 @@ namespace MainForm
                 {MainFormStates.StartNewTicket, new Tuple<BaseController, Control>(new WaitingForUserController(), new WaitingForUserView())},
                 {MainFormStates.Testing, new Tuple<BaseController, Control>(new TestController(), new ChildrenTestView())},
                 {MainFormStates.StartStopPractice, new Tuple<BaseController, Control>(new StartStopPracticeController(), new StartStopPracticeView())},
-                {MainFormStates.ThemeTrainingDetails, new Tuple<BaseController, Control>(new ThemeTrainingDetailsController(), new ThemeTrainingDetailsView())},
+                {MainFormStates.ThemeTrainingDetails, new Tuple<BaseController, Control>(new PracticeViewModel(), new ThemeTrainingDetailsView())},
             };
         }
     }
