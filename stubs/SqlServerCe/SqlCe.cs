@@ -1,7 +1,7 @@
 // Stand-in for Microsoft SQL Server Compact (System.Data.SqlServerCe): SqlCeConnection, SqlCeCommand and
 // SqlCeParameter with the members 005_App calls, handing on to SQLite through Mono.Data.Sqlite.
 // It accepts Windows paths, creates the database file and its folder when missing, and ignores a
-// Password it cannot apply. ExecuteReader returns SQLite's reader as a DbDataReader.
+// Password it cannot apply. It takes part in no ambient transaction. ExecuteReader returns SQLite's reader as a DbDataReader.
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
@@ -25,7 +25,9 @@ namespace System.Data.SqlServerCe
         {
             string folder = Path.GetDirectoryName(Path.GetFullPath(path));
             Directory.CreateDirectory(folder);
-            Inner.Open();
+            // No ambient transaction: Mono's WCF leaves completed scopes on the threads it used.
+            using (new Transactions.TransactionScope(Transactions.TransactionScopeOption.Suppress))
+                Inner.Open();
         }
 
         public void Dispose()

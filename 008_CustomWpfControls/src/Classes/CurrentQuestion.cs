@@ -17,7 +17,7 @@ namespace CustomWpfControls.Classes
         private int _id;
         private int _questionIndex;
         private string _questionText;
-        private BitmapImage _questionImage;
+        private object _questionImage; // object: the class then loads without PresentationCore (Mono)
         private List<PddItem> _pddItems;
         private AnswerComm _selectedItem;
         private int _selectedIndex;
@@ -70,7 +70,7 @@ namespace CustomWpfControls.Classes
 
         public BitmapImage QuestionImage
         {
-            get { return _questionImage; }
+            get { return (BitmapImage)_questionImage; }
             set
             {
                 _questionImage = value;

@@ -78,7 +78,7 @@ namespace Program.Tests
                 Thread t = new Thread(nsProtection.Protection.WorkMethod);
                 t.SetApartmentState(ApartmentState.STA);
                 t.Start();
-                Form form = WaitForForm<MainForm>();
+                Form form = WaitForForm<Protection.MainForm>();
                 TextBox code = (TextBox)form.Invoke((Func<TextBox>)(() => form.Controls.OfType<TextBox>().Single(x => !x.ReadOnly)));
 
                 // The code from 34.sdn was imported into the user's file and is shown.
@@ -131,11 +131,22 @@ namespace Program.Tests
         [Fact]
         public void UpdateCheck_ReportsUnreachableServiceThroughError()
         {
-            Exception error = null;
+            // Mono's web-service client swaps the configuration system of its domain for a web one,
+            // so the check runs in a domain of its own.
+            AppDomain domain = AppDomain.CreateDomain("update check", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(RunUpdateCheck);
+                Assert.NotNull(domain.GetData("error"));
+            }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        static void RunUpdateCheck()
+        {
             ManualResetEvent done = new ManualResetEvent(false);
-            nsProtection.Protection.CheckForUpdateAsync((s, e) => { error = e.Error; done.Set(); });
-            Assert.True(done.WaitOne(60000));
-            Assert.NotNull(error);
+            nsProtection.Protection.CheckForUpdateAsync((s, e) => { AppDomain.CurrentDomain.SetData("error", e.Error?.Message); done.Set(); });
+            done.WaitOne(60000);
         }
 
         static void Submit(Form form, TextBox code, string text)
@@ -147,7 +158,7 @@ namespace Program.Tests
         {
             for (int i = 0; i < 300; i++)
             {
-                Form f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.IsHandleCreated && x.Visible);
+                Form f = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.IsHandleCreated && x.Visible && x.Controls.Cast<Control>().All(c => c.IsHandleCreated));
                 if (f != null) return f;
                 Thread.Sleep(100);
             }

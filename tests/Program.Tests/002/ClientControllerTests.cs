@@ -34,8 +34,8 @@ namespace Program.Tests.App
         [Fact]
         public void PollReachesScreensTaggedNetwork()
         {
-            bool changed = false;
-            client.NetworkConnectionChanged += (s, e) => changed = true;
+            var changed = new System.Threading.ManualResetEventSlim();
+            client.NetworkConnectionChanged += (s, e) => changed.Set();
             client.InitStateUpdater(screens);
 
             var polled = screens.WaitFor(s => true);
@@ -44,8 +44,8 @@ namespace Program.Tests.App
             Assert.Equal(ControllerType.Network, polled.Value);
             Assert.Equal(NetworkTestStates.Connected, state.NetworkStatus.NetworkState);
             Assert.Null(state.TestInformation); // the computer is free
+            Assert.True(changed.Wait(5000)); // raised after the poll's state went out
             Assert.True(client.Connected);
-            Assert.True(changed);
             client.Unload();
         }
 
@@ -85,7 +85,7 @@ namespace Program.Tests.App
 
             Assert.NotNull(polled.Key);
             Assert.Equal(ControllerType.Network, polled.Value);
-            Assert.False(client.Connected);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => !client.Connected, 5000));
         }
     }
 }
