@@ -10,17 +10,17 @@ namespace MainForm
     internal partial class StudentMainFormController
     {
         /// <summary>
-        /// The children's screens for testing and results; every other state the form switches to
-        /// keeps the screen the main form uses.
+        /// The children's screens: their menu (which also leads to the synopsis), testing and results,
+        /// and every other state the form switches to.
         /// </summary>
         void InitDependenceStateToControlerAndView()
         {
-            var subjectMenuState = new Tuple<BaseController, Control>(new SubjectMenuViewModel(), new SubjectMenuView());
+            var menuState = new Tuple<BaseController, Control>(new MenuController(), new MenuView());
             var showResultsState = new Tuple<BaseController, Control>(new ShowResultsController(), new ChildrenShowResultsView());
             DependenceStateToControlerAndView = new Dictionary<MainFormStates, Tuple<BaseController, Control>>()
             {
-                {MainFormStates.InitializingPractice, subjectMenuState},
-                {MainFormStates.FinishedForcibly, subjectMenuState},
+                {MainFormStates.InitializingPractice, menuState},
+                {MainFormStates.FinishedForcibly, menuState},
                 {MainFormStates.ServerIsUnavailable, new Tuple<BaseController, Control>(new DummyController(), new ServerUnavailableView())},
                 {MainFormStates.Synopsis, new Tuple<BaseController, Control>(new SynopsisController(), new SynopsisView())},
                 {MainFormStates.LookingThroughResults, new Tuple<BaseController, Control>(new ViewSummaryResultController(), new ChildrenViewSummaryResultView())},

@@ -59,6 +59,16 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void LearningProgsGiveTheTicketHeaderOfATest()
+        {
+            var test = GlobalSettings.LearningProgsData.TryFindChildByUid(135);
+            Assert.Equal("Ticket. Билет 2", string.Format(test["TestTickets"].Value("TicketText", false), "Ticket", 2));
+            Assert.Null(test["TestTickets"].Value("uid", false));
+            Assert.Equal("135", test["TestTickets"].Value("uid", true));
+            Assert.Null(GlobalSettings.LearningProgsData.TryFindChildByUid(-1));
+        }
+
+        [Fact]
         public void PcNameCarriesTheMachinesMacAndIsCached()
         {
             var pc = PCDescriptionHelper.GetPcName();
