@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Windows.Forms;
 
 namespace Protection
@@ -42,7 +41,6 @@ namespace Protection
                 return;
             }
             // The stored code is checked when the program starts again.
-            if (!string.IsNullOrEmpty(RunProgram)) Process.Start(RunProgram);
             DialogResult = DialogResult.OK;
             Close();
         }

@@ -50,9 +50,6 @@ namespace Protection
         }
 
         /// <summary>
-        /// A missing or unreadable file gives an empty NumberDec rather than an exception.
-        /// </summary>
-        /// <summary>
         /// FromFile finds this by reflection on each type.
         /// </summary>
         public static NumberDec FromString(string aStr, int aGroupCount, int aDigitCount)
@@ -60,6 +57,9 @@ namespace Protection
             return GetNumber(aStr, aGroupCount, aDigitCount);
         }
 
+        /// <summary>
+        /// A missing or unreadable file gives an empty NumberDec rather than an exception.
+        /// </summary>
         public static NumberDec FromFile(string aFilePath, int aGroupCount, int aDigitCount)
         {
             return (NumberDec)FromFile<NumberDec>(aFilePath, aGroupCount, aDigitCount); 

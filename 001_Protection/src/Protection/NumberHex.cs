@@ -49,9 +49,6 @@ namespace Protection
         }
 
         /// <summary>
-        /// A missing or unreadable file gives an empty NumberHex rather than an exception.
-        /// </summary>
-        /// <summary>
         /// FromFile finds this by reflection on each type.
         /// </summary>
         public static NumberHex FromString(string aStr, int aGroupCount, int aDigitCount)
@@ -59,6 +56,9 @@ namespace Protection
             return GetNumber(aStr, aGroupCount, aDigitCount);
         }
 
+        /// <summary>
+        /// A missing or unreadable file gives an empty NumberHex rather than an exception.
+        /// </summary>
         public static NumberHex FromFile(string aFilePath, int aGroupCount, int aDigitCount)
         {
             return (NumberHex)FromFile<NumberHex>(aFilePath, aGroupCount, aDigitCount);

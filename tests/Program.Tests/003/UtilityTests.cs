@@ -69,6 +69,13 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void ServerIpIsTheHostOfTheClientEndpoint()
+        {
+            // tests/Program.Tests/App.config: net.tcp://127.0.0.1:18731/StudentHost
+            Assert.Equal("127.0.0.1", Utils.GetServerIp());
+        }
+
+        [Fact]
         public void PcNameCarriesTheMachinesMacAndIsCached()
         {
             var pc = PCDescriptionHelper.GetPcName();
