@@ -144,9 +144,9 @@ namespace TestingComponent
             UpdateAvailable = true;
           }
           UpdateAttempts++;
-          isUpdateChecking = false;
         })
         );
+      isUpdateChecking = false;
 
       // Returns whatever the flag holds at this moment.
       return UpdateAvailable;

@@ -32,11 +32,11 @@ namespace TestingComponent.Controllers
 
         protected override void OnInitController(BaseController source)
         {
+            MenuCommand = new RelayCommand(RaiseMenuClicked);
             StartStopView.DataContext = this;
             IsPracticeAvailable = false;
             ShowBackButton = false;
             HeaderController.AddControlToLeftPanel(View);
-            MenuCommand = new RelayCommand(RaiseMenuClicked);
         }
 
         public override void OnUpdateTestState(StudentTestState state)

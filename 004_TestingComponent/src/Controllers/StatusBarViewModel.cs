@@ -46,14 +46,15 @@ namespace TestingComponent.Controllers
 			GlobalMessage = textToSet;
 		}
 
-        public String ContextMessage { get { return _contextMessage; } set { _contextMessage = value; RaisePropertyChanged(() => ContextMessage); } }
+        public String ContextMessage { get { return _contextMessage; } set { _contextMessage = value; RaisePropertyChanged(() => ContextMessage); RaisePropertyChanged(() => StatusMessage); } }
 
-		public String GlobalMessage { get { return _globalMessage; } set { _globalMessage = value; RaisePropertyChanged(() => GlobalMessage); } }
+		public String GlobalMessage { get { return _globalMessage; } set { _globalMessage = value; RaisePropertyChanged(() => GlobalMessage); RaisePropertyChanged(() => StatusMessage); } }
 
-        public bool IsConnected { get { return _connected; } set { _connected = value; RaisePropertyChanged(() => IsConnected); } }
+        public bool IsConnected { get { return _connected; } set { _connected = value; RaisePropertyChanged(() => IsConnected); RaisePropertyChanged(() => StatusMessage); } }
 
         /// <summary>
-        /// Rebuilt on every read from the server address, the local addresses and the version.
+        /// Rebuilt on every read from the server address, the local addresses and the version;
+        /// connection and message changes refresh it.
         /// </summary>
         public String StatusMessage { get { return String.Format("Сервер: {0} Адрес: {1} Версия: {2}", Utils.GetServerIp(), CurrentIp, Utils.AppVersion); } }
 

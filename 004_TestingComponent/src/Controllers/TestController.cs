@@ -620,7 +620,7 @@ namespace TestingComponent.Controllers
 				}
 				else
 				{
-					testingModeText += "Вопрос " + (Question.QuestionIndex + 1);
+					testingModeText += "Вопрос 1";
 				}
 			}
 			testingIsUrootText = String.Empty;
@@ -634,7 +634,8 @@ namespace TestingComponent.Controllers
 			{
 				testingIsUrootText += GetSeparator(testingIsUrootText) + "СТРАНИЦА 1.22 ~ Повторяй правила ПДД. Используй описания и рисунки, расположенные в конце билетов, чтобы запомнить математические задачи на движение.\n";
 			}
-
+			
+			testingIsUrootText += GetSeparator(testingIsUrootText) + "IsUrootT";
 			if (IsActive)
 			{
 				StatusBarViewModel.SetText(testingModeText);
