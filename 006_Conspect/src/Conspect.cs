@@ -176,11 +176,6 @@ namespace Conspect
         }
 
         /// <summary>
-        /// The page last composed by LoadChapterHtml (the text given to the browser).
-        /// </summary>
-        public string PageHtml { get; private set; }
-
-        /// <summary>
         /// Builds the page from the Conspect template: the contents (ThemesXSLT over themes.xml) and the
         /// chapter's body, with the page script injected; shows it and raises UrlNavigated.
         /// </summary>
@@ -199,8 +194,7 @@ namespace Conspect
             HtmlNode body = chapterDoc.DocumentNode.SelectSingleNode("//body") ?? chapterDoc.DocumentNode;
             doc.DocumentNode.SelectSingleNode("//div[@id='chapter']").InnerHtml = body.InnerHtml;
             InjectHtmlBlock(ref doc, Resource.ConspJS);
-            PageHtml = doc.DocumentNode.OuterHtml;
-            webBrowser.DocumentText = PageHtml;
+            webBrowser.DocumentText = doc.DocumentNode.OuterHtml;
             if (UrlNavigated != null) UrlNavigated(this, new ConspUrlEventArgs(chapter));
         }
 

@@ -40,11 +40,6 @@ namespace CustomWpfControls.Classes
                 RaisePropertyChanged("IsFocused");
             }
         }
-
-        public override string ToString()
-        {
-            return Item == null ? string.Empty : Item.ToString();
-        }
     }
 
     /// <summary>
@@ -67,11 +62,6 @@ namespace CustomWpfControls.Classes
         }
 
         public ICommand SelectCommand { get; private set; }
-
-        /// <summary>
-        /// Tag given with the last RaiseItemSelected.
-        /// </summary>
-        public object Tag { get; private set; }
 
         public new List<T> Items
         {
@@ -124,7 +114,6 @@ namespace CustomWpfControls.Classes
 
         public void RaiseItemSelected(T item, object tag = null)
         {
-            Tag = tag;
             if (UserSelectedItem != null)
                 UserSelectedItem(item);
             if (ItemSelected != null)

@@ -35,9 +35,9 @@ namespace Program.Tests
             {
                 Exception e = Show(control);
                 Assert.Equal("start.htm", control.StartUrl);
-                // InjectHtmlBlock selects its target with a hidden XPath, blank here: the page is never composed.
+                // The chapter, template and contents are read; InjectHtmlBlock then selects its target
+                // with a hidden XPath, blank here: the page is never shown.
                 Assert.IsAssignableFrom<XPathException>(e);
-                Assert.Null(control.PageHtml);
             }
         }
 
