@@ -73,18 +73,27 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void DirectoriesRoundTripThroughBothSerializers()
+        public void DirectoriesAndThemeMapsRoundTripThroughBothSerializers()
         {
             var dirs = new Directories();
             dirs.InitDirectory(new List<Category> { new Category { id = 2, Name = "B" } });
-            foreach (XmlObjectSerializer serializer in new XmlObjectSerializer[] { new DataContractSerializer(typeof(Directories)), new NetDataContractSerializer() })
+            var parent = new TestingTypeComm { id = 3, themeName = "P" };
+            var all = new AllThemesAndQuestions();
+            all.ParentChildThemes[parent] = new List<TestingTypeComm> { parent, new TestingTypeComm { id = 4 } };
+            foreach (bool net in new[] { false, true })
             {
-                var stream = new MemoryStream();
-                serializer.WriteObject(stream, dirs);
-                stream.Position = 0;
-                var back = (Directories)serializer.ReadObject(stream);
-                Assert.Equal("B", back.Get<Category>().Single().Name);
+                Assert.Equal("B", RoundTrip(dirs, net).Get<Category>().Single().Name);
+                Assert.Equal(new[] { 3, 4 }, RoundTrip(all, net).ParentChildThemes[parent].Select(t => t.id));
             }
+        }
+
+        static T RoundTrip<T>(T value, bool net)
+        {
+            XmlObjectSerializer serializer = net ? new NetDataContractSerializer() : (XmlObjectSerializer)new DataContractSerializer(typeof(T));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, value);
+            stream.Position = 0;
+            return (T)serializer.ReadObject(stream);
         }
 
         [Fact]
