@@ -41,6 +41,10 @@ namespace Requests
         public void Initialize()
         {
             var type = session.Theme;
+            if (type.StartFromTicket == CommunicationsClasses.Others.GlobalSettings.RandomTicket)
+            {
+                type.StartFromTicket = CommunicationsClasses.Others.Randomize.Next(type.GetMaxTicketNumber(type.Category.Single())) + 1;
+            }
             var picker = type.LessonType == LessonTypes.SmartTicket || type.LessonType == LessonTypes.DifficultTicket
                 ? new ResultsByGroup(Mapper.GetStudentProgress(session.StudentTestId.Student.id, type.Category.FirstOrDefault()), type.ExternalThemes)
                 : (IIndexSearch)new RandomPicker();
@@ -69,7 +73,7 @@ namespace Requests
         /// </summary>
         private static List<int> GetQuestionIds(TestingTypeComm type, IIndexSearch picker)
         {
-            int size = Math.Max(type.questionsPerTicketCount, 0) * Math.Max(type.ticketsCount, 1);
+            int size = Math.Max(type.questionsPerTicketCount, 0) * (Math.Max(type.ticketsCount, 1) + Math.Max(type.StartFromTicket - 1, 0));
             if (type.Ticket != null)
             {
                 return type.Ticket.QuestionIds;
@@ -95,8 +99,8 @@ namespace Requests
 
         /// <summary>
         /// Splits the questions into tickets of questionsPerTicketCount groups, one question per
-        /// group (each question its own group with IgnoreQuestionGroups), starting at
-        /// StartFromTicket. A fixed ticket or asOneTicket gives one ticket of all questions.
+        /// group (each question its own group with IgnoreQuestionGroups), starting at ticket number
+        /// StartFromTicket (0: the first). A fixed ticket or asOneTicket gives one ticket of all questions.
         /// </summary>
         internal static List<TicketSession> CreateTickets(TestingTypeComm type, List<int> ids, QuestionCache cache, IIndexSearch picker)
         {
@@ -106,14 +110,15 @@ namespace Requests
                 : ids.GroupBy(id => cache.GetQuestion(id).groupId).Select(g => g.ToList()).ToList();
             int perTicket = single || type.questionsPerTicketCount <= 0 ? groups.Count : type.questionsPerTicketCount;
             int count = single ? 1 : type.ticketsCount > 0 ? type.ticketsCount : (groups.Count + perTicket - 1) / perTicket;
+            int first = Math.Max(type.StartFromTicket - 1, 0);
             var tickets = new List<TicketSession>();
             for (int t = 0; t < count && groups.Count > 0; t++)
             {
-                var questions = Enumerable.Range((type.StartFromTicket + t) * perTicket, Math.Min(perTicket, groups.Count))
+                var questions = Enumerable.Range((first + t) * perTicket, Math.Min(perTicket, groups.Count))
                     .Select(i => groups[i % groups.Count])
                     .Select(group => new QuestionItem(cache.GetQuestion(group[picker.FindIndex(t, group)]), true))
                     .ToList();
-                string number = type.Ticket != null ? type.Ticket.Number.ToString() : (type.StartFromTicket + t + 1).ToString();
+                string number = type.Ticket != null ? type.Ticket.Number.ToString() : (first + t + 1).ToString();
                 tickets.Add(new TicketSession(number, questions, TimeSpan.FromMinutes(type.testDuration), type.maxErrorPerTicketCount) { ContinueOnError = type.continueOnError });
             }
             return tickets;

@@ -53,13 +53,14 @@ namespace Sessions
         }
 
         /// <summary>
-        /// Records the batch that just ended and builds the next one while questions remain.
+        /// Records the batch that just ended and, unless the training was stopped, builds the next one
+        /// while questions remain.
         /// </summary>
         public void Complete()
         {
             new TestEngine.StateMapping.TicketStateMapper(questionCache).SaveLesson(session.StudentTestId.Student.id, session.Theme,
                 new List<TicketState> { session.CurrentTicket.TicketState });
-            if (HasPendingWork())
+            if (HasPendingWork() && session.TestInformation.State.HasFlag(TestStates.Started))
             {
                 AddNextTicket();
             }
@@ -77,7 +78,7 @@ namespace Sessions
             processedCount += batch.Count;
             processedIds.UnionWith(batch);
             type.asOneTicket = true;
-            type.StartFromTicket = session.Tickets.Count;
+            type.StartFromTicket = session.Tickets.Count + 1;
             ticketSession = Requests.RequestHandler.CreateTickets(type, batch, questionCache.QuestionsCache, new RandomPicks.RandomPicker()).Single();
             session.AddTicket(ticketSession);
         }

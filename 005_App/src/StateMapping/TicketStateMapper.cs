@@ -45,7 +45,7 @@ namespace TestEngine.StateMapping
 
         /// <summary>
         /// Stores one lesson with its finished tickets, their question states and one attempt per
-        /// answered question.
+        /// answered question. A fixed ticket's lesson belongs to the ticket's theme.
         /// </summary>
         public void SaveLesson(int studentId, TestingTypeComm theme, List<TicketState> tickets)
         {
@@ -53,7 +53,7 @@ namespace TestEngine.StateMapping
             bool passed = tickets.All(t => t.State.HasFlag(TestStates.Passed));
             Write("INSERT INTO Lesson (StudentId, LessonType, Name, Date, ThemeId, Mark, IsPass) VALUES (@s, @type, @name, @date, @theme, @mark, @pass)",
                 new Dictionary<string, object> { { "@s", studentId }, { "@type", (int)theme.LessonType }, { "@name", theme.themeName }, { "@date", now },
-                    { "@theme", theme.id }, { "@mark", (int)Math.Round(tickets.Average(t => t.Score)) }, { "@pass", passed ? 1 : 0 } });
+                    { "@theme", theme.Ticket != null && theme.ExternalThemes?.Count > 0 ? theme.ExternalThemes[0].id : theme.id }, { "@mark", (int)Math.Round(tickets.Average(t => t.Score)) }, { "@pass", passed ? 1 : 0 } });
             int lessonId = LastId("Lesson");
             foreach (var ticket in tickets)
             {

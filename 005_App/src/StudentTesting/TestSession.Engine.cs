@@ -200,6 +200,7 @@ namespace StudentTesting
                 if (running != null)
                 {
                     running.End();
+                    State &= ~TestStates.Started;
                     ticketsCreator.Complete();
                 }
                 FinishTest();

@@ -52,18 +52,20 @@ namespace Program.Tests.Engine
         }
 
         [Theory]
-        [InlineData(false, 2, 6)]
-        [InlineData(true, 2, 6)]
-        public void CreateTickets_SplitsByGroups(bool ignoreGroups, int tickets, int perTicket)
+        [InlineData(false, 0, 2, "1,2", 12)]
+        [InlineData(true, 0, 2, "1,2", 6)]
+        [InlineData(false, 2, 1, "2", 6)]
+        public void CreateTickets_SplitsByGroupsFromTheChosenTicket(bool ignoreGroups, int startFromTicket, int tickets, string numbers, int groupCount)
         {
             var type = new ThemeCatalog(db).ThemeIdToThemeMap[200].Clone();
             type.ticketsCount = tickets;
             type.IgnoreQuestionGroups = ignoreGroups;
+            type.StartFromTicket = startFromTicket;
             var created = RequestHandler.CreateTickets(type, Enumerable.Range(1, 24).ToList(), new QuestionCache(db), new RandomPicker());
-            Assert.Equal(new[] { "1", "2" }, created.Select(t => t.TicketState.TicketNumber));
-            Assert.All(created, t => Assert.Equal(perTicket, t.Questions.Count));
-            var groups = created.SelectMany(t => t.Questions.Select(q => q.Question.groupId)).ToList();
-            Assert.Equal(ignoreGroups ? 6 : 12, groups.Distinct().Count());
+            Assert.Equal(numbers, string.Join(",", created.Select(t => t.TicketState.TicketNumber)));
+            Assert.All(created, t => Assert.Equal(6, t.Questions.Count));
+            var groups = created.SelectMany(t => t.Questions.Select(q => q.Question.groupId)).Distinct().OrderBy(g => g);
+            Assert.Equal(Enumerable.Range(Math.Max(startFromTicket - 1, 0) * 6 + 1, groupCount), groups);
             Assert.Equal(TimeSpan.FromMinutes(20), created[0].TicketState.DefaultTime);
         }
 
@@ -75,6 +77,7 @@ namespace Program.Tests.Engine
             var type = catalog.ThemeIdToThemeMap[135].Clone();
             type.Category = new List<int> { 1 };
             type.Ticket = new CatTicketReader(db).GetTickets()[0];
+            type.ExternalThemes = new List<ExternalThemeComm> { new ExternalThemeComm(1) };
             type.ticketsCount = 1;
             var session = new TestSession(type, new StudentTestId { Student = new StudentComm { id = -1 }, testID = GlobalSettings.PracticeGroupTest });
             foreach (var ticket in RequestHandler.CreateTickets(type, type.Ticket.QuestionIds, cache, new RandomPicker()))
@@ -101,7 +104,7 @@ namespace Program.Tests.Engine
             Assert.Equal(new[] { 1, 3, 4, 5, 6 }, progress.TicketToQuestionsMap[LessonTypes.ThemeTicket][1].OrderBy(i => i));
 
             var lesson = mapper.GetStudentHistory(-1, null).TestHistory.Single();
-            Assert.Equal(135, lesson.Theme.id);
+            Assert.Equal(1, lesson.Theme.id);
             Assert.True(lesson.IsPass);
             Assert.Equal(1, int.Parse(lesson.Tickets.Single().TicketNumber));
             Assert.Equal(QuestionStates.Mistaken, lesson.Tickets[0].QuestionsState.Single(q => q.ID == 2).State);
