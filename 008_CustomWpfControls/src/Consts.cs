@@ -24,11 +24,11 @@ namespace CustomWpfControls
         /// <summary>
         /// Each status has a plain and a Blinked name. Add or rename them in pairs.
         /// </summary>
-        public static string QuestionStatusNormal = "question_status_normal_Normal";
+        public static string QuestionStatusNormal = "question_status_normal_DefaultButton";
         public static string QuestionStatusNormalBlinked = "question_status_normal_Blinked";
-        public static string QuestionStatusCorrect = "question_status_correct_Normal";
+        public static string QuestionStatusCorrect = "question_status_correct_DefaultButton";
         public static string QuestionStatusCorrectBlinked = "question_status_correct_Blinked";
-        public static string QuestionStatusMistaken = "question_status_mistaken_Normal";
+        public static string QuestionStatusMistaken = "question_status_mistaken_DefaultButton";
         public static string QuestionStatusMistakenBlinked = "question_status_mistaken_Blinked";
 
         public static string TestFinishedPassed = "TestFinishedPassed";
