@@ -507,8 +507,8 @@ namespace TestingComponent.Controllers
             {
               int quCount = ticket.Item.Ticket.QuestionIds.Count;
               ticket.Item.IsCorrect = ticketHist.QuestionsState.Count == quCount && ticketHist.QuestionsState.All(q => q.State == QuestionStates.Correct);
-              // A ticket counts as wrong only if it failed and never reached the finished state.
-              ticket.Item.IsWrong = ticketHist.State.HasFlag(TestStates.Failed) && (ticketHist.State & TestStates.Finished) == 0;
+              // A ticket counts as wrong when it ended failed (too many errors, time up or stopped).
+              ticket.Item.IsWrong = ticketHist.State.HasFlag(TestStates.Failed);
               // Progress is viewed questions times 100 divided by the ticket's question count,
               // using integer division: 7 of 20 viewed gives 35. A ticket with no questions throws
               // here and stops the whole update.

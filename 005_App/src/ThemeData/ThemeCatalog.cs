@@ -178,6 +178,9 @@ namespace ThemeData
             return subjects.Values.ToList();
         }
 
+        /// <summary>
+        /// Reads the categories; their ids become the available ones, which the menus offer.
+        /// </summary>
         public List<Category> ReadCategories()
         {
             var categories = new List<Category>();
@@ -189,6 +192,8 @@ namespace ThemeData
                         ConspectPath = reader["ConspectPath"] as string, PddPath = reader["PddPath"] as string });
                 }
             }
+            Category.AvailableCategories.Clear();
+            Category.AvailableCategories.AddRange(categories.Select(c => c.id));
             return categories;
         }
 

@@ -200,8 +200,9 @@ namespace TicketSessions
         public bool IsDone => AllAnswered || (IsFailed && !_continueOnError);
 
         /// <summary>
-        /// Stops the clock and clears the current mark. An answered ticket is Finished and Passed or
-        /// Failed; one cut short (errors, time, stop) is Failed.
+        /// Stops the clock and clears the current mark. An ended ticket keeps Started and is Finished:
+        /// Passed when every question is answered within the error limit, else Failed (errors, time,
+        /// stop).
         /// </summary>
         public void End()
         {
@@ -214,7 +215,7 @@ namespace TicketSessions
             _endTime = DateTime.Now;
             _ticketState.EndTime = _endTime;
             CurrentQuestion.QuestionState.State &= ~QuestionStates.Current;
-            _ticketState.State = AllAnswered ? TestStates.Finished | (IsFailed ? TestStates.Failed : TestStates.Passed) : TestStates.Failed;
+            _ticketState.State |= TestStates.Finished | (AllAnswered && !IsFailed ? TestStates.Passed : TestStates.Failed);
         }
 
     }

@@ -51,6 +51,14 @@ namespace Program.Tests.Engine
             Assert.Equal(new[] { 7, 8, 9, 10, 11, 12 }, tickets[1].QuestionIds);
         }
 
+        [Fact]
+        public void ReadCategories_MakesTheDatabasesCategoriesAvailable()
+        {
+            Category.AvailableCategories.Clear();
+            Assert.Equal("B", new ThemeCatalog(db).ReadCategories().Single().Name);
+            Assert.True(Category.IsCategoryAvailable(1));
+        }
+
         [Theory]
         [InlineData(false, 0, 2, "1,2", 12)]
         [InlineData(true, 0, 2, "1,2", 6)]

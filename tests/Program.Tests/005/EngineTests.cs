@@ -76,7 +76,7 @@ namespace Program.Tests.Engine
 
             var state = session.TestInformation.State;
             Assert.True(state.HasFlag(TestStates.Finished | TestStates.LookingThroughResults | TestStates.Passed));
-            Assert.True(ticket.State.HasFlag(TestStates.Finished | TestStates.Passed));
+            Assert.Equal(TestStates.Started | TestStates.Finished | TestStates.Passed, ticket.State);
             Assert.Equal(7.5m, ticket.Score);
             Assert.Equal(ticket.Score, session.TestInformation.Clone().GetCurrentTicketState().Score);
         }
@@ -101,8 +101,18 @@ namespace Program.Tests.Engine
                 session.GetQuestionForStudent(GlobalSettings.NextUnansweredQuestion);
                 Answer(session, true);
             }
-            Assert.Equal(continueOnError ? TestStates.Finished | TestStates.Failed : TestStates.Failed, ticket.State);
+            Assert.Equal(TestStates.Started | TestStates.Finished | TestStates.Failed, ticket.State);
             Assert.True(session.TestInformation.State.HasFlag(TestStates.Finished | TestStates.Failed));
+        }
+
+        [Fact]
+        public void StoppedTest_EndsTheRunningTicketFailedWithItsResults()
+        {
+            var session = Start(new TestingTypeComm { IsTraining = true, maxErrorCount = 5 }, Ticket(5, TimeSpan.Zero, 1, 2, 3));
+            Answer(session, true);
+            session.SetStarted(false);
+            Assert.Equal(TestStates.Started | TestStates.Finished | TestStates.Failed, session.TestInformation.GetCurrentTicketState().State);
+            Assert.Equal(TestStates.Practice | TestStates.Finished | TestStates.LookingThroughResults | TestStates.Failed, session.TestInformation.State);
         }
 
         [Fact]
