@@ -85,7 +85,7 @@ namespace TestingComponent
       }
 
 
-      var bmp = new BitmapImage(new Uri(logo, UriKind.Relative));
+      var bmp = new BitmapImage(new Uri(logo));
 
       var img = new Image
       {
