@@ -8,10 +8,7 @@ using System.Windows.Media.Effects;
 using CustomWpfControls.Classes;
 using CustomWpfControls.Controls;
 
-
-
 using StatusBar = TestingComponent.Views.StatusBarView;
-
 
 using System.Windows.Threading;
 using TestingComponent.Views;

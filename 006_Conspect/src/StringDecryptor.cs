@@ -1,4 +1,4 @@
-// Hidden strings of Conspect (DESIGN §2). The accessors are named by offset only: each entry of the table
+// Hidden strings of Conspect. The accessors are named by offset only: each entry of the table
 // holds its length (Int32) at that offset, then its UTF-16 text. The table's data is not in the project, so
 // a blank (zero) table of the size the accessors need is used and each accessor returns blank text.
 namespace HTMLCore

@@ -1,4 +1,4 @@
-// Stand-in for the licensing SDK's CustomerForm (namespace f, DESIGN §1): only the customer code 001
+// Stand-in for the licensing SDK's CustomerForm (namespace f): only the customer code 001
 // reads. No customer data is entered here, so the code stays 0.
 namespace f
 {

@@ -1,5 +1,5 @@
-// Stand-in for the third-party licensing SDK's GuardSample (namespace f), which 001 calls
-// (DESIGN §1). It holds no vendor key and knows no activation command, so it never grants a licence.
+// Stand-in for the third-party licensing SDK's GuardSample (namespace f), which 001 calls.
+// It holds no vendor key and knows no activation command, so it never grants a licence.
 using System.Windows.Forms;
 
 namespace f

@@ -1,4 +1,4 @@
-// Stand-in for the licensing SDK's ProtectionDataConst (DESIGN §1). The vendor's generator and
+// Stand-in for the licensing SDK's ProtectionDataConst. The vendor's generator and
 // protection key are not in the project; the stand-in holds none.
 namespace f
 {

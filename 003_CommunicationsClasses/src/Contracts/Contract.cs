@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using System.Runtime.Serialization;
 using CommunicationsClasses.Others;
 
-
 namespace CommunicationsClasses.Contracts
 {
 	/// <summary>

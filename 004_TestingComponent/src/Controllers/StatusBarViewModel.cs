@@ -53,8 +53,8 @@ namespace TestingComponent.Controllers
         public bool IsConnected { get { return _connected; } set { _connected = value; RaisePropertyChanged(() => IsConnected); RaisePropertyChanged(() => StatusMessage); } }
 
         /// <summary>
-        /// Rebuilt on every read from the server address, the local addresses and the version;
-        /// connection and message changes refresh it.
+        /// Rebuilt on every read; connection and message changes only trigger the refresh and do
+        /// not appear in the text.
         /// </summary>
         public String StatusMessage { get { return String.Format("Сервер: {0} Адрес: {1} Версия: {2}", Utils.GetServerIp(), CurrentIp, Utils.AppVersion); } }
 

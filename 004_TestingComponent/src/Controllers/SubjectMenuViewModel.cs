@@ -290,7 +290,7 @@ namespace TestingComponent.Controllers
         if (IsChapterMode) return LessonTypes.ChapterTraining;
         if (IsTicketMode) return LessonTypes.ThemeTicket;
         if (IsComplexTicketMode) return LessonTypes.ComplexTicket;
-        // Zachet and complex test modes, and a state with no mode on, all map to Exam.
+        // Zachet and complex test modes, and a state with no mode on, all map to Zachet.
         return LessonTypes.Zachet;
       }
     }
@@ -509,8 +509,8 @@ namespace TestingComponent.Controllers
               ticket.Item.IsCorrect = ticketHist.QuestionsState.Count == quCount && ticketHist.QuestionsState.All(q => q.State == QuestionStates.Correct);
               // A ticket counts as wrong when it ended failed (too many errors, time up or stopped).
               ticket.Item.IsWrong = ticketHist.State.HasFlag(TestStates.Failed);
-              // Progress is viewed questions times 100 divided by the ticket's question count,
-              // using integer division: 7 of 20 viewed gives 35. A ticket with no questions throws
+              // Progress is correct answers times 100 divided by the ticket's question count,
+              // using integer division: 7 of 20 correct gives 35. A ticket with no questions throws
               // here and stops the whole update.
               ticket.Item.Progress = ticketHist.QuestionsState.Count(q => q.State == QuestionStates.Correct) * 100 / quCount;
             }

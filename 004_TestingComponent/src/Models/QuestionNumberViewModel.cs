@@ -29,7 +29,7 @@ namespace TestingComponent.Models
                 buttonState.IsCorrect = state.State == QuestionStates.Correct;
                 buttonState.IsWrong = state.State == QuestionStates.Mistaken;
                 // In an exam, a correct or wrong question is marked answered; in practice, wrong
-                // and Compliance questions are marked current.
+                // and current questions are marked current.
                 if (testInfo.Theme.isExam)
                 {
                     buttonState.IsAnswered = (state.State == QuestionStates.Correct || state.State == QuestionStates.Mistaken);

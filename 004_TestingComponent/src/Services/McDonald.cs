@@ -1,4 +1,4 @@
-// Hidden strings of UserService (DESIGN §2): the texts given to Encode are hidden and the way to read
+// Hidden strings of UserService: the texts given to Encode are hidden and the way to read
 // them is not in the project, so Encode returns blank text of its input's length.
 namespace TestingComponent.Services
 {

@@ -25,7 +25,7 @@ namespace QuestionCaching
         }
 
         /// <summary>
-        /// Hidden strings (DESIGN §2): the key is not in the project, so the output is blank, of the
+        /// Hidden strings: the key is not in the project, so the output is blank, of the
         /// input's length. The connection strings built from it are therefore blank too.
         /// </summary>
         internal static byte[] DecryptBytes(byte[] data)

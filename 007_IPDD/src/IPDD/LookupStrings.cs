@@ -1,4 +1,4 @@
-// Hidden strings of IPDD (DESIGN §2): the table's data is not in the project, so a blank (zero)
+// Hidden strings of IPDD: the table's data is not in the project, so a blank (zero)
 // table of the size the accessors need is used and each accessor returns blank text of its length.
 namespace IPDD
 {

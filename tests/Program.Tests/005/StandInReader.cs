@@ -9,7 +9,7 @@ using Data;
 namespace Program.Tests.Engine
 {
     /// <summary>
-    /// The one DB-reader test helper (DESIGN §4): an IDatabaseReader over the SQL Server Compact
+    /// An IDatabaseReader over the SQL Server Compact
     /// stand-in, on a fresh database made from 005's shipped schema and seed. Both databases
     /// share the one file.
     /// </summary>

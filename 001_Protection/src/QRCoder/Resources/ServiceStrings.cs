@@ -2,7 +2,7 @@ using System.Text;
 
 namespace QRCoder.Resources
 {
-    // Hidden strings (DESIGN §2): the table's data is not in the project; a blank table stands in.
+    // Hidden strings: the table's data is not in the project; a blank table stands in.
     internal static class ServiceStrings
     {
         private static readonly byte[] data = new byte[0];

@@ -52,7 +52,7 @@ namespace App.Startup
             PddDownloader.Load(category.ConspectPath, category.PddPath);
             ((CommandMediator)((BaseController)FormController).Mediator).RaiseSwitchToState(MainFormStates.InitializingPractice, null);
             // A zero TimeSpan closes the splash screen at once, after the main form has switched
-            // to the login state.
+            // to the practice-initializing state.
             splashScreen.Close(new TimeSpan(0));
             if (communicationController is ClientCommunicationController)
             {

@@ -26,12 +26,12 @@ namespace App.Windowing
             /// <summary>
             /// Values start at 1, so zero is never a valid direction.
             /// </summary>
-            Left = 1,
+            Top = 1,
+            Bottom,
+            Left,
             Right,
-            Top,
             TopLeft,
             TopRight,
-            Bottom,
             BottomLeft,
             BottomRight,
         }

@@ -2,7 +2,7 @@ namespace App.Questions.Cache
 {
     using System.Text;
 
-    // Hidden strings (DESIGN §2): each accessor reads its offset and length from the data table; the
+    // Hidden strings: each accessor reads its offset and length from the data table; the
     // table's contents are not in the project, so a blank table of the size the accessors need
     // stands in and every accessor returns blank text.
     internal static class StringResources
