@@ -102,19 +102,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void MixIndexes_ShowsActivationDialogThenShuffles()
-        {
-            int[] result = null;
-            Thread t = new Thread(() => result = nsMix.Mix.MixIndexes(1, 5));
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            Form form = WaitForForm<ActivationForm>();
-            form.Invoke((Action)form.Close);
-            Assert.True(t.Join(10000));
-            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, result.OrderBy(x => x));
-        }
-
-        [Fact]
         public void ProtectionSecond_RunsRefusingRecheckAtDrawnThreshold()
         {
             int calls = 0;

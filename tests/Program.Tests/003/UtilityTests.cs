@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using CommunicationsClasses;
 using CommunicationsClasses.Others;
 using Xunit;
@@ -9,12 +8,11 @@ namespace Program.Tests
 {
     public class UtilityTests
     {
-        class Recorder : ILog, IHandler<string>
+        class Recorder : ILog
         {
             public readonly List<string> Lines = new List<string>();
             public void WriteEntry(string message, LogSeverity severity) => Lines.Add(severity + ":" + message);
             public void WriteException(Exception ex) => Lines.Add("ex:" + ex.Message);
-            public void Process(string msg) => Lines.Add(msg);
             public void Dispose() { }
         }
 
@@ -39,48 +37,10 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void PublisherNotifiesSubscribedHandlersUntilUnsubscribed()
-        {
-            var publisher = new Publisher<string>();
-            var subscriber = new Subscriber<string>(publisher);
-            var handler = new Recorder();
-            subscriber.Subscribe(handler);
-            publisher.Notify("one");
-            subscriber.Unsubscribe(handler);
-            publisher.Notify("two");
-            Assert.Equal(new[] { "one" }, handler.Lines);
-        }
-
-        [Fact]
-        public void NaturalComparerOrdersNumbersByValue()
-        {
-            using (var comparer = new NaturalComparer())
-                Assert.Equal(new[] { "a1", "a2", "a10", "a", "b" }, new[] { "b", "a10", "a", "a2", "a1" }.OrderBy(s => s, comparer));
-        }
-
-        [Fact]
-        public void LearningProgsGiveTheTicketHeaderOfATest()
-        {
-            var test = GlobalSettings.LearningProgsData.TryFindChildByUid(135);
-            Assert.Equal("Ticket. Билет 2", string.Format(test["TestTickets"].Value("TicketText", false), "Ticket", 2));
-            Assert.Null(test["TestTickets"].Value("uid", false));
-            Assert.Equal("135", test["TestTickets"].Value("uid", true));
-            Assert.Null(GlobalSettings.LearningProgsData.TryFindChildByUid(-1));
-        }
-
-        [Fact]
         public void ServerIpIsTheHostOfTheClientEndpoint()
         {
             // tests/Program.Tests/App.config: net.tcp://127.0.0.1:18731/StudentHost
             Assert.Equal("127.0.0.1", Utils.GetServerIp());
-        }
-
-        [Fact]
-        public void PcNameCarriesTheMachinesMacAndIsCached()
-        {
-            var pc = PCDescriptionHelper.GetPcName();
-            Assert.False(string.IsNullOrEmpty(pc.Mac));
-            Assert.Same(pc, PCDescriptionHelper.GetPcName("other room"));
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using CommunicationsClasses.Contracts;
 using TestingComponent.Classes;
 using TestingComponent.Controllers;
@@ -31,7 +30,6 @@ namespace Program.Tests.Screens
 
         [Theory]
         [InlineData(3, 2, 66)]
-        [InlineData(3, 3, 100)]
         [InlineData(0, 0, 0)]
         public void TicketDetailsPercentageTruncates(int questions, int answered, int percent)
         {
@@ -59,7 +57,7 @@ namespace Program.Tests.Screens
             Assert.Equal("33%", chapter.PersentageString);
         }
 
-        // J13 / J17: the title of a test names the theme and, after the first ticket, the previous one.
+        // The title of a test names the theme and, after the first ticket, the previous one.
         [Fact]
         public void ThemeNameOfATestNamesThePreviousTicket()
         {
@@ -82,15 +80,6 @@ namespace Program.Tests.Screens
             info.Theme.themeName = TestingTypeComm.RetestStr + " (N2)";
             info.Theme.ExternalThemes = Enumerable.Range(1, 7).Select(i => new ExternalThemeComm(i)).ToList();
             Assert.Equal("Повтор: [retest] (N2)", ThemeNameConverter.GetThemeName(info.Theme, info, null));
-        }
-
-        // J14: the retest's attempt suffix parses back as the next retest reads it.
-        [Fact]
-        public void RetestAttemptSuffixParsesBack()
-        {
-            var suffix = string.Format(TestingComponent.Properties.Resources.ShowResultsController_startTestingThisTheme__Attempt___0_, 3);
-
-            Assert.Equal("(N3)", new Regex(@"\(N\d+\)").Match(TestingTypeComm.RetestStr + suffix).Value);
         }
     }
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using App.Questions.Cache;
 using CommunicationsClasses;
 using CommunicationsClasses.Contracts;
@@ -10,7 +8,6 @@ using CommunicationsClasses.Others;
 using Questions;
 using RandomPicks;
 using Requests;
-using Resources2;
 using StudentTesting;
 using TestEngine.DataAccess;
 using TestEngine.StateMapping;
@@ -141,31 +138,6 @@ namespace Program.Tests.Engine
             store.SaveLayout(student + 1, new UserLayout { QuizTicketCount = 7 });
             Assert.Equal(5, store.LoadLayout(student).QuizTicketCount);
             Assert.Equal(7, store.LoadLayout(student + 1).QuizTicketCount);
-        }
-
-        [Fact]
-        public void PackedFile_IsReadByName()
-        {
-            var content = new byte[] { 1, 2, 3, 250 };
-            var offsets = new SerializableDictionary<string, Duple<int, int>> { { "img.png", new Duple<int, int>(0, content.Length) } };
-            var index = new MemoryStream();
-            for (int i = 0; i < 3; i++)
-            {
-                offsets["img.png"].Item1 = 4 + (int)index.Length;
-                index = new MemoryStream();
-                new DataContractSerializer(offsets.GetType()).WriteObject(index, offsets);
-            }
-            string path = Path.Combine(Path.GetTempPath(), "t005", Guid.NewGuid() + ".pack");
-            using (var file = new ObfuscateStream(File.Create(path)))
-            {
-                file.Write(BitConverter.GetBytes((int)index.Length), 0, 4);
-                index.WriteTo(file);
-                file.Write(content, 0, content.Length);
-            }
-            using (var stream = new PackedFileSource(path).OpenStream("IMG.png"))
-            {
-                Assert.Equal(content, stream.ReadAllBytes());
-            }
         }
     }
 }

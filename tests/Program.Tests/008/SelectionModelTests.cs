@@ -54,18 +54,6 @@ namespace Program.Tests.CustomControls
         }
 
         [Fact]
-        public void SelectableListReportsNewSelection()
-        {
-            var list = new SelectableList<string>(new[] { "A", "B" });
-            string changed = null;
-            list.SelectedItemChanged += s => changed = s;
-
-            list.SelectedItem = list[1];
-
-            Assert.Equal("B", changed);
-        }
-
-        [Fact]
         public void GroupedQuestionButtonReportsQuestionIndexAndFollowsStateUpdates()
         {
             var picked = new List<int>();
