@@ -49,6 +49,7 @@ namespace CommunicationsClasses
                     continue;
                 }
             }
+            client.Close();
 
             System.IO.MemoryStream stream = new System.IO.MemoryStream(rp);
             try

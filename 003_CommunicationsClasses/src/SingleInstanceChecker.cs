@@ -36,7 +36,11 @@ namespace CommunicationsClasses
         public static void Release()
         {
             if (mutex != null)
+            {
                 mutex.ReleaseMutex();
+                mutex.Close();
+                mutex = null;
+            }
         }
 
         public void Dispose()

@@ -350,10 +350,9 @@ namespace CommunicationsClasses.Contracts
             // a check.
             if(x.SortOrder==y.SortOrder)
             {
-                // Equal SortOrder yields a random 0 or 1 and never -1, so answers with the same
-                // order get shuffled. The result is not consistent between calls, so sort results
-                // for such answers vary from run to run.
-                return Randomize.Next(2);
+                // Answers with equal SortOrder are ordered by their object hash codes: an arbitrary
+                // order that each comparison of the same two answers gives again.
+                return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(x).CompareTo(System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(y));
             }
             else if(x.SortOrder>y.SortOrder)
             {

@@ -124,9 +124,8 @@ namespace CommunicationsClasses.Contracts
                 // Multiply-by-397 and xor mixing of the same fields Equals uses; unchecked lets
                 // the products wrap instead of overflowing.
                 int res = ((((StudentTestId != null ? StudentTestId.GetHashCode() : 0) * 397) ^ (Theme != null ? Theme.GetHashCode() : 0)) * 397) ^ State.GetHashCode();
-                // This is the array's reference hash while Equals compares arrays through Utils,
-                // so equal records can hash differently; avoid these records as dictionary keys.
-                res = res * 397 ^ (TicketsState != null ? TicketsState.GetHashCode() : 0);
+                // The tickets count by their number, as Equals compares the arrays element by element.
+                res = res * 397 ^ (TicketsState != null ? TicketsState.Length : 0);
                 res = res * 397 ^ CurrentTicketIndex;
                 return res;
             }

@@ -42,7 +42,7 @@ namespace CommunicationsClasses.Others
             internal static object ErrorLevel() { return global::NLog.LogLevel.Error; }
             internal static object WarnLevel() { return global::NLog.LogLevel.Warn; }
             internal static object InfoLevel() { return global::NLog.LogLevel.Info; }
-            internal static object VerboseLevel() { return global::NLog.LogLevel.Info; }
+            internal static object VerboseLevel() { return global::NLog.LogLevel.Trace; }
             internal static object OffLevel() { return global::NLog.LogLevel.Off; }
             internal static object ExceptionLevel() { return global::NLog.LogLevel.Error; }
             internal static void LogException(object e, object x, string y, object ac) { ((global::NLog.Logger)e).LogException((global::NLog.LogLevel)x, y, (System.Exception)ac); }

@@ -48,12 +48,44 @@ namespace CommunicationsClasses.Others
 
             public override XmlObjectSerializer CreateSerializer(Type type, string name, string ns, IList<Type> knownTypes)
             {
-                return new NetDataContractSerializer();
+                return new NetDataContractSerializer { Binder = new ContractTypesBinder() };
             }
 
             public override XmlObjectSerializer CreateSerializer(Type type, System.Xml.XmlDictionaryString name, System.Xml.XmlDictionaryString ns, IList<Type> knownTypes)
             {
-                return new NetDataContractSerializer();
+                return new NetDataContractSerializer { Binder = new ContractTypesBinder() };
+            }
+        }
+
+        /// <summary>
+        /// Lets a message name only the contracts' own types, the simple values and the collections
+        /// of them that the contracts carry; any other type named in a message is refused.
+        /// </summary>
+        public class ContractTypesBinder : SerializationBinder
+        {
+            private static readonly Type[] AllowedTypes =
+            {
+                typeof(string), typeof(decimal), typeof(DateTime), typeof(TimeSpan), typeof(Guid), typeof(DBNull), typeof(object),
+                typeof(System.Data.DataTable), typeof(Nullable<>), typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                // A message names mscorlib as "0".
+                Type type = Type.GetType(typeName + ", " + (assemblyName == "0" ? typeof(object).Assembly.FullName : assemblyName), true);
+                if (!IsAllowed(type))
+                    throw new SerializationException(type.FullName);
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsGenericType && !type.IsGenericTypeDefinition)
+                    return IsAllowed(type.GetGenericTypeDefinition()) && Array.TrueForAll(type.GetGenericArguments(), IsAllowed);
+                return type.IsPrimitive || type.IsEnum || type.Assembly == typeof(ContractTypesBinder).Assembly || Array.IndexOf(AllowedTypes, type) >= 0
+                    || (type.Namespace == "System.Collections.Generic" && type.Name.EndsWith("EqualityComparer`1"));
             }
         }
 

@@ -17,7 +17,15 @@ namespace CommunicationsClasses.Others
         public PackedFilesReader(string sourceFile)
         {
             _sourceFile = sourceFile;
-            Load();
+            try
+            {
+                Load();
+            }
+            catch
+            {
+                _sourceStream?.Dispose();
+                throw;
+            }
         }
 
         private void Load()

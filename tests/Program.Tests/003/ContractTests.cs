@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
+using System.ServiceModel.Description;
 using System.Text;
 using CommunicationsClasses;
 using CommunicationsClasses.Contracts;
@@ -85,15 +86,36 @@ namespace Program.Tests
                 Assert.Equal("B", RoundTrip(dirs, net).Get<Category>().Single().Name);
                 Assert.Equal(new[] { 3, 4 }, RoundTrip(all, net).ParentChildThemes[parent].Select(t => t.id));
             }
+            var written = new MemoryStream();
+            new NetDataContractSerializer().WriteObject(written, new Version(1, 2));
+            written.Position = 0;
+            Assert.ThrowsAny<SerializationException>(() => ContractSerializer().ReadObject(written));
         }
+
+        static XmlObjectSerializer ContractSerializer() =>
+            new NetDataContractAttribute.NetDataContractSerializerOperationBehavior(new OperationDescription("Op", new ContractDescription("C")))
+                .CreateSerializer(typeof(object), "Op", "", new List<Type>());
 
         static T RoundTrip<T>(T value, bool net)
         {
-            XmlObjectSerializer serializer = net ? new NetDataContractSerializer() : (XmlObjectSerializer)new DataContractSerializer(typeof(T));
+            XmlObjectSerializer serializer = net ? ContractSerializer() : new DataContractSerializer(typeof(T));
             var stream = new MemoryStream();
             serializer.WriteObject(stream, value);
             stream.Position = 0;
             return (T)serializer.ReadObject(stream);
+        }
+
+        [Fact]
+        public void AnswersWithEqualSortOrderCompareTheSameEachTime()
+        {
+            var comparer = new AnswerComparer();
+            var first = new AnswerComm { SortOrder = 1 };
+            var second = new AnswerComm { SortOrder = 1 };
+            for (int i = 0; i < 20; i++)
+            {
+                Assert.Equal(0, comparer.Compare(first, first));
+                Assert.Equal(-comparer.Compare(first, second), comparer.Compare(second, first));
+            }
         }
 
         [Fact]
