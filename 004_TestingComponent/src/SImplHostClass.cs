@@ -28,6 +28,7 @@ namespace TestingComponent
             catch(Exception ex)
             {
                 Log.WriteException(ex);
+                throw;
             }
         }
 

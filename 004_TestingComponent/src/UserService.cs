@@ -133,6 +133,7 @@ namespace TestingComponent
       isUpdateChecking = true;
       nsProtection.Protection.CheckForUpdateAsync(new nsProtection.Protection.Act_CheckForUpdateCompleted((s, e) =>
         {
+          isUpdateChecking = false;
           // An update counts only when the call succeeded, was not cancelled, and returned both a
           // version and a link. Otherwise UpdateAvailable stays false, but the attempt is still
           // counted.
@@ -146,7 +147,6 @@ namespace TestingComponent
           UpdateAttempts++;
         })
         );
-      isUpdateChecking = false;
 
       // Returns whatever the flag holds at this moment.
       return UpdateAvailable;

@@ -68,7 +68,7 @@ namespace TestingComponent.Controllers
         /// </summary>
         public void RegListener(BaseController controller)
         {
-            _listeners.Add(controller);
+            lock (_listeners) _listeners.Add(controller);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace TestingComponent.Controllers
         /// </summary>
         public void RemoveListener(BaseController controller)
         {
-            _listeners.Remove(controller);
+            lock (_listeners) _listeners.Remove(controller);
         }
 
         /// <summary>
@@ -155,7 +155,9 @@ namespace TestingComponent.Controllers
             // Iterates over a snapshot, so listeners that register or unregister during
             // notification do not break the enumeration. IsActive is checked again because a
             // handler may deactivate a later controller.
-            foreach (BaseController cntr in _listeners.Where(a => a.IsActive).ToArray())
+            BaseController[] active;
+            lock (_listeners) active = _listeners.Where(a => a.IsActive).ToArray();
+            foreach (BaseController cntr in active)
             {
                 if (cntr.IsActive)
                 {
@@ -228,7 +230,9 @@ namespace TestingComponent.Controllers
         private void Listeners_DoAction(Action<BaseController> action)
         {
             Log.WriteMethodInfo(action);
-            foreach (BaseController cntr in _listeners.Where(a => a.IsActive).ToArray())
+            BaseController[] active;
+            lock (_listeners) active = _listeners.Where(a => a.IsActive).ToArray();
+            foreach (BaseController cntr in active)
             {
                 var cntr1 = cntr;
                 if (dispatcher.Thread != Thread.CurrentThread)
@@ -251,7 +255,8 @@ namespace TestingComponent.Controllers
         private void Listeners_DoAction1(Action<BaseController> action)
         {
             Log.WriteMethodInfo(action);
-            var toIter = _listeners.ToArray();
+            BaseController[] toIter;
+            lock (_listeners) toIter = _listeners.ToArray();
             for (int i = toIter.Length - 1; i >= 0; i--)
             {
                 var cntr = toIter[i];

@@ -53,9 +53,9 @@ namespace TestingComponent.Controllers
             this.View.DataContext = null;
             this.View.DataContext = this;
 
-            // Assumes at least one theme passed the isTheme filter; with none, indexing the first
-            // item throws.
-            SelectTheme(Themes[0].Item);
+            // The first theme is selected; with none passing the isTheme filter, none is.
+            if (Themes.Count > 0)
+                SelectTheme(Themes[0].Item);
             base.Load();
         }
         public override void OnKeyPressed(System.Windows.Input.KeyEventArgs e)

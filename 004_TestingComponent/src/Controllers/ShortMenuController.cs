@@ -97,11 +97,11 @@ namespace TestingComponent.Controllers
 				var allCategories = MenuItems.AvailableCategories;
 				var index = allCategories.IndexOf(allCategories.SelectedItem);
 				// Page Up (Prior) moves back and Page Down (Next) moves forward, wrapping at both
-				// ends: with 4 categories, Next from index 3 goes to 0.
+				// ends: with 4 categories, Next from index 3 goes to 0. With none, nothing is chosen.
 				index += e.Key == Key.Prior ? -1 : 1;
 				if (index < 0) index = allCategories.Count - 1;
 				if (index >= allCategories.Count) index = 0;
-				allCategories.SelectedItem = allCategories[index];
+				if (allCategories.Count > 0) allCategories.SelectedItem = allCategories[index];
 			}
 			else
 			{

@@ -399,6 +399,8 @@ namespace TestingComponent.Controllers
 						Question.PropertyChanged -= SelectedItem_PropertyChanged;
 					}
 				}
+				// Detached first, so a question shown again keeps a single handler.
+				currentQuestion.PropertyChanged -= SelectedItem_PropertyChanged;
 				currentQuestion.PropertyChanged += SelectedItem_PropertyChanged;
 
 				// This assumes that a Current entry exists whenever a question is loaded;

@@ -26,6 +26,7 @@ namespace TestingComponent.Models
             {
                 if (statItem != null)
                 {
+                    selectedValue = statItem;
                     // If the picked theme holds only chapters, its children are themes whose
                     // parent is the external id of its underlying object; otherwise they are
                     // chapters whose parent is its id.
@@ -55,13 +56,13 @@ namespace TestingComponent.Models
                 } 
             }
 
-            else if (this.Children != null && selectedValue.Theme.isTheme && ((MenuModel)this.Children).selectedValue.Theme.isChapter)
+            else if (this.Children != null && selectedValue.Theme.isTheme && ((MenuModel)this.Children).selectedValue?.Theme.isChapter == true)
             {
                 try
                 {
-                    // Reports the chapter chosen in the child menu together with the filter tag of
-                    // the sort selection.
-                    RaiseItemSelected(((MenuModel)this.Children).selectedValue, (selected as SortModel).filterTag);
+                    // Reports the chapter chosen in the child menu, with the filter tag when the
+                    // selection is a sort choice.
+                    RaiseItemSelected(((MenuModel)this.Children).selectedValue, (selected as SortModel)?.filterTag);
                 }
                 catch (Exception e)
                 {

@@ -63,8 +63,8 @@ namespace TestingComponent.BeginTestPractice.Models
             set
             {
                 this.timerTime = value;
-                // Every assignment, including the one made by Tick, marks the clock as running, so
-                // StopTimer must follow the last set.
+                // Every assignment marks the clock as running, so StopTimer must follow the last
+                // set. Tick writes the field itself, so a tick never restarts a stopped clock.
                 this.isTimerStart = true;
                 this.RaisePropertyChanged("Time");
             }
@@ -107,7 +107,8 @@ namespace TestingComponent.BeginTestPractice.Models
 
             // Example: counting down from 00:10:00, ten ticks give 00:09:50; the value is not held
             // at zero and can go negative.
-            this.Time += TimeSpan.FromMilliseconds(isIncrementTimer ? tickPeriod : (-1) * tickPeriod);
+            this.timerTime += TimeSpan.FromMilliseconds(isIncrementTimer ? tickPeriod : (-1) * tickPeriod);
+            this.RaisePropertyChanged("Time");
         }
     }
 }
