@@ -194,11 +194,10 @@ namespace IPDD
 		/// <param name="item">An added item in the history.</param>
 		public void AddItem(Item item)
 		{
-			// When the last two entries compare equal by value, removal starts at the current
-			// position instead of just after it, so the current entry is replaced as well as the
-			// forward ones. For example, with 3 entries, current 2 and the last two equal, index 2
-			// is removed and the new item takes its place, leaving 3 entries.
-			int firstRemoveNumber = items.Count < 2 ? NumberCurrent + 1 : items[items.Count - 1] == items[items.Count - 2] ? NumberCurrent : NumberCurrent + 1;
+			// The forward entries after the current one are removed; the current entry stays.
+			// For example, with 3 entries and current 1, index 2 is removed and the new item
+			// takes its place, leaving 3 entries.
+			int firstRemoveNumber = NumberCurrent + 1;
 			items.RemoveRange(firstRemoveNumber, items.Count - firstRemoveNumber);
 			items.Add(item);
 			// This raises ChangeItemCurrent before ChangeItems. Listeners to the current item

@@ -546,8 +546,9 @@ namespace IPDDLib
 						return nodes.Current;						
 					}
 				}
-				// If no child matched, Current is the last node seen or null, so the search can
-				// continue at an unrelated node or throw.
+				// If no child matched, the path is not found here.
+				if(nodes.Current == null || nodes.Current.Name != name)
+					return null;
 				nodes = nodes.Current.SelectChildren(XPathNodeType.Element);
 			}
 			return null;
@@ -718,8 +719,8 @@ namespace IPDDLib
 			
 			text += GetDocumentText(nav, (string)LookupStrings.ReadString1574x14(), scriptParameters);
 
-            // idList[0] throws when the ID string gave no elements, since the list is then empty.
-            this.GetXPathNavigators(GetIDClear(idList[0]), ref nav);
+            // When the ID string gave no elements, no element is searched and nav becomes null.
+            this.GetXPathNavigators(idList.Count > 0 ? GetIDClear(idList[0]) : null, ref nav);
             if (nav != null)
             {
                 XPathNavigator parentNav = IPDD.GetNavRecursive(nav.Clone(), 

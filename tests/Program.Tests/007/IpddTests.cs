@@ -20,6 +20,24 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void History_AddItem_KeepsTheCurrentEntry_WhenTheLastTwoAreEqual()
+        {
+            var history = new IPDD.History();
+            int count = 0;
+            IPDD.History.Item current = null;
+            history.ChangeItems += (s, e) => count = e.items.Count;
+            history.ChangeItemCurrent += (s, e) => current = e.Item;
+            history.AddItem(new IPDD.History.Item("a", "a.htm", "a.htm"));
+            history.AddItem(new IPDD.History.Item("b", "b.htm", "b.htm"));
+            history.AddItem(new IPDD.History.Item("b", "b.htm", "b.htm"));
+            var added = new IPDD.History.Item("c", "c.htm", "c.htm");
+
+            history.AddItem(added);
+            Assert.Equal(4, count);
+            Assert.Same(added, current);
+        }
+
+        [Fact]
         public void Constructor_StopsAtHiddenPathParts()
         {
             string dir = Path.GetTempPath();
