@@ -220,15 +220,17 @@ namespace CustomWpfControls.Classes
                 // OnLoad reads the whole stream at EndInit, so the image does not need the stream
                 // afterwards.
                 img.CacheOption = BitmapCacheOption.OnLoad;
-                var stream = GetImageStreamByName(fileName);
-                // A null stream yields null rather than an empty bitmap, as does an empty file
-                // name.
-                if (stream != null)
+                using (var stream = GetImageStreamByName(fileName))
                 {
-                    img.BeginInit();
-                    img.StreamSource = stream;
-                    img.EndInit();
-                    image = img;
+                    // A null stream yields null rather than an empty bitmap, as does an empty file
+                    // name.
+                    if (stream != null)
+                    {
+                        img.BeginInit();
+                        img.StreamSource = stream;
+                        img.EndInit();
+                        image = img;
+                    }
                 }
             }
             return image;

@@ -37,7 +37,7 @@ namespace CustomWpfControls.Controls
             {
                 using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("CustomWpfControls.Controls.ErrorImage.png"))
                 {
-                    return BitmapFrame.Create(stream);
+                    return BitmapFrame.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad);
                 }
             }
 
@@ -54,7 +54,7 @@ namespace CustomWpfControls.Controls
             {
                 if (imgRect == default(Int32Rect))
                 {
-                    _images.Add(imageKey, BitmapFrame.Create(stream));
+                    _images.Add(imageKey, BitmapFrame.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad));
                 }
                 else
                 {

@@ -370,10 +370,14 @@ namespace TestingComponent.Classes
 			{
 				CloseOpenedDialog();
 
-				// Saved here so that switching off restores them.
-				prevStyle = wnd.WindowStyle;
-				prevResizeMode = wnd.ResizeMode;
-				prevState = wnd.WindowState;
+				// Saved here so that switching off restores them; a repeat call while full screen
+				// keeps the values saved first.
+				if (!IsFullScreen)
+				{
+					prevStyle = wnd.WindowStyle;
+					prevResizeMode = wnd.ResizeMode;
+					prevState = wnd.WindowState;
+				}
 
 				wnd.Topmost = true;
 				wnd.ResizeMode = ResizeMode.NoResize;
