@@ -217,7 +217,10 @@ namespace Conspect
         /*This method, if it exist, will be called from conspect*/
         public void htmcall_SaveSpltter(string width)
         {
-            LeftWidth = Convert.ToInt32(width);
+            // The page may report a fractional width; an empty one leaves the width as it was.
+            double parsed;
+            if (double.TryParse(width, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out parsed))
+                LeftWidth = (int)parsed;
         }
 
         public void htmcall_Chapter_Clicked(string link, string scroll)

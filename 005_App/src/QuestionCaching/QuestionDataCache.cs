@@ -94,11 +94,21 @@ namespace QuestionCaching
 			// The readers below are built only after both connections are open, because each
 			// receives this instance.
 			localConnection.Open();
-			externalConnection.Open();
+			try
+			{
+				externalConnection.Open();
 
-			this.themeCatalog = new ThemeCatalog(this);
-			this.QuestionsCache = new QuestionCache(this);
-			this.catTicketReader = new CatTicketReader(this);
+				this.themeCatalog = new ThemeCatalog(this);
+				this.QuestionsCache = new QuestionCache(this);
+				this.catTicketReader = new CatTicketReader(this);
+			}
+			catch
+			{
+				// No instance is made, so nothing else would close the connections.
+				localConnection.Dispose();
+				externalConnection.Dispose();
+				throw;
+			}
 			sw.Stop();
 			Log.WriteInfo(StringResources.DecodeStringAt8084Len44(), sw.Elapsed);
 		}

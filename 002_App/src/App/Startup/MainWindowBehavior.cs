@@ -47,9 +47,10 @@ namespace App.Startup
         {
             Category category = ((Directories)communicationController.GetDirectories()).Get<Category>()
                 .FirstOrDefault(item => item.id == StudentSettings.CurrentCategoryId);
-            // FirstOrDefault yields null when no category matches the current category id, and
-            // this dereference then throws before the splash screen is closed.
-            PddDownloader.Load(category.ConspectPath, category.PddPath);
+            // When no category matches the current category id, the rules and the conspect are
+            // loaded later, once a category is picked.
+            if (category != null)
+                PddDownloader.Load(category.ConspectPath, category.PddPath);
             ((CommandMediator)((BaseController)FormController).Mediator).RaiseSwitchToState(MainFormStates.InitializingPractice, null);
             // A zero TimeSpan closes the splash screen at once, after the main form has switched
             // to the practice-initializing state.
