@@ -25,7 +25,7 @@ namespace Conspect
         public delegate void UrlNavigatedHandler(object sender, ConspUrlEventArgs e);
 
         readonly XmlDocument xmlDocConsp;
-        readonly XmlDocument thumesDoc;
+        readonly XmlDocument themesXslt;
 
         private IContainer components;
         private WebBrowser webBrowser;
@@ -83,12 +83,12 @@ namespace Conspect
         {
             //ganzes xml Dokument
             xmlDocConsp = new XmlDocument();
-            thumesDoc = new XmlDocument();
+            themesXslt = new XmlDocument();
             InitializeComponent();
             
             ConspectPath = @"PDD\CONSP";
 
-            thumesDoc.LoadXml(Resource.ThemesXSLT);
+            themesXslt.LoadXml(Resource.ThemesXSLT);
             // ElementsFlags is static, so this changes parsing for every HtmlAgilityPack document
             // in the process, not just this control's.
             HtmlNode.ElementsFlags.Remove(StringDecryptor.GetTextAt2130());
@@ -187,7 +187,7 @@ namespace Conspect
             doc.LoadHtml(Resource.Conspect);
             doc.DocumentNode.SelectSingleNode("//base").SetAttributeValue("href", new Uri(Path.Combine(foldernameConsp, chapter)).AbsoluteUri);
             var xslt = new XslCompiledTransform();
-            xslt.Load(thumesDoc);
+            xslt.Load(themesXslt);
             var contents = new StringWriter();
             xslt.Transform(xmlDocConsp, null, contents);
             doc.DocumentNode.SelectSingleNode("//div[@id='toc']").InnerHtml = contents.ToString();
