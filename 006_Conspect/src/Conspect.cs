@@ -145,7 +145,7 @@ namespace Conspect
             {
                 // This lets the page run its own Discard script before the window closes; the
                 // return value is ignored.
-                object obj = webBrowser.Document.InvokeScript("Discard");
+                webBrowser.Document.InvokeScript("Discard");
             }
         }
 
