@@ -10,17 +10,17 @@ internal class StreamCopier {
     internal class Helper
     {
      public Helper() { }
-      internal static void Write(object a, byte[] b, int c, int d) { ((Stream)a).Write(b, c, d); }
-      internal static int Read2(object a, [In, Out] byte[] b, int c, int d) { return ((Stream)a).Read(b, c, d); }
-      internal static void Copy(object s, object t)
+      internal static void Write(Stream stream, byte[] buffer, int offset, int count) { stream.Write(buffer, offset, count); }
+      internal static int Read(Stream stream, [In, Out] byte[] buffer, int offset, int count) { return stream.Read(buffer, offset, count); }
+      internal static void Copy(Stream input, Stream output)
       {
         byte[] buffer = new byte[16384];
         int count;
         // Read returns 0 only at end of stream, which ends the loop; a short read writes just
         // count bytes.
-        while ((count = Read2(s, buffer, 0, buffer.Length)) > 0)
+        while ((count = Read(input, buffer, 0, buffer.Length)) > 0)
         {
-          Write(t, buffer, 0, count);
+          Write(output, buffer, 0, count);
         }
       }
     }
