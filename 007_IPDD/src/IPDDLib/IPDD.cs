@@ -129,11 +129,11 @@ namespace IPDDLib
 		/// <summary>
         /// Encrypt XmlDocument using RSA alg.
         /// </summary>
-		public XmlDocument EmcryptXmlDocument()
+		public XmlDocument EncryptXmlDocument()
 		{
 			// The document element is encrypted as a whole, so the saved file contains only the
 			// encrypted data in its place.
-			System.Xml.XmlElement xmlDocumentElement = (System.Xml.XmlElement)Document.DocumentElement;
+			System.Xml.XmlElement xmlDocumentElement = Document.DocumentElement;
    
             // generate a RSA key
             RSACryptoServiceProvider rsaProvider = new RSACryptoServiceProvider();
