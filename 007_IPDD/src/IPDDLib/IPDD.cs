@@ -235,30 +235,30 @@ namespace IPDDLib
 		{
 			// Any failure while locating the region makes the catch return the unmodified text,
 			// including cases where the ID is not found.
-			string howm_text = m_full_text;
+			string text = m_full_text;
 			try
 			{
 				if (add_addition)
 				{
-					howm_text = IPDD.AddAdditionalTableContent(m_full_text);
+					text = IPDD.AddAdditionalTableContent(m_full_text);
 				}
 				//entfernen vorangestellter Zeichen falls vorhanden
 				ID = IPDD.ExtractID(ID);
 
 				//suche Start und Ende der zu ersetzende Region
-				int b_num1 = howm_text.IndexOf(ID);
-				int b_start = howm_text.LastIndexOf((string)LookupStrings.ReadString432x10(), b_num1);
-				int b_stop = howm_text.IndexOf((string)LookupStrings.ReadString470x2(), b_start + 1);
-				int b_stop2 = howm_text.IndexOf((string)LookupStrings.ReadString470x2(), b_stop + 1);
+				int idIndex = text.IndexOf(ID);
+				int regionStart = text.LastIndexOf((string)LookupStrings.ReadString432x10(), idIndex);
+				int firstClose = text.IndexOf((string)LookupStrings.ReadString470x2(), regionStart + 1);
+				int secondClose = text.IndexOf((string)LookupStrings.ReadString470x2(), firstClose + 1);
 				// The content between the first two closing markers after the start is removed and
 				// then replaced by the inserted text at the same position.
-				string howm_text2 = howm_text.Remove(b_stop + 1, b_stop2 - (b_stop + 1));
-				return howm_text2.Insert(b_stop + 1, (string)LookupStrings.ReadString442x28());
+				string cutText = text.Remove(firstClose + 1, secondClose - (firstClose + 1));
+				return cutText.Insert(firstClose + 1, (string)LookupStrings.ReadString442x28());
 
 			}
 			catch
 			{
-				return howm_text;
+				return text;
 			}
 		}
 		#endregion GetHtmlTableContent
