@@ -207,9 +207,9 @@ namespace IPDDLib
 			// throws.
 			int startOfRegion = doc_text.LastIndexOf((string)LookupStrings.ReadString476x6(), startIndex);
 			int stopOfRegion = doc_text.IndexOf((string)LookupStrings.ReadString476x6(), startIndex);
-			string RegionWHReplace = doc_text.Substring(startOfRegion, stopOfRegion - startOfRegion);
+			string regionToReplace = doc_text.Substring(startOfRegion, stopOfRegion - startOfRegion);
 			// Replace acts on every occurrence of the region text, not only the first one.
-			string replacedString = doc_text.Replace(RegionWHReplace, (string)LookupStrings.ReadString472x944());
+			string replacedString = doc_text.Replace(regionToReplace, (string)LookupStrings.ReadString472x944());
 
 			//search for the last region
 			int firstIndex = doc_text.IndexOf((string)LookupStrings.ReadString1506x14());
@@ -218,11 +218,11 @@ namespace IPDDLib
 			// closing marker after the last match, so everything between them is dropped as well.
 			int lastIndex = doc_text.LastIndexOf((string)LookupStrings.ReadString1506x14());
 			stopOfRegion = doc_text.IndexOf((string)LookupStrings.ReadString670x10(), lastIndex);
-			RegionWHReplace = doc_text.Substring(startOfRegion, stopOfRegion - startOfRegion + ((string)LookupStrings.ReadString670x10()).Length);
+			regionToReplace = doc_text.Substring(startOfRegion, stopOfRegion - startOfRegion + ((string)LookupStrings.ReadString670x10()).Length);
 			// The removal is applied to the already replaced text; if the first replacement
 			// changed text inside this region, the region no longer matches and nothing is
 			// removed.
-			return replacedString.Replace(RegionWHReplace, string.Empty);
+			return replacedString.Replace(regionToReplace, string.Empty);
         }
 		#endregion GetHtmlPDD
 		#region GetHtmlTableContent
@@ -293,9 +293,9 @@ namespace IPDDLib
 				}				
 			}
 
-			XPathNavigator nav = null, tableNav = null;
+			XPathNavigator nav = null, tailNav = null;
 
-			GetXPathNavigators(id, ref nav, ref tableNav);
+			GetXPathNavigators(id, ref nav, ref tailNav);
 			if (nav == null)
 			{
 				clearID = string.Empty;
@@ -303,9 +303,9 @@ namespace IPDDLib
 			}
 			
 			clearID = nav.GetAttribute((string)LookupStrings.ReadString70x4(), string.Empty);			
-			// tableNav cannot be null here, because navID is only set after the tail has been
+			// tailNav cannot be null here, because navID is only set after the tail has been
 			// found.
-			return GetDocumentText(nav, tableNav.Value, scriptParameters);
+			return GetDocumentText(nav, tailNav.Value, scriptParameters);
 		}
 
 		/// <summary>
@@ -324,12 +324,12 @@ namespace IPDDLib
 		/// Gibt den Text des XML-Dokumentes in Form von HTML zurück.
 		/// </summary>
 		/// <returns></returns>
-		public string GetDocumentText(XPathNavigator nav, string tablexpath, string[] scriptParameters)
+		public string GetDocumentText(XPathNavigator nav, string xsltName, string[] scriptParameters)
 		{
 			string text = string.Empty;
 			// The transform file is picked by name from the data directory; if it does not exist
 			// the method returns an empty string instead of throwing.
-			string xslPath = Path.Combine(this.DataFilePath, tablexpath + (string)LookupStrings.ReadString1628x10());
+			string xslPath = Path.Combine(this.DataFilePath, xsltName + (string)LookupStrings.ReadString1628x10());
 			
 			if (!File.Exists(xslPath))
 			{
@@ -415,15 +415,15 @@ namespace IPDDLib
 		/// <summary>
 		/// Get the navigators of an element, its tail (metadata) and its table element
 		/// </summary>
-		/// <param name="xPath">ID of the element</param>
+		/// <param name="id">ID of the element</param>
 		/// <param name="navID">Element two levels above the tail</param>
 		/// <param name="navID_tail">Tail of the element</param>
 		/// <param name="navID_orig">Element found by its id</param>
-		private void GetXPathNavigators(string xPath, ref XPathNavigator navID, ref XPathNavigator navID_tail, ref XPathNavigator navID_orig)
+		private void GetXPathNavigators(string id, ref XPathNavigator navID, ref XPathNavigator navID_tail, ref XPathNavigator navID_orig)
 		{
 			navID_tail = null;
 			navID = null;
-			navID_orig = IPDD.GetNavIDRecursive(this.GetXPathNavigator, xPath);		
+			navID_orig = IPDD.GetNavIDRecursive(this.GetXPathNavigator, id);		
 			if(navID_orig == null) return;
 			
 			// The tail is searched first among the element itself and then among its ancestors, so
@@ -680,14 +680,14 @@ namespace IPDDLib
 
 			if (idList.Count == 1)
 			{
-				string possibleSpecielld = IPDD.ExtractID(idList[0]);
+				string possibleSpecialId = IPDD.ExtractID(idList[0]);
 				
-				if(!string.IsNullOrEmpty(possibleSpecielld))
+				if(!string.IsNullOrEmpty(possibleSpecialId))
 				{
-					if(possibleSpecielld == (string)LookupStrings.ReadString362x10() || possibleSpecielld == (string)LookupStrings.ReadString278x10()
-					|| possibleSpecielld == (string)LookupStrings.ReadString210x10() || possibleSpecielld == (string)LookupStrings.ReadString154x10())
+					if(possibleSpecialId == (string)LookupStrings.ReadString362x10() || possibleSpecialId == (string)LookupStrings.ReadString278x10()
+					|| possibleSpecialId == (string)LookupStrings.ReadString210x10() || possibleSpecialId == (string)LookupStrings.ReadString154x10())
 					{
-						string tableXPath = possibleSpecielld;
+						string tableXPath = possibleSpecialId;
 						// Set the first id to the chapter which is the xsl table index
 						idList[0] = (string)LookupStrings.ReadString132x6();
 					    
@@ -1272,11 +1272,11 @@ namespace IPDDLib
 					writer.WriteNode(nav, true);
 					
 					// Additions for this id are included
-					foreach(XPathNavigator nodeRequests in m_IPDDAdditions.GetAdditions(id))
+					foreach(XPathNavigator addition in m_IPDDAdditions.GetAdditions(id))
 					{
 						writer.WriteStartElement((string)LookupStrings.ReadString12x2());
 						
-						writer.WriteNode(nodeRequests, true);
+						writer.WriteNode(addition, true);
 						
 						writer.WriteEndElement();
 					}
