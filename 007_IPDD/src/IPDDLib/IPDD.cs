@@ -792,8 +792,7 @@ namespace IPDDLib
 					try
 					{
 						XPathDocument doc = new XPathDocument(ms);
-						nav = doc.CreateNavigator();
-						return nav;
+						return doc.CreateNavigator();
 					}
 					finally
 					{
@@ -1318,11 +1317,10 @@ namespace IPDDLib
 		public string GetAllChapters()
 		{
 			string text = string.Empty;
-			string[] scriptParameters = null;
 
 			// Gets all chapters
 			string[] allChaptersRoot = this.GetDocumentText(this.GetXPathNavigator, 
-				(string)LookupStrings.ReadString288x52(), scriptParameters).Split('/');
+				(string)LookupStrings.ReadString288x52(), null).Split('/');
 
 			// Get chapter by chapter
 			for (int xsltChapterIndex=0; xsltChapterIndex < allChaptersRoot.Length; xsltChapterIndex++)
