@@ -42,7 +42,7 @@ namespace IPDDLib
 		private string m_full_text;
 		private Additions m_IPDDAdditions;
 
-        private readonly string m_providerName;
+        private readonly string m_keyName;
         private readonly bool m_formatOutputXml;
 		#endregion private variables
 
@@ -51,7 +51,7 @@ namespace IPDDLib
 		public IPDD(string workingDirectory, string iPDDFilename, string iPDDFileWebDirectory, bool formatOutputXml)
         {
 			m_full_text = string.Empty;
-            m_providerName = (string)LookupStrings.ReadString220x14();
+            m_keyName = (string)LookupStrings.ReadString220x14();
 			this.DataFilePath = Path.GetFullPath(Path.Combine(workingDirectory, (string)LookupStrings.ReadString196x6()));
 			this.SourceScriptsPath = Path.GetFullPath(Path.Combine(workingDirectory, (string)LookupStrings.ReadString140x6()));
             this.TargetScriptsPath = Path.Combine(iPDDFileWebDirectory, (string)LookupStrings.ReadString140x6());
@@ -150,10 +150,10 @@ namespace IPDDLib
 
             // Add a key name mapping for that the Decrypt method could find
             // the correct rsaKey for the correct encrypted data
-            eXml.AddKeyNameMapping(this.m_providerName, rsaProvider);
+            eXml.AddKeyNameMapping(this.m_keyName, rsaProvider);
 
             // encrypt the entire XmlDocument
-            EncryptedData encElement = eXml.Encrypt(xmlDocumentElement, m_providerName);
+            EncryptedData encElement = eXml.Encrypt(xmlDocumentElement, m_keyName);
 
             // and replace the XmlDocument with the encrypted data
             EncryptedXml.ReplaceElement(xmlDocumentElement, encElement, false);
@@ -184,7 +184,7 @@ namespace IPDDLib
              * compare the right key with the right encrypted data
              */
             EncryptedXml eXml = new EncryptedXml(encDocument);
-            eXml.AddKeyNameMapping(m_providerName, rsaProvider);
+            eXml.AddKeyNameMapping(m_keyName, rsaProvider);
 
             // decrypt all documents that were added to the list
             eXml.DecryptDocument();
