@@ -42,7 +42,7 @@ namespace IPDDLib
 		private string m_full_text;
 		private Additions m_IPDDAdditions;
 
-        private readonly string m_providerName;
+        private readonly string m_keyName;
         private readonly bool m_formatOutputXml;
 		#endregion private variables
 
@@ -51,7 +51,7 @@ namespace IPDDLib
 		public IPDD(string workingDirectory, string iPDDFilename, string iPDDFileWebDirectory, bool formatOutputXml)
         {
 			m_full_text = string.Empty;
-            m_providerName = (string)LookupStrings.ReadString220x14();
+            m_keyName = (string)LookupStrings.ReadString220x14();
 			this.DataFilePath = Path.GetFullPath(Path.Combine(workingDirectory, (string)LookupStrings.ReadString196x6()));
 			this.SourceScriptsPath = Path.GetFullPath(Path.Combine(workingDirectory, (string)LookupStrings.ReadString140x6()));
             this.TargetScriptsPath = Path.Combine(iPDDFileWebDirectory, (string)LookupStrings.ReadString140x6());
@@ -129,11 +129,11 @@ namespace IPDDLib
 		/// <summary>
         /// Encrypt XmlDocument using RSA alg.
         /// </summary>
-		public XmlDocument EmcryptXmlDocument()
+		public XmlDocument EncryptXmlDocument()
 		{
 			// The document element is encrypted as a whole, so the saved file contains only the
 			// encrypted data in its place.
-			System.Xml.XmlElement xmlDocumentElement = (System.Xml.XmlElement)Document.DocumentElement;
+			System.Xml.XmlElement xmlDocumentElement = Document.DocumentElement;
    
             // generate a RSA key
             RSACryptoServiceProvider rsaProvider = new RSACryptoServiceProvider();
@@ -150,10 +150,10 @@ namespace IPDDLib
 
             // Add a key name mapping for that the Decrypt method could find
             // the correct rsaKey for the correct encrypted data
-            eXml.AddKeyNameMapping(this.m_providerName, rsaProvider);
+            eXml.AddKeyNameMapping(this.m_keyName, rsaProvider);
 
             // encrypt the entire XmlDocument
-            EncryptedData encElement = eXml.Encrypt(xmlDocumentElement, m_providerName);
+            EncryptedData encElement = eXml.Encrypt(xmlDocumentElement, m_keyName);
 
             // and replace the XmlDocument with the encrypted data
             EncryptedXml.ReplaceElement(xmlDocumentElement, encElement, false);
@@ -184,7 +184,7 @@ namespace IPDDLib
              * compare the right key with the right encrypted data
              */
             EncryptedXml eXml = new EncryptedXml(encDocument);
-            eXml.AddKeyNameMapping(m_providerName, rsaProvider);
+            eXml.AddKeyNameMapping(m_keyName, rsaProvider);
 
             // decrypt all documents that were added to the list
             eXml.DecryptDocument();
@@ -207,9 +207,9 @@ namespace IPDDLib
 			// throws.
 			int startOfRegion = doc_text.LastIndexOf((string)LookupStrings.ReadString476x6(), startIndex);
 			int stopOfRegion = doc_text.IndexOf((string)LookupStrings.ReadString476x6(), startIndex);
-			string RegionWHReplace = doc_text.Substring(startOfRegion, stopOfRegion - startOfRegion);
+			string regionToReplace = doc_text.Substring(startOfRegion, stopOfRegion - startOfRegion);
 			// Replace acts on every occurrence of the region text, not only the first one.
-			string replacedString = doc_text.Replace(RegionWHReplace, (string)LookupStrings.ReadString472x944());
+			string replacedString = doc_text.Replace(regionToReplace, (string)LookupStrings.ReadString472x944());
 
 			//search for the last region
 			int firstIndex = doc_text.IndexOf((string)LookupStrings.ReadString1506x14());
@@ -218,11 +218,11 @@ namespace IPDDLib
 			// closing marker after the last match, so everything between them is dropped as well.
 			int lastIndex = doc_text.LastIndexOf((string)LookupStrings.ReadString1506x14());
 			stopOfRegion = doc_text.IndexOf((string)LookupStrings.ReadString670x10(), lastIndex);
-			RegionWHReplace = doc_text.Substring(startOfRegion, stopOfRegion - startOfRegion + ((string)LookupStrings.ReadString670x10()).Length);
+			regionToReplace = doc_text.Substring(startOfRegion, stopOfRegion - startOfRegion + ((string)LookupStrings.ReadString670x10()).Length);
 			// The removal is applied to the already replaced text; if the first replacement
 			// changed text inside this region, the region no longer matches and nothing is
 			// removed.
-			return replacedString.Replace(RegionWHReplace, string.Empty);
+			return replacedString.Replace(regionToReplace, string.Empty);
         }
 		#endregion GetHtmlPDD
 		#region GetHtmlTableContent
@@ -235,30 +235,30 @@ namespace IPDDLib
 		{
 			// Any failure while locating the region makes the catch return the unmodified text,
 			// including cases where the ID is not found.
-			string howm_text = m_full_text;
+			string text = m_full_text;
 			try
 			{
 				if (add_addition)
 				{
-					howm_text = IPDD.AddAdditionalTableContent(m_full_text);
+					text = IPDD.AddAdditionalTableContent(m_full_text);
 				}
 				//entfernen vorangestellter Zeichen falls vorhanden
 				ID = IPDD.ExtractID(ID);
 
 				//suche Start und Ende der zu ersetzende Region
-				int b_num1 = howm_text.IndexOf(ID);
-				int b_start = howm_text.LastIndexOf((string)LookupStrings.ReadString432x10(), b_num1);
-				int b_stop = howm_text.IndexOf((string)LookupStrings.ReadString470x2(), b_start + 1);
-				int b_stop2 = howm_text.IndexOf((string)LookupStrings.ReadString470x2(), b_stop + 1);
+				int idIndex = text.IndexOf(ID);
+				int regionStart = text.LastIndexOf((string)LookupStrings.ReadString432x10(), idIndex);
+				int firstClose = text.IndexOf((string)LookupStrings.ReadString470x2(), regionStart + 1);
+				int secondClose = text.IndexOf((string)LookupStrings.ReadString470x2(), firstClose + 1);
 				// The content between the first two closing markers after the start is removed and
 				// then replaced by the inserted text at the same position.
-				string howm_text2 = howm_text.Remove(b_stop + 1, b_stop2 - (b_stop + 1));
-				return howm_text2.Insert(b_stop + 1, (string)LookupStrings.ReadString442x28());
+				string cutText = text.Remove(firstClose + 1, secondClose - (firstClose + 1));
+				return cutText.Insert(firstClose + 1, (string)LookupStrings.ReadString442x28());
 
 			}
 			catch
 			{
-				return howm_text;
+				return text;
 			}
 		}
 		#endregion GetHtmlTableContent
@@ -293,9 +293,9 @@ namespace IPDDLib
 				}				
 			}
 
-			XPathNavigator nav = null, tableNav = null;
+			XPathNavigator nav = null, tailNav = null;
 
-			GetXPathNavigators(id, ref nav, ref tableNav);
+			GetXPathNavigators(id, ref nav, ref tailNav);
 			if (nav == null)
 			{
 				clearID = string.Empty;
@@ -303,9 +303,9 @@ namespace IPDDLib
 			}
 			
 			clearID = nav.GetAttribute((string)LookupStrings.ReadString70x4(), string.Empty);			
-			// tableNav cannot be null here, because navID is only set after the tail has been
+			// tailNav cannot be null here, because navID is only set after the tail has been
 			// found.
-			return GetDocumentText(nav, tableNav.Value, scriptParameters);
+			return GetDocumentText(nav, tailNav.Value, scriptParameters);
 		}
 
 		/// <summary>
@@ -324,12 +324,12 @@ namespace IPDDLib
 		/// Gibt den Text des XML-Dokumentes in Form von HTML zurück.
 		/// </summary>
 		/// <returns></returns>
-		public string GetDocumentText(XPathNavigator nav, string tablexpath, string[] scriptParameters)
+		public string GetDocumentText(XPathNavigator nav, string xsltName, string[] scriptParameters)
 		{
 			string text = string.Empty;
 			// The transform file is picked by name from the data directory; if it does not exist
 			// the method returns an empty string instead of throwing.
-			string xslPath = Path.Combine(this.DataFilePath, tablexpath + (string)LookupStrings.ReadString1628x10());
+			string xslPath = Path.Combine(this.DataFilePath, xsltName + (string)LookupStrings.ReadString1628x10());
 			
 			if (!File.Exists(xslPath))
 			{
@@ -415,15 +415,15 @@ namespace IPDDLib
 		/// <summary>
 		/// Get the navigators of an element, its tail (metadata) and its table element
 		/// </summary>
-		/// <param name="xPath">ID of the element</param>
+		/// <param name="id">ID of the element</param>
 		/// <param name="navID">Element two levels above the tail</param>
 		/// <param name="navID_tail">Tail of the element</param>
 		/// <param name="navID_orig">Element found by its id</param>
-		private void GetXPathNavigators(string xPath, ref XPathNavigator navID, ref XPathNavigator navID_tail, ref XPathNavigator navID_orig)
+		private void GetXPathNavigators(string id, ref XPathNavigator navID, ref XPathNavigator navID_tail, ref XPathNavigator navID_orig)
 		{
 			navID_tail = null;
 			navID = null;
-			navID_orig = IPDD.GetNavIDRecursive(this.GetXPathNavigator, xPath);		
+			navID_orig = IPDD.GetNavIDRecursive(this.GetXPathNavigator, id);		
 			if(navID_orig == null) return;
 			
 			// The tail is searched first among the element itself and then among its ancestors, so
@@ -680,14 +680,14 @@ namespace IPDDLib
 
 			if (idList.Count == 1)
 			{
-				string possibleSpecielld = IPDD.ExtractID(idList[0]);
+				string possibleSpecialId = IPDD.ExtractID(idList[0]);
 				
-				if(!string.IsNullOrEmpty(possibleSpecielld))
+				if(!string.IsNullOrEmpty(possibleSpecialId))
 				{
-					if(possibleSpecielld == (string)LookupStrings.ReadString362x10() || possibleSpecielld == (string)LookupStrings.ReadString278x10()
-					|| possibleSpecielld == (string)LookupStrings.ReadString210x10() || possibleSpecielld == (string)LookupStrings.ReadString154x10())
+					if(possibleSpecialId == (string)LookupStrings.ReadString362x10() || possibleSpecialId == (string)LookupStrings.ReadString278x10()
+					|| possibleSpecialId == (string)LookupStrings.ReadString210x10() || possibleSpecialId == (string)LookupStrings.ReadString154x10())
 					{
-						string tableXPath = possibleSpecielld;
+						string tableXPath = possibleSpecialId;
 						// Set the first id to the chapter which is the xsl table index
 						idList[0] = (string)LookupStrings.ReadString132x6();
 					    
@@ -792,8 +792,7 @@ namespace IPDDLib
 					try
 					{
 						XPathDocument doc = new XPathDocument(ms);
-						nav = doc.CreateNavigator();
-						return nav;
+						return doc.CreateNavigator();
 					}
 					finally
 					{
@@ -1272,11 +1271,11 @@ namespace IPDDLib
 					writer.WriteNode(nav, true);
 					
 					// Additions for this id are included
-					foreach(XPathNavigator nodeRequests in m_IPDDAdditions.GetAdditions(id))
+					foreach(XPathNavigator addition in m_IPDDAdditions.GetAdditions(id))
 					{
 						writer.WriteStartElement((string)LookupStrings.ReadString12x2());
 						
-						writer.WriteNode(nodeRequests, true);
+						writer.WriteNode(addition, true);
 						
 						writer.WriteEndElement();
 					}
@@ -1318,11 +1317,10 @@ namespace IPDDLib
 		public string GetAllChapters()
 		{
 			string text = string.Empty;
-			string[] scriptParameters = null;
 
 			// Gets all chapters
 			string[] allChaptersRoot = this.GetDocumentText(this.GetXPathNavigator, 
-				(string)LookupStrings.ReadString288x52(), scriptParameters).Split('/');
+				(string)LookupStrings.ReadString288x52(), null).Split('/');
 
 			// Get chapter by chapter
 			for (int xsltChapterIndex=0; xsltChapterIndex < allChaptersRoot.Length; xsltChapterIndex++)
