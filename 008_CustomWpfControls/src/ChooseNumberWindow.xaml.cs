@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using Application = System.Windows.Application;
+using CommunicationsClasses.Others;
 using CustomWpfControls.Classes;
 using Key = System.Windows.Input.Key;
 using UserControl = System.Windows.Controls.UserControl;
@@ -58,7 +59,7 @@ namespace CustomWpfControls
         {
             // -55 keeps this button's result apart from the cancel value -1 and from the listed
             // numbers.
-            SelectedValue = -55;
+            SelectedValue = GlobalSettings.RandomTicket;
             NeedClose();
         }
 

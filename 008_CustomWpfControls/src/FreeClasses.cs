@@ -171,22 +171,22 @@ namespace CustomWpfControls
         {
             NextCommand = new RelayCommand(() =>
             {
-                loadQuestion(-1);
+                loadQuestion(GlobalSettings.NextQuestion);
             });
 
             PrevCommand = new RelayCommand(() =>
             {
-                loadQuestion(-2);
+                loadQuestion(GlobalSettings.PrevQuestion);
             });
 
             NextUnansweredCommand = new RelayCommand(() =>
             {
-                loadQuestion(-3);
+                loadQuestion(GlobalSettings.NextUnansweredQuestion);
             });
 
             PrevUnansweredCommand = new RelayCommand(() =>
             {
-                loadQuestion(-4);
+                loadQuestion(GlobalSettings.PrevUnansweredQuestion);
             });
         }
 
