@@ -20,7 +20,7 @@ namespace CustomWpfControls
 		/// <summary>
 		/// Backs the ImageClicked command property.
 		/// </summary>
-		public static readonly DependencyProperty ImageClickedEvent = DependencyProperty.Register( "ImageClicked", typeof(ICommand), typeof(QuestionControl) );
+		public static readonly DependencyProperty ImageClickedProperty = DependencyProperty.Register( "ImageClicked", typeof(ICommand), typeof(QuestionControl) );
 
 		static QuestionControl()
 		{
@@ -64,8 +64,8 @@ namespace CustomWpfControls
 		}
 		public ICommand ImageClicked
 		{
-			get { return (ICommand) GetValue( ImageClickedEvent ); }
-			set { SetValue( ImageClickedEvent, value ); }
+			get { return (ICommand) GetValue( ImageClickedProperty ); }
+			set { SetValue( ImageClickedProperty, value ); }
 		}
 
 		private void RaiseAcceptButtonClickedEvent()
