@@ -25,16 +25,16 @@ namespace CustomWpfControls
 		}
 
 		/// <summary>
-		/// The routed events are registered with UserControl1 as the owner type, and their direct
+		/// The routed events are registered with RowEventsOwner as the owner type, and their direct
 		/// routing reaches only handlers on the raising control.
 		/// </summary>
 		public static RoutedEvent ItemMouseEnterEvent =
 			EventManager.RegisterRoutedEvent("ItemMouseEnter",
-			RoutingStrategy.Direct, typeof(ItemsSelectedRoutedEventArgs), typeof(UserControl1));
+			RoutingStrategy.Direct, typeof(ItemsSelectedRoutedEventArgs), typeof(RowEventsOwner));
 
 		public static RoutedEvent ItemMouseLeaveEvent =
 			EventManager.RegisterRoutedEvent("ItemMouseLeave", RoutingStrategy.Direct,
-				typeof(ItemsSelectedRoutedEventArgs), typeof(UserControl1));
+				typeof(ItemsSelectedRoutedEventArgs), typeof(RowEventsOwner));
 
 		public TestResultsRowsControl()
 		{
@@ -86,9 +86,9 @@ namespace CustomWpfControls
 		}
 	}
 
-	class UserControl1 : UserControl
+	class RowEventsOwner : UserControl
 	{
-		public UserControl1()
+		public RowEventsOwner()
 		{
 		}
 	}
