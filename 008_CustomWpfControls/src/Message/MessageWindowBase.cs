@@ -27,19 +27,19 @@ namespace CustomWpfControls.Message
 		/// Closing happens on key up, and only when the matching key down reached this window. This
 		/// keeps a key release carried over from the opener from closing the window at once.
 		/// </summary>
-		bool pressed_;
+		bool _escapeKeyDown;
 		public bool EnterPressed;
 
 		private void MessageWindowBase_PreviewKeyDown(object sender, KeyEventArgs e)
 		{
 			if (e.Key == Key.Escape || _escapeKeys.Contains(e.Key))
 			{
-				pressed_ = true;
+				_escapeKeyDown = true;
 				e.Handled = true;
 			}
 			else
 			{
-				pressed_ = false;
+				_escapeKeyDown = false;
 			}
 
 			if (e.Key == Key.Return)
@@ -70,7 +70,7 @@ namespace CustomWpfControls.Message
 
 		private void Window_PreviewKeyUp(object sender, KeyEventArgs e)
 		{
-			if (pressed_)
+			if (_escapeKeyDown)
 			{
 				if (e.Key == Key.Escape || _escapeKeys.Contains(e.Key))
 				{
