@@ -68,22 +68,22 @@ namespace CustomWpfControls
 
 		private static void OnImagesKeyChanged( DependencyObject d, DependencyPropertyChangedEventArgs e )
 		{
-			var butt = (AmButton) d;
+			var button = (AmButton) d;
 			// Before the template is applied nothing happens here; OnApplyTemplate loads the
 			// images later. When DEFAULT_BUTTON_IMAGE exists, the other two image parts must exist
 			// as well.
-			if (butt.Template == null)
+			if (button.Template == null)
 			{
 				return;
 			}
-			if (butt.Template.FindName( "DEFAULT_BUTTON_IMAGE", butt ) == null)
+			if (button.Template.FindName( "DEFAULT_BUTTON_IMAGE", button ) == null)
 			{
 				return;
 			}
 		
-			((Image) butt.Template.FindName( "DEFAULT_BUTTON_IMAGE", butt )).Source = ImageManager.GetDefaultButtonImage( butt.ImagesKey );
-			((Image) butt.Template.FindName( "MOUSE_OVER_BUTTON_IMAGE", butt )).Source = ImageManager.GetMouseOverButtonImage( butt.ImagesKey );
-			((Image) butt.Template.FindName( "CLICKED_BUTTON_IMAGE", butt )).Source = ImageManager.GetClickedButtonImage( butt.ImagesKey );
+			((Image) button.Template.FindName( "DEFAULT_BUTTON_IMAGE", button )).Source = ImageManager.GetDefaultButtonImage( button.ImagesKey );
+			((Image) button.Template.FindName( "MOUSE_OVER_BUTTON_IMAGE", button )).Source = ImageManager.GetMouseOverButtonImage( button.ImagesKey );
+			((Image) button.Template.FindName( "CLICKED_BUTTON_IMAGE", button )).Source = ImageManager.GetClickedButtonImage( button.ImagesKey );
 		}
 
 		static AmButton()
