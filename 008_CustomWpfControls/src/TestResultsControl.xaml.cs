@@ -11,7 +11,6 @@ using CommunicationsClasses.Others;
 using TestingComponent.Classes;
 using CommunicationsClasses.Contracts;
 using CustomWpfControls.Message;
-using TestingResult = CustomWpfControls.TestingResult;
 
 namespace CustomWpfControls
 {
@@ -128,28 +127,28 @@ namespace CustomWpfControls
 					current.ShowPopup = false;
 				    // Records the opening time so the click that opened the window cannot close it
 				    // at once.
-				    var t1 = DateTime.Now;
-					MessageWindowBase mess;
+				    var openedAt = DateTime.Now;
+					MessageWindowBase imageWindow;
 				    if (GlobalSettings.IsChildrenApp)
-						mess = new Children.MessageWindow();
+						imageWindow = new Children.MessageWindow();
 				    else
-					mess=new Message.MessageWindow();
+					imageWindow=new Message.MessageWindow();
 				    // F11 and F3 also close the window, so the key that opened the image closes it
 				    // too.
-				    mess.SetAdditionalEscapeKeys(Key.F11);
-					mess.SetAdditionalEscapeKeys(Key.F3);
+				    imageWindow.SetAdditionalEscapeKeys(Key.F11);
+					imageWindow.SetAdditionalEscapeKeys(Key.F3);
 					
 				    var img = new Image() { Source = item.QuestionImage };
 
 				    img.MouseUp += (c, d) =>
 				    {
 						// Clicks within one second of opening are ignored.
-						if ((DateTime.Now - t1) < new TimeSpan(0,0,1))
+						if ((DateTime.Now - openedAt) < new TimeSpan(0,0,1))
 							return;
 					    UIHelpers.TryFindParent<MessageWindowBase>(img).NeedClose();
 				    };
-				    mess.SetChild(img);
-                    TestApplication.ShowMessageDialog(mess);
+				    imageWindow.SetChild(img);
+                    TestApplication.ShowMessageDialog(imageWindow);
 					current.ShowPopup = true;
 			    }
 			}
