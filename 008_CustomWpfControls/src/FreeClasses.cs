@@ -309,14 +309,13 @@ namespace CustomWpfControls
                 markValue = 1;
             }
 
-            var result = new TestingResult()
+            return new TestingResult()
             {
                 Tickets = CreateTicketsModel(info.TicketsState.ToArray()),
                 IsPass = isPass,
                 Mark = markValue,
                 Date = finishDate
             };
-            return result;
         }
 
         /// <summary>
@@ -326,14 +325,13 @@ namespace CustomWpfControls
         {
             string score = GetScore(history.Tickets);
 
-            var result = new TestingResult()
+            return new TestingResult()
             {
                 Tickets = CreateTicketsModel(history.Tickets.ToArray()),
                 IsPass = history.IsPass ? "Сдан – " + score : "Не" + "\u00A0" + "сдан",
                 Mark = history.Mark,
                 Date = history.Date
             };
-            return result;
         }
 
         /// <summary>

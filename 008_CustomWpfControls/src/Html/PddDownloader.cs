@@ -107,12 +107,10 @@ namespace CustomWpfControls.Html
             {
                 // Markers must match the template text exactly, spelling included; a missing
                 // marker silently leaves that part out.
-                var res = _htmlTemplate
+                return _htmlTemplate
                     .Replace("/*common.css*/", _htmlCss)
                     .Replace("/*boby.html*/", val)
                     .Replace("/*common.js*/", _htmlJs);
-
-                return res;
             }
 
             return string.Empty;
