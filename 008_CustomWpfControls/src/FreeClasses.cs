@@ -171,22 +171,22 @@ namespace CustomWpfControls
         {
             NextCommand = new RelayCommand(() =>
             {
-                loadQuestion(-1);
+                loadQuestion(GlobalSettings.NextQuestion);
             });
 
             PrevCommand = new RelayCommand(() =>
             {
-                loadQuestion(-2);
+                loadQuestion(GlobalSettings.PrevQuestion);
             });
 
             NextUnansweredCommand = new RelayCommand(() =>
             {
-                loadQuestion(-3);
+                loadQuestion(GlobalSettings.NextUnansweredQuestion);
             });
 
             PrevUnansweredCommand = new RelayCommand(() =>
             {
-                loadQuestion(-4);
+                loadQuestion(GlobalSettings.PrevUnansweredQuestion);
             });
         }
 
@@ -309,14 +309,13 @@ namespace CustomWpfControls
                 markValue = 1;
             }
 
-            var result = new TestingResult()
+            return new TestingResult()
             {
                 Tickets = CreateTicketsModel(info.TicketsState.ToArray()),
                 IsPass = isPass,
                 Mark = markValue,
                 Date = finishDate
             };
-            return result;
         }
 
         /// <summary>
@@ -326,14 +325,13 @@ namespace CustomWpfControls
         {
             string score = GetScore(history.Tickets);
 
-            var result = new TestingResult()
+            return new TestingResult()
             {
                 Tickets = CreateTicketsModel(history.Tickets.ToArray()),
                 IsPass = history.IsPass ? "Сдан – " + score : "Не" + "\u00A0" + "сдан",
                 Mark = history.Mark,
                 Date = history.Date
             };
-            return result;
         }
 
         /// <summary>
