@@ -13,7 +13,7 @@ namespace App.Startup
         /// Waits for a classroom server to answer discovery, stores its address in the IStudentHost
         /// endpoint of this program's config and marks the server as known.
         /// </summary>
-        void bd(int port)
+        void FindServer(int port)
         {
             var discovery = new AutoDiscoverClient(port);
             discovery.Find();

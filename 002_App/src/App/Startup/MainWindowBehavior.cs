@@ -59,22 +59,22 @@ namespace App.Startup
             {
                 if (!((ClientCommunicationController)communicationController).cs())
                 {
-                    int parsedValue;
+                    int port;
                     statusBar.SetText(StringTable.GetSegment698x32());
                     // The setting must parse as an int; a missing or non-numeric value shows a
                     // message and ends the process with exit code 1, so the lookup below never
                     // runs with a default.
-                    if (!int.TryParse(ConfigurationManager.AppSettings[StringTable.GetSegment118x32()], out parsedValue))
+                    if (!int.TryParse(ConfigurationManager.AppSettings[StringTable.GetSegment118x32()], out port))
                     {
                         TestApplication.ShowMessageBox(StringTable.GetSegment624x74(), StringTable.GetSegment1090x96());
                         Environment.Exit(1);
                     }
-                    // The lookup runs on a pool thread so the UI thread is not blocked; bd
+                    // The lookup runs on a pool thread so the UI thread is not blocked; FindServer
                     // receives the parsed value captured by the lambda.
                     ThreadPool.QueueUserWorkItem(new WaitCallback(
                         (object state) =>
                         {
-                            bd(parsedValue);
+                            FindServer(port);
                         }
                     ));
                 }
