@@ -9,7 +9,7 @@ namespace CommunicationClient
         /// <summary>
         /// A server is known when the IStudentHost endpoint holds an address.
         /// </summary>
-        public bool cs()
+        public bool HasServer()
         {
             StudentSettings.HasServer = Utils.GetServerIp() != string.Empty;
             return StudentSettings.HasServer;

@@ -57,7 +57,7 @@ namespace App.Startup
             splashScreen.Close(new TimeSpan(0));
             if (communicationController is ClientCommunicationController)
             {
-                if (!((ClientCommunicationController)communicationController).cs())
+                if (!((ClientCommunicationController)communicationController).HasServer())
                 {
                     int port;
                     statusBar.SetText(StringTable.GetSegment698x32());
