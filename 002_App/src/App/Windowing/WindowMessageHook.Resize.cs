@@ -7,8 +7,8 @@ namespace App.Windowing
     {
         private void wind_SourceInitialized(object sender, EventArgs e)
         {
-            _windowHAndler = new WindowInteropHelper(_wind).Handle;
-            _hwndSource = HwndSource.FromHwnd(_windowHAndler);
+            _windowHandle = new WindowInteropHelper(_wind).Handle;
+            _hwndSource = HwndSource.FromHwnd(_windowHandle);
         }
     }
 }

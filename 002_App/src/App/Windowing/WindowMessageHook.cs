@@ -45,7 +45,7 @@ namespace App.Windowing
         /// </summary>
         private const int WM_SYSCOMMAND = 0x0112;
         private HwndSource _hwndSource;
-        private IntPtr _windowHAndler = IntPtr.Zero;
+        private IntPtr _windowHandle = IntPtr.Zero;
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         private static extern IntPtr SendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
