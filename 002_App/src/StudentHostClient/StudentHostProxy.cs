@@ -19,7 +19,7 @@ namespace StudentHostClient
         /// Serialises the calls that read or change test state, so an answer and a status poll
         /// never run on the channel at the same time.
         /// </summary>
-        object objClocker = new object();
+        object stateLock = new object();
 
         public StudentHostProxy()
         {
@@ -37,7 +37,7 @@ namespace StudentHostClient
         /// </summary>
         public StudentTestState GetQuestionForStudent(StudentTestId testprocessid, int numquestion, int workingqu)
         {
-            lock (objClocker)
+            lock (stateLock)
             {
                 return Channel.GetQuestionForStudent(testprocessid, numquestion, workingqu);
             }
@@ -52,7 +52,7 @@ namespace StudentHostClient
         /// </summary>
         public StudentTestState SetAnswer(StudentTestId testprocessid, AnswerComm answer)
         {
-            lock (objClocker)
+            lock (stateLock)
             {
                 return Channel.SetAnswer(testprocessid, answer);
             }
@@ -63,7 +63,7 @@ namespace StudentHostClient
         }
         public StudentTestState GetTestStatus(PcNameComm pcName)
         {
-            lock (objClocker)
+            lock (stateLock)
             {
                 return Channel.GetTestStatus(pcName);
             }
