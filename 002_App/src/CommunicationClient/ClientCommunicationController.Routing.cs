@@ -20,9 +20,9 @@ namespace CommunicationClient
         /// </summary>
         ICommunicationController GetActiveController()
         {
-            if (localStateUpdater != null && localStateUpdater.ActiveController == ControllerType.Local)
-                return ticketService;
-            return archiverService;
+            if (stateRelay != null && stateRelay.ActiveController == ControllerType.Local)
+                return localController;
+            return serverController;
         }
     }
 }

@@ -14,29 +14,29 @@ namespace CommunicationClient
 
     public partial class ClientCommunicationController : TestingComponent.Classes.ICommunicationController, IFileLoader
     {
-        ClientController archiverService;
-        StudentCommunicationController ticketService;
-        TestStateRelay localStateUpdater;
+        ClientController serverController;
+        StudentCommunicationController localController;
+        TestStateRelay stateRelay;
         public event EventHandler NetworkConnectionChanged;
 
         public ClientCommunicationController()
         {
-            archiverService = new ClientController();
-            ticketService = StudentCommunicationController.Instance;
+            serverController = new ClientController();
+            localController = StudentCommunicationController.Instance;
 
-            // The lambda re-raises the archiver's connection event with its own sender and args,
+            // The lambda re-raises serverController's connection event with its own sender and args,
             // so listeners subscribe here rather than to the inner controller.
-            archiverService.NetworkConnectionChanged += new EventHandler((o, e) =>
+            serverController.NetworkConnectionChanged += new EventHandler((o, e) =>
             {
                 if (NetworkConnectionChanged != null)
                     NetworkConnectionChanged(o, e);
             });
-            // These static delegates are bound to this instance's ticket controller; a second
+            // These static delegates are bound to this instance's local controller; a second
             // instance would overwrite them for every CurrentQuestion user.
             CustomWpfControls.Classes.CurrentQuestion.GetQuestionFromServer
-                = ticketService.GetQuestionFromServer;
+                = localController.GetQuestionFromServer;
             CustomWpfControls.Classes.CurrentQuestion.GetImageStreamByName
-                = ticketService.GetImageStreamByName;
+                = localController.GetImageStreamByName;
         }
 
 
@@ -44,11 +44,11 @@ namespace CommunicationClient
         {
             get
             {
-                // Without a configured server this reports false without asking the archiver
+                // Without a configured server this reports false without asking the server
                 // controller.
                 if (!TestingComponent.Classes.StudentSettings.HasServer)
                     return false;
-                return archiverService.Connected;
+                return serverController.Connected;
             }
         }
 
@@ -59,26 +59,26 @@ namespace CommunicationClient
         /// </summary>
         public void InitStateUpdater(TestingComponent.Controllers.IStateUpdater testProvider)
         {
-            localStateUpdater = new TestStateRelay(testProvider);
-            archiverService.InitStateUpdater(localStateUpdater);
-            ticketService.InitStateUpdater(localStateUpdater);
+            stateRelay = new TestStateRelay(testProvider);
+            serverController.InitStateUpdater(stateRelay);
+            localController.InitStateUpdater(stateRelay);
         }
 
 
         public void Unload()
         {
-            archiverService.Unload();
-            ticketService.Unload();
+            serverController.Unload();
+            localController.Unload();
         }
 
 
         public StudentTestState GetQuestionForStudent(int testprocessid, int numquestion)
         {
-            return ticketService.GetQuestionForStudent(testprocessid, numquestion);
+            return localController.GetQuestionForStudent(testprocessid, numquestion);
         }
         /// <summary>
         /// Routed through GetActiveController, unlike GetQuestionForStudent, which always uses the
-        /// ticket controller.
+        /// local controller.
         /// </summary>
         public void SetAnswer(AnswerComm ans)
         {
@@ -88,11 +88,11 @@ namespace CommunicationClient
 
         public AnsweredQuestionDescriptionComm GetQuestionFromServer(int id)
         {
-            return ticketService.GetQuestionFromServer(id);
+            return localController.GetQuestionFromServer(id);
         }
         public Stream GetImageStreamByName(string filename)
         {
-            return ticketService.GetImageStreamByName(filename);
+            return localController.GetImageStreamByName(filename);
         }
 
 
@@ -102,11 +102,11 @@ namespace CommunicationClient
         }
         public void StartTestPractice(TestingTypeComm theme)
         {
-            ticketService.StartTestPractice(theme);
+            localController.StartTestPractice(theme);
         }
         public void ResetTestStatistic(int itemNumber, int? subjId, bool beforeCalendar)
         {
-            ticketService.ResetTestStatistic(itemNumber, subjId, beforeCalendar);
+            localController.ResetTestStatistic(itemNumber, subjId, beforeCalendar);
         }
         public List<TestingTypeComm> GetThemesForStudents()
         {
@@ -114,21 +114,21 @@ namespace CommunicationClient
         }
         public List<TestingTypeComm> GetMenuItemsForStudents()
         {
-            return ticketService.GetMenuItemsForStudents();
+            return localController.GetMenuItemsForStudents();
         }
         public List<SubjectComm> GetSubjects()
         {
-            return ticketService.GetSubjects();
+            return localController.GetSubjects();
         }
         public List<CatTicketComm> GetTickets()
         {
-            return ticketService.GetTickets();
+            return localController.GetTickets();
         }
 
 
         public void StopTestPractice()
         {
-            ticketService.StopTestPractice();
+            localController.StopTestPractice();
         }
 
 
@@ -140,25 +140,25 @@ namespace CommunicationClient
         }
         public List<TestingTypeComm> GetChildrenThemesForTheme(int parentId)
         {
-            return ticketService.GetChildrenThemesForTheme(parentId);
+            return localController.GetChildrenThemesForTheme(parentId);
         }
         public StudentProgressInfoComm GetStudentProgress()
         {
-            return ticketService.GetStudentProgress();
+            return localController.GetStudentProgress();
         }
         public StudentHistoryComm GetStudentHistory()
         {
-            return ticketService.GetStudentHistory();
+            return localController.GetStudentHistory();
         }
 
 
         public UserLayout LoadLayout()
         {
-            return ticketService.LoadLayout();
+            return localController.LoadLayout();
         }
         public void SaveLayout(UserLayout userLayout)
         {
-            ticketService.SaveLayout(userLayout);
+            localController.SaveLayout(userLayout);
         }
         /// <summary>
         /// Goes to the local data (QuestionDataCache), not through either held
@@ -170,11 +170,11 @@ namespace CommunicationClient
         }
         public SerializableDictionary<string, long> GetFileList(string folderpath)
         {
-            return archiverService.GetFileList(folderpath);
+            return serverController.GetFileList(folderpath);
         }
         public Stream GetFile(string fileName, string fopder)
         {
-            return archiverService.GetFile(fileName, fopder);
+            return serverController.GetFile(fileName, fopder);
         }
     }
 }
