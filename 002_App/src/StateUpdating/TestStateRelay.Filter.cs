@@ -26,7 +26,7 @@ namespace StateUpdating
         {
             if (controllerType == ControllerType.Local && state.TestInformation == null)
                 ActiveController = ControllerType.Local;
-            else if (controllerType == ControllerType.Network && !state.Equals(archiverLastState))
+            else if (controllerType == ControllerType.Network && !state.Equals(serverLastState))
                 ActiveController = ControllerType.Network;
             return controllerType == ActiveController;
         }

@@ -7,8 +7,8 @@ namespace StateUpdating
     {
         TestingComponent.Controllers.IStateUpdater updater;
         public ControllerType ActiveController;
-        StudentTestState archiverLastState;
-        StudentTestState ticketLastState;
+        StudentTestState serverLastState;
+        StudentTestState localLastState;
 
 
         public TestStateRelay(TestingComponent.Controllers.IStateUpdater updater)
@@ -33,9 +33,9 @@ namespace StateUpdating
                 // Last states are stored only for forwarded states, so a filtered state never
                 // replaces the cached one.
                 if (controllerType == ControllerType.Network)
-                    archiverLastState = state;
+                    serverLastState = state;
                 else
-                    ticketLastState = state;
+                    localLastState = state;
                 updater.RaiseUpdateTestState(state, controllerType);
             }
         }
