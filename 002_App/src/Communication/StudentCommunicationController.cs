@@ -60,12 +60,12 @@ namespace Communication {
             Log.WriteMethodSuccessfulInfo();
         }
 
-        public void ResetTestStatistic(int categoryId, int? questionId, bool categoryStatistic) {
-            Log.WriteMethodInfo(questionId);
-            testService.ResetTestStatistic(categoryId, questionId, categoryStatistic);
-            // Only a single-question reset changes the state currently shown; a whole-category
+        public void ResetTestStatistic(int category, int? chapterId, bool resetAll) {
+            Log.WriteMethodInfo(chapterId);
+            testService.ResetTestStatistic(category, chapterId, resetAll);
+            // Only a chapter reset changes the state currently shown; a whole-category
             // reset sends no update.
-            if (questionId != null)
+            if (chapterId != null)
                 UpdateState();
             Log.WriteMethodSuccessfulInfo();
         }
@@ -141,11 +141,11 @@ namespace Communication {
         /// Despite the name, this returns the service result directly and also pushes the updated
         /// state to the screens.
         /// </summary>
-        public StudentTestState GetQuestionForStudent(int testId, int questionId) {
-            Log.WriteMethodInfo(testId, questionId);
-            var group = testService.GetQuestionForStudent(questionId);
+        public StudentTestState GetQuestionForStudent(int ticketIndex, int questionIndex) {
+            Log.WriteMethodInfo(ticketIndex, questionIndex);
+            var state = testService.GetQuestionForStudent(questionIndex);
             UpdateState();
-            return group;
+            return state;
         }
 
         public void SetAnswer(AnswerComm answer) {
@@ -191,9 +191,9 @@ namespace Communication {
         #endregion События
         #region Получение базы данных
 
-        public List<TestingTypeComm> GetChildrenThemesForTheme(int categoryId) {
+        public List<TestingTypeComm> GetChildrenThemesForTheme(int themeId) {
             Log.WriteMethodInfo();
-            var themes = themeService.GetTestingTypes(categoryId);
+            var themes = themeService.GetTestingTypes(themeId);
             Log.WriteMethodSuccessfulInfo(themes);
             return themes;
         }
@@ -211,9 +211,9 @@ namespace Communication {
             Log.WriteMethodInfo();
             // Passing null instead of a category asks for history without the category filter that
             // GetStudentProgress uses.
-            var studentProgress = themeService.GetStudentHistory(testService.GetStudentTestId().Student.id, null);
-            Log.WriteMethodSuccessfulInfo(studentProgress);
-            return studentProgress;
+            var studentHistory = themeService.GetStudentHistory(testService.GetStudentTestId().Student.id, null);
+            Log.WriteMethodSuccessfulInfo(studentHistory);
+            return studentHistory;
         }
 
         public UserLayout LoadLayout()

@@ -57,9 +57,9 @@ namespace CommunicationClient
         /// Both controllers share one relay, so it can record the last state from each and pick
         /// what reaches the interface.
         /// </summary>
-        public void InitStateUpdater(TestingComponent.Controllers.IStateUpdater testProvider)
+        public void InitStateUpdater(TestingComponent.Controllers.IStateUpdater updater)
         {
-            stateRelay = new TestStateRelay(testProvider);
+            stateRelay = new TestStateRelay(updater);
             serverController.InitStateUpdater(stateRelay);
             localController.InitStateUpdater(stateRelay);
         }
@@ -72,9 +72,9 @@ namespace CommunicationClient
         }
 
 
-        public StudentTestState GetQuestionForStudent(int testprocessid, int numquestion)
+        public StudentTestState GetQuestionForStudent(int ticketIndex, int questionIndex)
         {
-            return localController.GetQuestionForStudent(testprocessid, numquestion);
+            return localController.GetQuestionForStudent(ticketIndex, questionIndex);
         }
         /// <summary>
         /// Routed through GetActiveController, unlike GetQuestionForStudent, which always uses the
@@ -104,9 +104,9 @@ namespace CommunicationClient
         {
             localController.StartTestPractice(theme);
         }
-        public void ResetTestStatistic(int itemNumber, int? subjId, bool beforeCalendar)
+        public void ResetTestStatistic(int category, int? chapterId, bool resetAll)
         {
-            localController.ResetTestStatistic(itemNumber, subjId, beforeCalendar);
+            localController.ResetTestStatistic(category, chapterId, resetAll);
         }
         public List<TestingTypeComm> GetThemesForStudents()
         {
@@ -172,9 +172,9 @@ namespace CommunicationClient
         {
             return serverController.GetFileList(folderpath);
         }
-        public Stream GetFile(string fileName, string fopder)
+        public Stream GetFile(string directoryName, string fileName)
         {
-            return serverController.GetFile(fileName, fopder);
+            return serverController.GetFile(directoryName, fileName);
         }
     }
 }

@@ -41,9 +41,9 @@ namespace StudentClient
             CurrentQuestion.GetImageStreamByName = GetImageStreamByName;
         }
 
-        public StudentTestState GetQuestionForStudent(int subjectId, int categoryId)
+        public StudentTestState GetQuestionForStudent(int ticketIndex, int questionIndex)
         {
-            return GetCurrentHost().GetQuestionForStudent(m_StudentTestId, subjectId, categoryId);
+            return GetCurrentHost().GetQuestionForStudent(m_StudentTestId, ticketIndex, questionIndex);
         }
 
         public void SetAnswer(AnswerComm answer)
@@ -90,9 +90,9 @@ namespace StudentClient
         /// The timer is created only once, so calling this again swaps the updater but never adds a
         /// second timer.
         /// </summary>
-        public void InitStateUpdater(IStateUpdater clientForTestWindow)
+        public void InitStateUpdater(IStateUpdater updater)
         {
-            m_StateUpdater = clientForTestWindow;
+            m_StateUpdater = updater;
 
             if (m_Timer == null)
             {
@@ -143,7 +143,7 @@ namespace StudentClient
             Log.WriteMethodSuccessfulInfo();
         }
 
-        public void ResetTestStatistic(int id, int? studentId, bool resetSelected)
+        public void ResetTestStatistic(int category, int? chapterId, bool resetAll)
         {
             throw new NotSupportedException();
         }
@@ -211,7 +211,7 @@ namespace StudentClient
             Log.WriteWarning(state.ToString());
         }
 
-        public List<TestingTypeComm> GetChildrenThemesForTheme(int idItem)
+        public List<TestingTypeComm> GetChildrenThemesForTheme(int themeId)
         {
             throw new NotSupportedException();
         }

@@ -35,11 +35,11 @@ namespace StudentHostClient
         /// Locked together with SetAnswer and GetTestStatus; the other calls are not locked and may
         /// overlap these.
         /// </summary>
-        public StudentTestState GetQuestionForStudent(StudentTestId testprocessid, int numquestion, int workingqu)
+        public StudentTestState GetQuestionForStudent(StudentTestId testprocessid, int ticketIndex, int questionIndex)
         {
             lock (stateLock)
             {
-                return Channel.GetQuestionForStudent(testprocessid, numquestion, workingqu);
+                return Channel.GetQuestionForStudent(testprocessid, ticketIndex, questionIndex);
             }
         }
         public AnsweredQuestionDescriptionComm GetQuestionWithCorrectAnswerByID(int id)
@@ -82,9 +82,9 @@ namespace StudentHostClient
             return Channel.GetThemesForStudents();
         }
 
-        public List<TestingTypeComm> GetMenuItemsForStudents(int caller)
+        public List<TestingTypeComm> GetMenuItemsForStudents(int category)
         {
-            return Channel.GetMenuItemsForStudents(caller);
+            return Channel.GetMenuItemsForStudents(category);
         }
 
         public List<SubjectComm> GetSubjects()
@@ -116,9 +116,9 @@ namespace StudentHostClient
         {
             return ((IFileLoader)Channel).GetFileList(folderpath);
         }
-        public Stream GetFile(string fileName, string fopder)
+        public Stream GetFile(string directoryName, string fileName)
         {
-            return ((IFileLoader)Channel).GetFile(fileName, fopder);
+            return ((IFileLoader)Channel).GetFile(directoryName, fileName);
         }
     }
 }
