@@ -67,7 +67,7 @@ namespace ApplicationStartup
             res.Load();
 
             MainWindowBehavior windowBehavior = new MainWindowBehavior(new MainWindow(), splash);
-            main = (MainWindow)windowBehavior.MainWnd;
+            main = windowBehavior.MainWnd;
             // Blocks until the WPF application exits; returning false then stops the framework
             // from running its own message loop.
             app.Run(main);

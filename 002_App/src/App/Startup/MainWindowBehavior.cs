@@ -31,9 +31,9 @@ namespace App.Startup
             // Standalone mode gets the student controller; otherwise the client controller, which
             // is the only kind that runs the server lookup in WindowLoaded.
             if (!GlobalSettings.IsStandAlone) communicationController = new ClientCommunicationController(); else communicationController = StudentCommunicationController.Instance;
-            statusBar = new StatusBarViewModel((StatusBarView)((MainWindow)MainWnd).StatusBarView, communicationController);
+            statusBar = new StatusBarViewModel(MainWnd.StatusBarView, communicationController);
             HeaderBarController 
-                headerBar = new HeaderBarController((HeaderBarView)((MainWindow)MainWnd).HeaderBarView, false);
+                headerBar = new HeaderBarController(MainWnd.HeaderBarView, false);
             if (GlobalSettings.IsChildrenApp)
             {
                 FormController = new StudentMainFormController(MainWnd, statusBar, headerBar, communicationController);
@@ -45,13 +45,13 @@ namespace App.Startup
         }
         public override void WindowLoaded()
         {
-            Category category = ((Directories)communicationController.GetDirectories()).Get<Category>()
+            Category category = communicationController.GetDirectories().Get<Category>()
                 .FirstOrDefault(item => item.id == StudentSettings.CurrentCategoryId);
             // When no category matches the current category id, the rules and the conspect are
             // loaded later, once a category is picked.
             if (category != null)
                 PddDownloader.Load(category.ConspectPath, category.PddPath);
-            ((CommandMediator)((BaseController)FormController).Mediator).RaiseSwitchToState(MainFormStates.InitializingPractice, null);
+            FormController.Mediator.RaiseSwitchToState(MainFormStates.InitializingPractice, null);
             // A zero TimeSpan closes the splash screen at once, after the main form has switched
             // to the practice-initializing state.
             splashScreen.Close(new TimeSpan(0));
