@@ -160,8 +160,7 @@ namespace StudentClient
         public List<TestingTypeComm> GetMenuItemsForStudents()
         {
             Log.WriteMethodInfo();
-            var currentHost = (IStudentHost)GetCurrentHost();
-            var result = currentHost.GetMenuItemsForStudents(StudentSettings.CurrentCategoryId);
+            var result = GetCurrentHost().GetMenuItemsForStudents(StudentSettings.CurrentCategoryId);
             Log.WriteMethodSuccessfulInfo(result);
 
             return result;
@@ -170,7 +169,7 @@ namespace StudentClient
         public List<SubjectComm> GetSubjects()
         {
             Log.WriteMethodInfo();
-            var result = ((IStudentHost)GetCurrentHost()).GetSubjects();
+            var result = GetCurrentHost().GetSubjects();
             Log.WriteMethodSuccessfulInfo(result);
             return result;
         }
@@ -178,7 +177,7 @@ namespace StudentClient
         public List<CatTicketComm> GetTickets()
         {
             Log.WriteMethodInfo();
-            var result = (GetCurrentHost()).GetTickets();
+            var result = GetCurrentHost().GetTickets();
             Log.WriteMethodSuccessfulInfo(result);
             return result;
         }
@@ -187,7 +186,7 @@ namespace StudentClient
         {
             Log.WriteMethodInfo();
 
-            ((IStudentHost)GetCurrentHost()).StopTest(m_StudentTestId);
+            GetCurrentHost().StopTest(m_StudentTestId);
             UpdateState();
 
             Log.WriteMethodSuccessfulInfo();
@@ -230,7 +229,7 @@ namespace StudentClient
             Log.WriteMethodInfo();
             SerializableDictionary<string, long> result;
 
-            result = ((IFileLoader)GetCurrentHost()).GetFileList(directoryName);
+            result = GetCurrentHost().GetFileList(directoryName);
 
             Log.WriteMethodSuccessfulInfo(result);
             return result;
@@ -241,7 +240,7 @@ namespace StudentClient
             Log.WriteMethodInfo();
             System.IO.Stream result;
 
-            result = ((IFileLoader)GetCurrentHost()).GetFile(directoryName, fileName);
+            result = GetCurrentHost().GetFile(directoryName, fileName);
 
             Log.WriteMethodSuccessfulInfo(result);
             return result;
