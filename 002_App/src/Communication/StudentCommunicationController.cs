@@ -100,11 +100,10 @@ namespace Communication {
 
             // The screens get a clone, so clearing the flag below leaves the service's own
             // TestInformation unchanged.
-            var testInformation = (StudentTestInformation)testService.TestInformation.Clone();
+            var testInformation = testService.TestInformation.Clone();
             testInformation.State = testInformation.State & ~TestStates.Started;
-            var stateUpdater = _stateUpdater;
             var state = new StudentTestState(){TestInformation = testInformation, NetworkStatus = _status};
-            stateUpdater.RaiseUpdateTestState(state, ControllerType.Local);
+            _stateUpdater.RaiseUpdateTestState(state, ControllerType.Local);
             Log.WriteMethodSuccessfulInfo();
         }
         
@@ -164,12 +163,11 @@ namespace Communication {
             // The cast assumes the theme service returns a QuestionItem; any other type throws
             // InvalidCastException.
             var questionDesciptionServer = (QuestionItem)themeService.GetQuestion(questionId);
-            var rez = new AnsweredQuestionDescriptionComm
+            return new AnsweredQuestionDescriptionComm
                           {
                               correctAnswer = questionDesciptionServer.CorrectAnswer, 
                               question = questionDesciptionServer.Question
                           };
-            return rez;
         }
 
         /// <summary>
@@ -180,12 +178,10 @@ namespace Communication {
         {
             testService.UpdateDecisionStatisticForTicket();
 
-            var testInformation = (StudentTestInformation)testService.TestInformation.Clone();
-            // Copied into a local so the null check and the call use one reference; a null updater
-            // still throws here.
-            var stateUpdater = _stateUpdater;
+            var testInformation = testService.TestInformation.Clone();
+            // A null updater throws here.
             var state = new StudentTestState(){TestInformation = testInformation, NetworkStatus = _status};
-            stateUpdater.RaiseUpdateTestState(state, ControllerType.Local);
+            _stateUpdater.RaiseUpdateTestState(state, ControllerType.Local);
         }
 
         #endregion События
@@ -230,8 +226,7 @@ namespace Communication {
 
         public Directories GetDirectories()
         {
-            var serviceTeacherGetDirectories = QuestionDataCache.GetInstance().GetDirectories();
-            return serviceTeacherGetDirectories;
+            return QuestionDataCache.GetInstance().GetDirectories();
         }
 
         public Stream GetImageStreamByName(string dbRecordQuestionImage) {
