@@ -109,16 +109,15 @@ namespace StudentHostClient
 
 
         /// <summary>
-        /// The channel is cast to IFileLoader at call time; if the service contract does not
-        /// implement it the cast throws InvalidCastException.
+        /// IStudentHost includes IFileLoader, so the file calls go through the same channel.
         /// </summary>
         public SerializableDictionary<string, long> GetFileList(string folderpath)
         {
-            return ((IFileLoader)Channel).GetFileList(folderpath);
+            return Channel.GetFileList(folderpath);
         }
         public Stream GetFile(string directoryName, string fileName)
         {
-            return ((IFileLoader)Channel).GetFile(directoryName, fileName);
+            return Channel.GetFile(directoryName, fileName);
         }
     }
 }
