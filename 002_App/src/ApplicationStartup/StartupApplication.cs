@@ -63,8 +63,7 @@ namespace ApplicationStartup
             MainApplication app = new MainApplication();
             app.InitializeComponent();
 
-            ResourceLoader res = new ResourceLoader();
-            res.Load();
+            new ResourceLoader().Load();
 
             MainWindowBehavior windowBehavior = new MainWindowBehavior(new MainWindow(), splash);
             main = windowBehavior.MainWnd;
