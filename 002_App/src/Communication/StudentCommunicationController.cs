@@ -162,11 +162,11 @@ namespace Communication {
         {
             // The cast assumes the theme service returns a QuestionItem; any other type throws
             // InvalidCastException.
-            var questionDesciptionServer = (QuestionItem)themeService.GetQuestion(questionId);
+            var questionItem = (QuestionItem)themeService.GetQuestion(questionId);
             return new AnsweredQuestionDescriptionComm
                           {
-                              correctAnswer = questionDesciptionServer.CorrectAnswer, 
-                              question = questionDesciptionServer.Question
+                              correctAnswer = questionItem.CorrectAnswer, 
+                              question = questionItem.Question
                           };
         }
 
