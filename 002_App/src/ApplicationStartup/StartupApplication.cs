@@ -63,11 +63,10 @@ namespace ApplicationStartup
             MainApplication app = new MainApplication();
             app.InitializeComponent();
 
-            ResourceLoader res = new ResourceLoader();
-            res.Load();
+            new ResourceLoader().Load();
 
             MainWindowBehavior windowBehavior = new MainWindowBehavior(new MainWindow(), splash);
-            main = (MainWindow)windowBehavior.MainWnd;
+            main = windowBehavior.MainWnd;
             // Blocks until the WPF application exits; returning false then stops the framework
             // from running its own message loop.
             app.Run(main);

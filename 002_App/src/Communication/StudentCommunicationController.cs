@@ -60,12 +60,12 @@ namespace Communication {
             Log.WriteMethodSuccessfulInfo();
         }
 
-        public void ResetTestStatistic(int categoryId, int? questionId, bool categoryStatistic) {
-            Log.WriteMethodInfo(questionId);
-            testService.ResetTestStatistic(categoryId, questionId, categoryStatistic);
-            // Only a single-question reset changes the state currently shown; a whole-category
+        public void ResetTestStatistic(int category, int? chapterId, bool resetAll) {
+            Log.WriteMethodInfo(chapterId);
+            testService.ResetTestStatistic(category, chapterId, resetAll);
+            // Only a chapter reset changes the state currently shown; a whole-category
             // reset sends no update.
-            if (questionId != null)
+            if (chapterId != null)
                 UpdateState();
             Log.WriteMethodSuccessfulInfo();
         }
@@ -100,11 +100,10 @@ namespace Communication {
 
             // The screens get a clone, so clearing the flag below leaves the service's own
             // TestInformation unchanged.
-            var testInformation = (StudentTestInformation)testService.TestInformation.Clone();
+            var testInformation = testService.TestInformation.Clone();
             testInformation.State = testInformation.State & ~TestStates.Started;
-            var stateUpdater = _stateUpdater;
             var state = new StudentTestState(){TestInformation = testInformation, NetworkStatus = _status};
-            stateUpdater.RaiseUpdateTestState(state, ControllerType.Local);
+            _stateUpdater.RaiseUpdateTestState(state, ControllerType.Local);
             Log.WriteMethodSuccessfulInfo();
         }
         
@@ -141,11 +140,11 @@ namespace Communication {
         /// Despite the name, this returns the service result directly and also pushes the updated
         /// state to the screens.
         /// </summary>
-        public StudentTestState GetQuestionForStudent(int testId, int questionId) {
-            Log.WriteMethodInfo(testId, questionId);
-            var group = testService.GetQuestionForStudent(questionId);
+        public StudentTestState GetQuestionForStudent(int ticketIndex, int questionIndex) {
+            Log.WriteMethodInfo(ticketIndex, questionIndex);
+            var state = testService.GetQuestionForStudent(questionIndex);
             UpdateState();
-            return group;
+            return state;
         }
 
         public void SetAnswer(AnswerComm answer) {
@@ -163,13 +162,12 @@ namespace Communication {
         {
             // The cast assumes the theme service returns a QuestionItem; any other type throws
             // InvalidCastException.
-            var questionDesciptionServer = (QuestionItem)themeService.GetQuestion(questionId);
-            var rez = new AnsweredQuestionDescriptionComm
+            var questionItem = (QuestionItem)themeService.GetQuestion(questionId);
+            return new AnsweredQuestionDescriptionComm
                           {
-                              correctAnswer = questionDesciptionServer.CorrectAnswer, 
-                              question = questionDesciptionServer.Question
+                              correctAnswer = questionItem.CorrectAnswer, 
+                              question = questionItem.Question
                           };
-            return rez;
         }
 
         /// <summary>
@@ -180,20 +178,18 @@ namespace Communication {
         {
             testService.UpdateDecisionStatisticForTicket();
 
-            var testInformation = (StudentTestInformation)testService.TestInformation.Clone();
-            // Copied into a local so the null check and the call use one reference; a null updater
-            // still throws here.
-            var stateUpdater = _stateUpdater;
+            var testInformation = testService.TestInformation.Clone();
+            // A null updater throws here.
             var state = new StudentTestState(){TestInformation = testInformation, NetworkStatus = _status};
-            stateUpdater.RaiseUpdateTestState(state, ControllerType.Local);
+            _stateUpdater.RaiseUpdateTestState(state, ControllerType.Local);
         }
 
         #endregion События
         #region Получение базы данных
 
-        public List<TestingTypeComm> GetChildrenThemesForTheme(int categoryId) {
+        public List<TestingTypeComm> GetChildrenThemesForTheme(int themeId) {
             Log.WriteMethodInfo();
-            var themes = themeService.GetTestingTypes(categoryId);
+            var themes = themeService.GetTestingTypes(themeId);
             Log.WriteMethodSuccessfulInfo(themes);
             return themes;
         }
@@ -211,9 +207,9 @@ namespace Communication {
             Log.WriteMethodInfo();
             // Passing null instead of a category asks for history without the category filter that
             // GetStudentProgress uses.
-            var studentProgress = themeService.GetStudentHistory(testService.GetStudentTestId().Student.id, null);
-            Log.WriteMethodSuccessfulInfo(studentProgress);
-            return studentProgress;
+            var studentHistory = themeService.GetStudentHistory(testService.GetStudentTestId().Student.id, null);
+            Log.WriteMethodSuccessfulInfo(studentHistory);
+            return studentHistory;
         }
 
         public UserLayout LoadLayout()
@@ -230,8 +226,7 @@ namespace Communication {
 
         public Directories GetDirectories()
         {
-            var serviceTeacherGetDirectories = QuestionDataCache.GetInstance().GetDirectories();
-            return serviceTeacherGetDirectories;
+            return QuestionDataCache.GetInstance().GetDirectories();
         }
 
         public Stream GetImageStreamByName(string dbRecordQuestionImage) {

@@ -9,7 +9,7 @@ namespace CommunicationClient
         /// <summary>
         /// A server is known when the IStudentHost endpoint holds an address.
         /// </summary>
-        public bool cs()
+        public bool HasServer()
         {
             StudentSettings.HasServer = Utils.GetServerIp() != string.Empty;
             return StudentSettings.HasServer;
@@ -20,9 +20,9 @@ namespace CommunicationClient
         /// </summary>
         ICommunicationController GetActiveController()
         {
-            if (localStateUpdater != null && localStateUpdater.ActiveController == ControllerType.Local)
-                return ticketService;
-            return archiverService;
+            if (stateRelay != null && stateRelay.ActiveController == ControllerType.Local)
+                return localController;
+            return serverController;
         }
     }
 }

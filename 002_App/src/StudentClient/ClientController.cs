@@ -41,9 +41,9 @@ namespace StudentClient
             CurrentQuestion.GetImageStreamByName = GetImageStreamByName;
         }
 
-        public StudentTestState GetQuestionForStudent(int subjectId, int categoryId)
+        public StudentTestState GetQuestionForStudent(int ticketIndex, int questionIndex)
         {
-            return GetCurrentHost().GetQuestionForStudent(m_StudentTestId, subjectId, categoryId);
+            return GetCurrentHost().GetQuestionForStudent(m_StudentTestId, ticketIndex, questionIndex);
         }
 
         public void SetAnswer(AnswerComm answer)
@@ -90,9 +90,9 @@ namespace StudentClient
         /// The timer is created only once, so calling this again swaps the updater but never adds a
         /// second timer.
         /// </summary>
-        public void InitStateUpdater(IStateUpdater clientForTestWindow)
+        public void InitStateUpdater(IStateUpdater updater)
         {
-            m_StateUpdater = clientForTestWindow;
+            m_StateUpdater = updater;
 
             if (m_Timer == null)
             {
@@ -143,7 +143,7 @@ namespace StudentClient
             Log.WriteMethodSuccessfulInfo();
         }
 
-        public void ResetTestStatistic(int id, int? studentId, bool resetSelected)
+        public void ResetTestStatistic(int category, int? chapterId, bool resetAll)
         {
             throw new NotSupportedException();
         }
@@ -160,8 +160,7 @@ namespace StudentClient
         public List<TestingTypeComm> GetMenuItemsForStudents()
         {
             Log.WriteMethodInfo();
-            var currentHost = (IStudentHost)GetCurrentHost();
-            var result = currentHost.GetMenuItemsForStudents(StudentSettings.CurrentCategoryId);
+            var result = GetCurrentHost().GetMenuItemsForStudents(StudentSettings.CurrentCategoryId);
             Log.WriteMethodSuccessfulInfo(result);
 
             return result;
@@ -170,7 +169,7 @@ namespace StudentClient
         public List<SubjectComm> GetSubjects()
         {
             Log.WriteMethodInfo();
-            var result = ((IStudentHost)GetCurrentHost()).GetSubjects();
+            var result = GetCurrentHost().GetSubjects();
             Log.WriteMethodSuccessfulInfo(result);
             return result;
         }
@@ -178,7 +177,7 @@ namespace StudentClient
         public List<CatTicketComm> GetTickets()
         {
             Log.WriteMethodInfo();
-            var result = (GetCurrentHost()).GetTickets();
+            var result = GetCurrentHost().GetTickets();
             Log.WriteMethodSuccessfulInfo(result);
             return result;
         }
@@ -187,7 +186,7 @@ namespace StudentClient
         {
             Log.WriteMethodInfo();
 
-            ((IStudentHost)GetCurrentHost()).StopTest(m_StudentTestId);
+            GetCurrentHost().StopTest(m_StudentTestId);
             UpdateState();
 
             Log.WriteMethodSuccessfulInfo();
@@ -211,7 +210,7 @@ namespace StudentClient
             Log.WriteWarning(state.ToString());
         }
 
-        public List<TestingTypeComm> GetChildrenThemesForTheme(int idItem)
+        public List<TestingTypeComm> GetChildrenThemesForTheme(int themeId)
         {
             throw new NotSupportedException();
         }
@@ -230,7 +229,7 @@ namespace StudentClient
             Log.WriteMethodInfo();
             SerializableDictionary<string, long> result;
 
-            result = ((IFileLoader)GetCurrentHost()).GetFileList(directoryName);
+            result = GetCurrentHost().GetFileList(directoryName);
 
             Log.WriteMethodSuccessfulInfo(result);
             return result;
@@ -241,7 +240,7 @@ namespace StudentClient
             Log.WriteMethodInfo();
             System.IO.Stream result;
 
-            result = ((IFileLoader)GetCurrentHost()).GetFile(directoryName, fileName);
+            result = GetCurrentHost().GetFile(directoryName, fileName);
 
             Log.WriteMethodSuccessfulInfo(result);
             return result;

@@ -19,7 +19,7 @@ namespace StudentHostClient
         /// Serialises the calls that read or change test state, so an answer and a status poll
         /// never run on the channel at the same time.
         /// </summary>
-        object objClocker = new object();
+        object stateLock = new object();
 
         public StudentHostProxy()
         {
@@ -35,11 +35,11 @@ namespace StudentHostClient
         /// Locked together with SetAnswer and GetTestStatus; the other calls are not locked and may
         /// overlap these.
         /// </summary>
-        public StudentTestState GetQuestionForStudent(StudentTestId testprocessid, int numquestion, int workingqu)
+        public StudentTestState GetQuestionForStudent(StudentTestId testprocessid, int ticketIndex, int questionIndex)
         {
-            lock (objClocker)
+            lock (stateLock)
             {
-                return Channel.GetQuestionForStudent(testprocessid, numquestion, workingqu);
+                return Channel.GetQuestionForStudent(testprocessid, ticketIndex, questionIndex);
             }
         }
         public AnsweredQuestionDescriptionComm GetQuestionWithCorrectAnswerByID(int id)
@@ -52,7 +52,7 @@ namespace StudentHostClient
         /// </summary>
         public StudentTestState SetAnswer(StudentTestId testprocessid, AnswerComm answer)
         {
-            lock (objClocker)
+            lock (stateLock)
             {
                 return Channel.SetAnswer(testprocessid, answer);
             }
@@ -63,7 +63,7 @@ namespace StudentHostClient
         }
         public StudentTestState GetTestStatus(PcNameComm pcName)
         {
-            lock (objClocker)
+            lock (stateLock)
             {
                 return Channel.GetTestStatus(pcName);
             }
@@ -82,9 +82,9 @@ namespace StudentHostClient
             return Channel.GetThemesForStudents();
         }
 
-        public List<TestingTypeComm> GetMenuItemsForStudents(int caller)
+        public List<TestingTypeComm> GetMenuItemsForStudents(int category)
         {
-            return Channel.GetMenuItemsForStudents(caller);
+            return Channel.GetMenuItemsForStudents(category);
         }
 
         public List<SubjectComm> GetSubjects()
@@ -109,16 +109,15 @@ namespace StudentHostClient
 
 
         /// <summary>
-        /// The channel is cast to IFileLoader at call time; if the service contract does not
-        /// implement it the cast throws InvalidCastException.
+        /// IStudentHost includes IFileLoader, so the file calls go through the same channel.
         /// </summary>
         public SerializableDictionary<string, long> GetFileList(string folderpath)
         {
-            return ((IFileLoader)Channel).GetFileList(folderpath);
+            return Channel.GetFileList(folderpath);
         }
-        public Stream GetFile(string fileName, string fopder)
+        public Stream GetFile(string directoryName, string fileName)
         {
-            return ((IFileLoader)Channel).GetFile(fileName, fopder);
+            return Channel.GetFile(directoryName, fileName);
         }
     }
 }
