@@ -19,7 +19,7 @@ namespace TestingComponent.Controllers
 	{
 		#region Fields
 
-		private int currentQuestionIndex = -1;
+		private int lastUpdateId = -1;
 		private Models.QuestionNumberViewModel questionsState = new Models.QuestionNumberViewModel();
 		private CurrentQuestion questionData = new CurrentQuestion();
 		private NextPrevQuestionViewModel chaptersTest;
@@ -174,7 +174,7 @@ namespace TestingComponent.Controllers
 			AcceptCommand = new RelayCommand(Accept_Button_Click);
 			ShowImageCommand = new RelayCommand(ShowImageButton_Click);
 			QuestionsState.UserSelectedItem = (QuestionButtonState item) => OnQuestionButtonClick(item);
-			((FrameworkElement)View).DataContext = this; // set datacontext to testView			
+			View.DataContext = this; // set datacontext to testView			
 		}
 
 		public override void OnUpdateTestState(StudentTestState state)
@@ -244,12 +244,12 @@ namespace TestingComponent.Controllers
 			else if (e.Key == System.Windows.Input.Key.F1)
 			{
 				e.Handled = true;
-				shoudPddOrComment_Click(true);
+				ShowPddOrComment_Click(true);
 			}
 			else if (e.Key == System.Windows.Input.Key.F2)
 			{
 				e.Handled = true;
-				shoudPddOrComment_Click(false);
+				ShowPddOrComment_Click(false);
 			}
 			else if (e.Key == System.Windows.Input.Key.F3 || e.Key == System.Windows.Input.Key.F11)
 			{
@@ -340,7 +340,7 @@ namespace TestingComponent.Controllers
 			LoadQuestion(-3);
 		}
 
-		private void OnShouldQuestion_Click(int index = -1)
+		private void OnShowQuestion_Click(int index = -1)
 		{
 			LoadQuestion(index);
 		}
@@ -513,13 +513,13 @@ namespace TestingComponent.Controllers
 				Monitor.Enter(thisLock, ref lockTaken);
 				// The last UpdateId is cached, so repeated delivery of the same state does not
 				// rebuild the grouped view.
-				if (currentQuestionIndex == state.UpdateId) return;
+				if (lastUpdateId == state.UpdateId) return;
 				var vals = state.GetCurrentTicketState().QuestionsState;
 				// если текущий регламент называется "Главы"
 				// Не обычный тест |---| и это обучение |---|
 				if (state.Theme.containOnlyChapters && state.Theme.IsTraining)
 				{
-					ChaptersTest = new NextPrevQuestionViewModel(index => OnShouldQuestion_Click(index));
+					ChaptersTest = new NextPrevQuestionViewModel(index => OnShowQuestion_Click(index));
 					ChaptersTest.UpdateState(vals);
 					this.QuestionsInGroup.Clear();
 
@@ -538,10 +538,10 @@ namespace TestingComponent.Controllers
 							if (row.IsCurrent == true) QuestionsInGroup.Last().IsSelected = true;
 						}
 
-						// cntAnsQ counts questions in the ticket that are unanswered or current
+						// leftCount counts questions in the ticket that are unanswered or current
 						// and that are still good or unanswered overall. When it reaches 0,
 						// training can be completed.
-						int cntAnsQ = 0;
+						int leftCount = 0;
 						index = 0;
 						// вообще должно быть достаточно
 						for (; index < currentTicket.QuestionsState.Count; index++)
@@ -551,11 +551,11 @@ namespace TestingComponent.Controllers
 							{
 								var cor = currentTicket.QuestionsState[index];
 								if (state.AllQuestionsState[cor.ID] == QuestionStates.Correct || state.AllQuestionsState[cor.ID] == QuestionStates.UnAnswered)
-									cntAnsQ++;
+									leftCount++;
 							}
 						}
 
-						ChaptersTest.LeftCount = cntAnsQ;
+						ChaptersTest.LeftCount = leftCount;
 						TrainingCanBeComplited = (ChaptersTest.LeftCount == 0);
 					}
 
@@ -576,7 +576,7 @@ namespace TestingComponent.Controllers
 				this.QuestionsState.LoadFrom(state);
 				// The UpdateId is recorded last, so an exception above lets the same state be
 				// applied again.
-				currentQuestionIndex = state.UpdateId;
+				lastUpdateId = state.UpdateId;
 			}
 			finally
 			{
@@ -593,17 +593,17 @@ namespace TestingComponent.Controllers
 		{
 			if (Question == null) return;
 			string testingModeText;
-			String testingIsUrootText;
+			String globalHintText;
 
 			if (IsChoosingAnswer)
 			{
 				if (Question.SelectedItem == null)
 				{
 					testingModeText = String.Format("Выберите один из {0} вариантов ответа", Question.Count);
-					var selSte = QuestionsState.FirstOrDefault(qs => qs.IsSelected);
+					var selectedButton = QuestionsState.FirstOrDefault(qs => qs.IsSelected);
 					// "Find the correct one" is added when the selected question button is not
 					// marked wrong.
-					if (selSte != null && !selSte.Item.IsWrong)
+					if (selectedButton != null && !selectedButton.Item.IsWrong)
 					{
 						testingModeText += " (следует найти верный)";
 					}
@@ -625,23 +625,23 @@ namespace TestingComponent.Controllers
 					testingModeText += "Вопрос 1";
 				}
 			}
-			testingIsUrootText = String.Empty;
+			globalHintText = String.Empty;
 
 			if (TrainingMode && !GlobalSettings.IsChildrenApp)
 			{
-				testingIsUrootText += GetSeparator(testingIsUrootText) + "ДА ~ Это обучение, как решать задачи. (Если ты не согласен, то можешь пройти контрольную проверку)\n";
-				testingIsUrootText += GetSeparator(testingIsUrootText) + "ДА ~ Помни, обучение можно свернуть и продолжить, когда захочешь.\n";
+				globalHintText += GetSeparator(globalHintText) + "ДА ~ Это обучение, как решать задачи. (Если ты не согласен, то можешь пройти контрольную проверку)\n";
+				globalHintText += GetSeparator(globalHintText) + "ДА ~ Помни, обучение можно свернуть и продолжить, когда захочешь.\n";
 			}
 			if (Question.QuestionImage != null)
 			{
-				testingIsUrootText += GetSeparator(testingIsUrootText) + "СТРАНИЦА 1.22 ~ Повторяй правила ПДД. Используй описания и рисунки, расположенные в конце билетов, чтобы запомнить математические задачи на движение.\n";
+				globalHintText += GetSeparator(globalHintText) + "СТРАНИЦА 1.22 ~ Повторяй правила ПДД. Используй описания и рисунки, расположенные в конце билетов, чтобы запомнить математические задачи на движение.\n";
 			}
 			
-			testingIsUrootText += GetSeparator(testingIsUrootText) + "IsUrootT";
+			globalHintText += GetSeparator(globalHintText) + "IsUrootT";
 			if (IsActive)
 			{
 				StatusBarViewModel.SetText(testingModeText);
-				StatusBarViewModel.SetGlobalText(testingIsUrootText);
+				StatusBarViewModel.SetGlobalText(globalHintText);
 			}
 		}
 
@@ -679,14 +679,14 @@ namespace TestingComponent.Controllers
 				Question.SelectedIndex = index;
 		}
 
-		void shoudPddOrComment_Click(bool Num)
+		void ShowPddOrComment_Click(bool pddFirst)
 		{
 			try
 			{
 				// Rule references and comments are shown only in training. F1 and F2 pass true and
 				// false to pick which one is shown.
 				if (TrainingMode)
-					TestApplication.ShowPddOrComment((Question.PddItems.Select(qs => qs.UrlName)).ToList(), Question.Comment, Num);
+					TestApplication.ShowPddOrComment((Question.PddItems.Select(qs => qs.UrlName)).ToList(), Question.Comment, pddFirst);
 			}
 			catch (Exception ex)
 			{
