@@ -85,7 +85,7 @@ namespace TestingComponent.Controllers
         public void RaiseKeyPressed(KeyEventArgs e)
         {
             Log.WriteInfo("{0} key was pressed", e.Key);
-            Listeners_DoAction1(cntr =>
+            Listeners_DoActionNewestFirst(cntr =>
             {
                 Log.WriteInfo("Trying to handle key event in {0}", cntr.GetType().Name);
                 // Once a controller sets e.Handled, the remaining controllers skip the key.
@@ -123,14 +123,14 @@ namespace TestingComponent.Controllers
                     {
                         if (state != null)
                         {
-                            SendNewSendStateToListeners(state);
+                            SendNewStateToListeners(state);
                         }
                     }
                     else
                     {
                         if (!_currentState.Equals(state))
                         {
-                            SendNewSendStateToListeners(state);
+                            SendNewStateToListeners(state);
                         }
                     }
                     _currentState = state;
@@ -146,7 +146,7 @@ namespace TestingComponent.Controllers
         }
 
 
-        private void SendNewSendStateToListeners(StudentTestState state)
+        private void SendNewStateToListeners(StudentTestState state)
         {
             Log.WriteMethodInfo(state);
 
@@ -203,7 +203,7 @@ namespace TestingComponent.Controllers
             // With no stored state yet, nothing is replayed.
             if (_currentState != null)
             {
-                Listeners_DoAction1(UpdateControllerState);
+                Listeners_DoActionNewestFirst(UpdateControllerState);
             }
             Log.WriteMethodSuccessfulInfo();
         }
@@ -252,7 +252,7 @@ namespace TestingComponent.Controllers
         /// a key first. It always goes through Invoke, which runs inline when already on the UI
         /// thread. IsActive is read at visit time, not when the snapshot is taken.
         /// </summary>
-        private void Listeners_DoAction1(Action<BaseController> action)
+        private void Listeners_DoActionNewestFirst(Action<BaseController> action)
         {
             Log.WriteMethodInfo(action);
             BaseController[] toIter;

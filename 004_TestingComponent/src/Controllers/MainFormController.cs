@@ -27,7 +27,7 @@ namespace TestingComponent.Controllers
         private readonly object thisLock = new object();
         private IMainWindow window;
         private BaseController currentController;
-        private MainFormStates prevUrloadableState;
+        private MainFormStates prevState;
         /// <summary>
         /// Set while recovering from a failed switch, so a second failure does not start another
         /// recovery.
@@ -39,7 +39,7 @@ namespace TestingComponent.Controllers
         /// Background brush for each state; StartStopPractice has no entry here, so a switch to it
         /// fails at the lookup below and is handled in the catch block.
         /// </summary>
-        Dictionary<MainFormStates, string> statesList = new Dictionary<MainFormStates, string>()
+        Dictionary<MainFormStates, string> stateBackgrounds = new Dictionary<MainFormStates, string>()
         {
             {MainFormStates.InitializingPractice, Consts.MenuBackgroundBrush},
             {MainFormStates.ThemeTrainingDetails, Consts.MenuBackgroundBrush},
@@ -223,13 +223,13 @@ namespace TestingComponent.Controllers
 
                     // The lookup throws for a state with no brush entry; by then the new view has
                     // already been drawn.
-                    changeBackground(statesList[state]);
+                    changeBackground(stateBackgrounds[state]);
                     Keyboard.Focus((IInputElement)window);
 
                     // The mediator gets both the new and the previous state before the previous
                     // state is updated.
-                    Mediator.RaiseSwitchToState(state, prevUrloadableState);
-                    prevUrloadableState = state;
+                    Mediator.RaiseSwitchToState(state, prevState);
+                    prevState = state;
                     // Loaded runs last, after the view is drawn, focus is set and listeners are
                     // told.
                     controller.Loaded();
@@ -283,7 +283,7 @@ namespace TestingComponent.Controllers
         /// <summary>
         /// Метод, выполняющий инициализацию коллекции сосстояниями и контроллерами с их представлениями
         /// </summary>
-        private void initStateToConrollerMap()
+        private void initStateToControllerMap()
         {
             // Shared tuples mean several states use one controller instance, so switching between
             // those states is skipped as "same controller".
@@ -361,7 +361,7 @@ namespace TestingComponent.Controllers
             {
                 if (stateToControlerAndViewMap == null)
                 {
-                    initStateToConrollerMap();
+                    initStateToControllerMap();
                 }
                 return stateToControlerAndViewMap;
             }
