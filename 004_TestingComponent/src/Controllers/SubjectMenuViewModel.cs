@@ -20,12 +20,12 @@ namespace TestingComponent.Controllers
   {
     #region Свойства
     /// <summary>темы для зачетов. Так как они не меняются лучше сохранить ы памяти</summary>
-    List<ThemeWithStatistic> zach;
+    List<ThemeWithStatistic> zachetThemes;
     /// <summary>темы для комплексного теста. Так как они не меняются лучше сохранить ы памяти</summary>
-    List<ThemeWithStatistic> spec;
+    List<ThemeWithStatistic> complexThemes;
     /// <summary>Переменная хранит режимы тестирования. Не хранится в локалсетинг, так как нужно, чтобы сбрасывалась при запуске</summary>
     TestingTypeComm internalExam;
-    TestingTypeComm pererostka;
+    TestingTypeComm repeatExam;
     bool ticketCountVisible;
     bool isChapterMode;
     bool isTicketMode;
@@ -48,7 +48,7 @@ namespace TestingComponent.Controllers
     //Все доступные категории
     public SelectableList<Category> AvailableCategories { get; private set; }
     //Все меню тестирования
-    List<TestingTypeComm> thems { get { return CommunicationCtrl.GetMenuItemsForStudents(); }  }
+    List<TestingTypeComm> allMenuItems { get { return CommunicationCtrl.GetMenuItemsForStudents(); }  }
     #endregion
 
     //Конструктор модели
@@ -234,7 +234,7 @@ namespace TestingComponent.Controllers
       PddDownloader.Load(arg.ConspectPath, arg.PddPath);
 
       //Сбрасываем кэш
-      zach = spec = null;
+      zachetThemes = complexThemes = null;
       Reload();
     }
     /// <summary>Метод для обработки ситуации, когда пользователь переключает режимы</summary>
@@ -302,29 +302,29 @@ namespace TestingComponent.Controllers
     private void SetComplexTicketMode() { IsComplexTicketMode = true; AfterItemChanged(); }
 
     /// <summary>Метод для запуска тестирования по главам</summary>
-    /// <param name="them">тема</param>
-    private void ChapterChanged(ThemeWithStatistic them)
+    /// <param name="chapter">тема</param>
+    private void ChapterChanged(ThemeWithStatistic chapter)
     {
       TestingTypeComm item;
       if (IsChapterMode)
       {
         // Single throws unless exactly one training item contains only chapters.
-        item = (TestingTypeComm)thems.Single(t => t.IsTraining && t.containOnlyChapters).Clone();
+        item = allMenuItems.Single(t => t.IsTraining && t.containOnlyChapters).Clone();
         item.ExternalThemes = new List<ExternalThemeComm>();
-        var theme = them.Theme;
+        var theme = chapter.Theme;
         item.LessonType = TestMode;
 
         item.ExternalThemes.Add(new ExternalThemeComm(theme.id));
       }
       else if (IsZachetMode || IsComplexTestMode)
       {
-        item = (TestingTypeComm)them.Theme.Clone();
+        item = chapter.Theme.Clone();
         // Zachet and complex test runs take the number of tickets from the count picked by the
         // user, from 1 to 9.
         item.ticketsCount = TicketCount.SelectedItem.Item;
       }
       else
-        item = (TestingTypeComm)them.Theme.Clone();
+        item = chapter.Theme.Clone();
 
       item.Category = new List<int>() { StudentSettings.CurrentCategoryId };
 
@@ -349,8 +349,8 @@ namespace TestingComponent.Controllers
       {
         List<TestingTypeComm> list = new List<TestingTypeComm>();
 
-        foreach (var tit in GetChildrenThemesForTheme(item.Theme.UnderlyingObject.Id))
-          list.Add(tit);
+        foreach (var child in GetChildrenThemesForTheme(item.Theme.UnderlyingObject.Id))
+          list.Add(child);
         foreach (var theme in list.OrderBy(t => t.SortOrder).Select(t => new ThemeWithStatistic(t)))
         {
           TestingTypeComm menuItem = theme.Theme;
@@ -384,12 +384,12 @@ namespace TestingComponent.Controllers
     private void Zachety()
     {
       if (!IsZachets) return;
-      getThemes();
+      ClearLists();
       IsZachetMode = TicketCountVisible = true;
       // The zachet themes are offered as chapters; picking one starts it (ChapterChanged).
-      foreach (var theme in zach) Chapters.Add(theme);
+      foreach (var theme in zachetThemes) Chapters.Add(theme);
     }
-    private void getThemes() {
+    private void ClearLists() {
       Themes.Clear();
       Chapters.Clear();
       Tickets.Clear();
@@ -400,23 +400,23 @@ namespace TestingComponent.Controllers
     {
       if (Equals(state, strings.Итоговые))
       {
-        getThemes();
+        ClearLists();
         IsComplexTestMode = TicketCountVisible = true;
         // The complex tests are offered as chapters; picking one starts it (ChapterChanged).
-        foreach (var theme in spec) Chapters.Add(theme);
+        foreach (var theme in complexThemes) Chapters.Add(theme);
         return;
       }
       if (Equals(state, strings.ВнутреннийЭкзамен))
-        CommunicationCtrl.StartTestPractice(clonTestingTypeComm(internalExam));
+        CommunicationCtrl.StartTestPractice(CloneForCurrentCategoryAndMode(internalExam));
       if (Equals(state, strings.ПовторныйЭкзамен))
-        CommunicationCtrl.StartTestPractice(clonTestingTypeComm(pererostka));
+        CommunicationCtrl.StartTestPractice(CloneForCurrentCategoryAndMode(repeatExam));
     }
     /// <summary>Метод для запуска тестирования по внутренним экзаменам</summary>
     private void ExamMode()
     {
-      var HomeExam = thems.FirstOrDefault(m => m.IsHomeExam);
+      var HomeExam = allMenuItems.FirstOrDefault(m => m.IsHomeExam);
       if (HomeExam != null) {
-        HomeExam = clonTestingTypeComm(HomeExam);
+        HomeExam = CloneForCurrentCategoryAndMode(HomeExam);
         HomeExam.LessonType = LessonTypes.Zachet;
         CommunicationCtrl.StartTestPractice(HomeExam);
       }
@@ -426,7 +426,7 @@ namespace TestingComponent.Controllers
     private void SubjectChanged(SubjectComm item)
     {
       TicketCountVisible = false;
-      getThemes();
+      ClearLists();
 
       IsChapters = false;
       // Entering a subject while in zachet or complex test mode falls back to chapter mode;
@@ -434,7 +434,7 @@ namespace TestingComponent.Controllers
       if (!IsChapterMode && !IsTicketMode) IsChapterMode = true;
       if (item == null) return;
       //Загрузка параграфов
-      List<TestingTypeComm> menuItems = thems;
+      List<TestingTypeComm> menuItems = allMenuItems;
       foreach (var id in item.ThemeIds)
       {
         TestingTypeComm menuItem = menuItems.FirstOrDefault(m => m.id == id && m.Category.Contains(StudentSettings.CurrentCategoryId));
@@ -456,19 +456,19 @@ namespace TestingComponent.Controllers
     {
       TestingTypeComm mode=null;
       // Every ticket run is based on the menu item with id 135; First throws if it is missing.
-      mode = thems.First(m => m.id == 135);
-      mode = clonTestingTypeComm(mode);
+      mode = allMenuItems.First(m => m.id == 135);
+      mode = CloneForCurrentCategoryAndMode(mode);
       mode.IsTraining = false;
       if (IsComplexTicketMode)
       {
         mode.themeName = strings.ComplexExamtheme;
         // Throws if the current category has no complex item.
-        TestingTypeComm exam = clonTestingTypeComm(thems.First(m => m.isComplex && m.Category.Contains(StudentSettings.CurrentCategoryId)));
+        TestingTypeComm exam = CloneForCurrentCategoryAndMode(allMenuItems.First(m => m.isComplex && m.Category.Contains(StudentSettings.CurrentCategoryId)));
         mode.ExternalThemes = new List<ExternalThemeComm>() { new ExternalThemeComm(exam.id) };
       }
       else
       {
-        TestingTypeComm exam = thems.First(m => m.UnderlyingObject.Id == ticket.Ticket.ThemeId && m.Category.Contains(StudentSettings.CurrentCategoryId));
+        TestingTypeComm exam = allMenuItems.First(m => m.UnderlyingObject.Id == ticket.Ticket.ThemeId && m.Category.Contains(StudentSettings.CurrentCategoryId));
         mode.ExternalThemes = new List<ExternalThemeComm>() { new ExternalThemeComm(exam.id) };
       }
 
@@ -497,7 +497,7 @@ namespace TestingComponent.Controllers
         {
           // Complex tickets have no theme, so a null theme id is compared with the ticket's null
           // ThemeId to match them.
-          int? themeId = lessonType != (int)LessonTypes.ComplexTicket ? ((TestingTypeComm)lesson.Theme)?.UnderlyingObject.Id : null;
+          int? themeId = lessonType != (int)LessonTypes.ComplexTicket ? lesson.Theme?.UnderlyingObject.Id : null;
           foreach (var ticketHist in lesson.Tickets)
           {
             // A ticket number in history that is not an integer makes int.Parse throw; the catch
@@ -526,8 +526,8 @@ namespace TestingComponent.Controllers
       try
       {
         StudentProgressInfoComm progress = CommunicationCtrl.GetStudentProgress();
-        foreach (var them in themes)
-          them.Progress = progress.GetProgress(them.Theme.UnderlyingObject.Id, StudentSettings.CurrentCategoryId, (int)TestMode) ?? 0;
+        foreach (var theme in themes)
+          theme.Progress = progress.GetProgress(theme.Theme.UnderlyingObject.Id, StudentSettings.CurrentCategoryId, (int)TestMode) ?? 0;
 
         Dictionary<int, List<int>> ids;
         // Ticket progress from this map is written over the values set by UpdateTicketsInfo for
@@ -582,48 +582,48 @@ namespace TestingComponent.Controllers
       IsComplexTickets = CommunicationCtrl.GetTickets().Where(m => m.Category == StudentSettings.CurrentCategoryId && m.TicketType > 2).Any();
 
       RaisePropertyChanged(strings.CheckAvailableZachety);
-      if (zach == null)
+      if (zachetThemes == null)
       {
-        zach = new List<ThemeWithStatistic>();
+        zachetThemes = new List<ThemeWithStatistic>();
         // The condition is true for any item marked as srez or as a theme.
-        foreach (var item in thems.Where(m => (m.IsSrez || m.isTheme && !m.IsSrez) && m.Category.Contains(StudentSettings.CurrentCategoryId)).OrderBy(m => m.SortOrder).Select(m => new ThemeWithStatistic(m)))
-          zach.Add(item);
+        foreach (var item in allMenuItems.Where(m => (m.IsSrez || m.isTheme && !m.IsSrez) && m.Category.Contains(StudentSettings.CurrentCategoryId)).OrderBy(m => m.SortOrder).Select(m => new ThemeWithStatistic(m)))
+          zachetThemes.Add(item);
       };
-      IsZachets = zach.Any();
+      IsZachets = zachetThemes.Any();
 
       RaisePropertyChanged(strings.CheckAvailableTests);
-      if (spec == null)
+      if (complexThemes == null)
       {
-        spec = new List<ThemeWithStatistic>();
-        foreach (var item in thems.Where(m => m.isComplex && m.forStudent && !m.IsHomeExam && m.Category.Contains(StudentSettings.CurrentCategoryId)).OrderBy(m => m.SortOrder).Select(m => new ThemeWithStatistic(m)))
+        complexThemes = new List<ThemeWithStatistic>();
+        foreach (var item in allMenuItems.Where(m => m.isComplex && m.forStudent && !m.IsHomeExam && m.Category.Contains(StudentSettings.CurrentCategoryId)).OrderBy(m => m.SortOrder).Select(m => new ThemeWithStatistic(m)))
         {
           // The shared complex exam name is replaced with a local name for display in the list.
           if (item.Theme.themeName== strings.ComplexExamtheme)
             item.Theme.themeName = strings.ComplexExamthemeLocal;
-          spec.Add(item);
+          complexThemes.Add(item);
         }
       }
-      IsComplexTest = spec.Any();
+      IsComplexTest = complexThemes.Any();
 
       RaisePropertyChanged(strings.CheckAvailableInternalTests);
-      internalExam = thems.FirstOrDefault(m => m.IsExam && m.Category.Contains(StudentSettings.CurrentCategoryId));
+      internalExam = allMenuItems.FirstOrDefault(m => m.IsExam && m.Category.Contains(StudentSettings.CurrentCategoryId));
       IsInternalExam = internalExam != null;
 
       RaisePropertyChanged(strings.CheckAvailableRepeadTests);
-      pererostka = thems.FirstOrDefault(m => m.IsRepeatExam && m.Category.Contains(StudentSettings.CurrentCategoryId));
-      IsRepeatExam = pererostka != null;
+      repeatExam = allMenuItems.FirstOrDefault(m => m.IsRepeatExam && m.Category.Contains(StudentSettings.CurrentCategoryId));
+      IsRepeatExam = repeatExam != null;
 
       RaisePropertyChanged(strings.EndUpdateData);
       // The data context is set last, after every list and flag is filled.
       View.DataContext = this;
     }
 
-    TestingTypeComm clonTestingTypeComm(TestingTypeComm target)
+    TestingTypeComm CloneForCurrentCategoryAndMode(TestingTypeComm target)
     {
-      var _ret = (TestingTypeComm)target.Clone();
-      _ret.Category = new List<int>() { StudentSettings.CurrentCategoryId };
-      _ret.LessonType = TestMode;
-      return (TestingTypeComm)_ret;
+      var clone = target.Clone();
+      clone.Category = new List<int>() { StudentSettings.CurrentCategoryId };
+      clone.LessonType = TestMode;
+      return clone;
     }
 
     #region keyboard navigation
@@ -736,8 +736,8 @@ namespace TestingComponent.Controllers
       base.OnInitController(source);
       try
       {
-        List<int> availabl = Category.AvailableCategories;
-        AvailableCategories.AddRange(CommunicationCtrl.GetDirectories().Get<Category>().Where(a => availabl.Contains(a.id)));
+        List<int> available = Category.AvailableCategories;
+        AvailableCategories.AddRange(CommunicationCtrl.GetDirectories().Get<Category>().Where(a => available.Contains(a.id)));
         // A missing or non-numeric setting throws here and is caught below; the statistic reset is
         // then skipped as well.
         int selected = int.Parse(ConfigurationManager.AppSettings[strings.FavorityCategoryId]);
