@@ -12,16 +12,16 @@ namespace TestingComponent
         internal const string IsZachetMode = "IsZachetMode";
         internal const string IsComplexTestMode = "IsComplexTestMode";
         internal const string TicketCountVisible = "TicketCountVisible";
-        internal const string displayApplicationVersion = "ProgAboutTooltip";
-        internal const string ProgTitle = "ProgUpdateAvailable";
-        internal const string CheckAvailableTickets = "IsTickets";
-        internal const string CheckAvailableComplexTickets = "IsComplexTickets";
-        internal const string CheckAvailableZachety = "IsZachets";
-        internal const string CheckAvailableTests = "IsComplexTest";
-        internal const string CheckAvailableInternalTests = "IsInternalExam";
-        internal const string CheckAvailableRepeadTests = "IsRepeatExam";
+        internal const string ProgAboutTooltip = "ProgAboutTooltip";
+        internal const string ProgUpdateAvailable = "ProgUpdateAvailable";
+        internal const string IsTickets = "IsTickets";
+        internal const string IsComplexTickets = "IsComplexTickets";
+        internal const string IsZachets = "IsZachets";
+        internal const string IsComplexTest = "IsComplexTest";
+        internal const string IsInternalExam = "IsInternalExam";
+        internal const string IsRepeatExam = "IsRepeatExam";
         /// <summary>An empty name tells the bindings that every property has changed.</summary>
-        internal const string EndUpdateData = "";
+        internal const string AllProperties = "";
 
         internal const string ProgVersion = "\n";
         internal const string UpdateAvailable = "\nДоступно обновление. ";
@@ -57,7 +57,7 @@ namespace TestingComponent
         internal const string Ticket = ". Билет";
         /// <summary>{0} is the number of tickets.</summary>
         internal const string TotalTickets = " (всего билетов: {0})";
-        internal const string SuffixForThemeName = "Повтор: ";
+        internal const string PrefixForThemeName = "Повтор: ";
         /// <summary>{0} is the theme, {1} the number of the previous ticket.</summary>
         internal const string ThemeNameWithPreviousTicket = "{0} (предыдущий билет № {1})";
     }
@@ -75,7 +75,7 @@ namespace TestingComponent
 
     internal static class DisciplineNames
     {
-        internal const string WindowsRemoteDesktop = "Synopsis";
+        internal const string Synopsis = "Synopsis";
     }
 
     /// <summary>Exam themes the waiting screen warns about, by theme id.</summary>

@@ -120,7 +120,7 @@ namespace TestingComponent.Classes
                     // the prefixed name replaces everything built above.
                     if (info.Theme.ExternalThemes.Count == 7 && info.Theme.themeName.Contains(TestingTypeComm.RetestStr))
                     {
-                        resultName = MessageText.SuffixForThemeName + info.Theme.themeName;
+                        resultName = MessageText.PrefixForThemeName + info.Theme.themeName;
                     }
                     else
                     {

@@ -138,7 +138,7 @@ namespace TestingComponent.Controllers
             summarySpecificTheme = new TestingTypeComm
             {
                 themeName = Resources.WindowsRemoteDesktopTherory,
-                themeTag = DisciplineNames.WindowsRemoteDesktop
+                themeTag = DisciplineNames.Synopsis
             };
         }
 

@@ -108,8 +108,8 @@ namespace TestingComponent.Controllers
         + strings.ProgVersion
         + (UserService.UpdateAvailable ? strings.UpdateAvailable + UserService.UpdateText + strings.DetailsHere : "")
         ;
-        RaisePropertyChanged(strings.displayApplicationVersion);
-        RaisePropertyChanged(strings.ProgTitle);
+        RaisePropertyChanged(strings.ProgAboutTooltip);
+        RaisePropertyChanged(strings.ProgUpdateAvailable);
       }
     }
     #endregion
@@ -251,7 +251,7 @@ namespace TestingComponent.Controllers
     /// <summary>Метод для показа окна о программе</summary>
     private void ShowAbout()
     {
-      RaisePropertyChanged(strings.ProgTitle);
+      RaisePropertyChanged(strings.ProgUpdateAvailable);
       UserService.ShowAboutWithUpdate();
     }
     /// <summary>Метод для перехода к справке</summary>
@@ -574,14 +574,14 @@ namespace TestingComponent.Controllers
       Subjects.SelectItem(Subjects.SelectedItem?.Item);
       SubjectChanged(Subjects.SelectedItem?.Item);
 
-      RaisePropertyChanged(strings.CheckAvailableTickets);
+      RaisePropertyChanged(strings.IsTickets);
       // Ordinary tickets have a type below 3; complex ones have type 3 or more.
       IsTickets = CommunicationCtrl.GetTickets().FirstOrDefault(m => m.Category == StudentSettings.CurrentCategoryId && m.TicketType < 3) != null;
 
-      RaisePropertyChanged(strings.CheckAvailableComplexTickets);
+      RaisePropertyChanged(strings.IsComplexTickets);
       IsComplexTickets = CommunicationCtrl.GetTickets().Where(m => m.Category == StudentSettings.CurrentCategoryId && m.TicketType > 2).Any();
 
-      RaisePropertyChanged(strings.CheckAvailableZachety);
+      RaisePropertyChanged(strings.IsZachets);
       if (zachetThemes == null)
       {
         zachetThemes = new List<ThemeWithStatistic>();
@@ -591,7 +591,7 @@ namespace TestingComponent.Controllers
       };
       IsZachets = zachetThemes.Any();
 
-      RaisePropertyChanged(strings.CheckAvailableTests);
+      RaisePropertyChanged(strings.IsComplexTest);
       if (complexThemes == null)
       {
         complexThemes = new List<ThemeWithStatistic>();
@@ -605,15 +605,15 @@ namespace TestingComponent.Controllers
       }
       IsComplexTest = complexThemes.Any();
 
-      RaisePropertyChanged(strings.CheckAvailableInternalTests);
+      RaisePropertyChanged(strings.IsInternalExam);
       internalExam = allMenuItems.FirstOrDefault(m => m.IsExam && m.Category.Contains(StudentSettings.CurrentCategoryId));
       IsInternalExam = internalExam != null;
 
-      RaisePropertyChanged(strings.CheckAvailableRepeadTests);
+      RaisePropertyChanged(strings.IsRepeatExam);
       repeatExam = allMenuItems.FirstOrDefault(m => m.IsRepeatExam && m.Category.Contains(StudentSettings.CurrentCategoryId));
       IsRepeatExam = repeatExam != null;
 
-      RaisePropertyChanged(strings.EndUpdateData);
+      RaisePropertyChanged(strings.AllProperties);
       // The data context is set last, after every list and flag is filled.
       View.DataContext = this;
     }
