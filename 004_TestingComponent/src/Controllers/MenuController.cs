@@ -18,7 +18,7 @@ namespace TestingComponent.Controllers
     public class MenuController : BaseController
     {
         private MenuModel model;
-        private readonly TestingTypeComm summarySpecificTheme;
+        private readonly TestingTypeComm synopsisTheme;
         private int RandomNegativeNumber
         {
             get { return Randomize.Next(int.MinValue, 0); }
@@ -50,7 +50,7 @@ namespace TestingComponent.Controllers
             
             // The synopsis entry is a local placeholder with no id, so it opens the synopsis
             // screen instead of starting a practice on the server.
-            if (Equals(themeWithStatistic.Theme, summarySpecificTheme))
+            if (Equals(themeWithStatistic.Theme, synopsisTheme))
             {
                 Mediator.RaiseSwitchToState(MainFormStates.Synopsis, null);
                 return;
@@ -58,7 +58,7 @@ namespace TestingComponent.Controllers
 
             // The clone is taken from the model's selected item, not from the argument, so the
             // fields set below never change the menu's own theme object.
-            var item = (TestingTypeComm)model.SelectedItem.Item.Theme.Clone();
+            var item = model.SelectedItem.Item.Theme.Clone();
 
             if (!item.isComplex)
             {
@@ -127,7 +127,7 @@ namespace TestingComponent.Controllers
             {
                 // The synopsis entry is put at index 0 only when the downloader reports it is
                 // ready, so the menu may have no synopsis entry at all.
-                model.AddItem(new ThemeWithStatistic(summarySpecificTheme), 0);
+                model.AddItem(new ThemeWithStatistic(synopsisTheme), 0);
             }
             View.DataContext = model;
         }
@@ -135,7 +135,7 @@ namespace TestingComponent.Controllers
         public MenuController()
             : base()
         {
-            summarySpecificTheme = new TestingTypeComm
+            synopsisTheme = new TestingTypeComm
             {
                 themeName = Resources.WindowsRemoteDesktopTherory,
                 themeTag = DisciplineNames.Synopsis
