@@ -16,7 +16,7 @@ namespace TestingComponent.Controllers
 	{
 		/// <summary>
 		/// Fills the menu for the current category: "all themes" first, then the themes, then the
-		/// internal exam (when theme usedExam exists) and the repeat exam.
+		/// internal exam (when theme internalExamId exists) and the repeat exam.
 		/// </summary>
 		void ReloadMenu()
 		{
@@ -29,8 +29,8 @@ namespace TestingComponent.Controllers
 			MenuItems.AddItem(currentTheme, -1);
 			foreach (var theme in availableModeTypes.Where(m => m.isTheme).OrderBy(m => m.SortOrder))
 				MenuItems.AddItem(new ThemeWithStatistic(theme), -1);
-			if (availableModeTypes.Any(m => m.id == usedExam))
-				MenuItems.AddItem(externalExam, -1);
+			if (availableModeTypes.Any(m => m.id == internalExamId))
+				MenuItems.AddItem(internalExam, -1);
 			if (repeatExam != null)
 				MenuItems.AddItem(repeatExam, -1);
 
@@ -44,7 +44,7 @@ namespace TestingComponent.Controllers
 		/// <summary>The chapters of a theme in the current category; the entries without a theme of their own have none.</summary>
 		List<ThemeWithStatistic> GetChildren(ThemeWithStatistic theme)
 		{
-			if (theme == currentTheme || theme == externalExam)
+			if (theme == currentTheme || theme == internalExam)
 				return new List<ThemeWithStatistic>();
 			return CommunicationCtrl.GetChildrenThemesForTheme(theme.Theme.UnderlyingObject.Id)
 				.Where(m => m.Category.Contains(StudentSettings.CurrentCategoryId))
@@ -52,7 +52,7 @@ namespace TestingComponent.Controllers
 		}
 
 		/// <summary>A new category: its PDD texts are loaded and the menu is filled again.</summary>
-		void GetChildren(Category category)
+		void CategoryChanged(Category category)
 		{
 			StudentSettings.CurrentCategoryId = category.id;
 			PddDownloader.Load(category.ConspectPath, category.PddPath);
@@ -68,23 +68,23 @@ namespace TestingComponent.Controllers
 
 		/// <summary>
 		/// Starts the selected entry with the given number of tickets: "all themes" runs the
-		/// category's complex test, the internal exam runs theme usedExam.
+		/// category's complex test, the internal exam runs theme internalExamId.
 		/// </summary>
 		void LoadTicket(int ticketsCount)
 		{
-			questionsCount = ticketsCount;
+			selectedTicketsCount = ticketsCount;
 			var selected = MenuItems.SelectedItem == null ? currentTheme : MenuItems.SelectedItem.Item;
 			TestingTypeComm theme;
 			if (selected == currentTheme)
 				theme = availableModeTypes.First(m => m.isComplex && m.forStudent && !m.IsHomeExam);
-			else if (selected == externalExam)
-				theme = availableModeTypes.First(m => m.id == usedExam);
+			else if (selected == internalExam)
+				theme = availableModeTypes.First(m => m.id == internalExamId);
 			else
 				theme = selected.Theme;
 
 			theme = theme.Clone();
 			theme.Category = new List<int> { StudentSettings.CurrentCategoryId };
-			theme.ticketsCount = questionsCount;
+			theme.ticketsCount = selectedTicketsCount;
 			CommunicationCtrl.StartTestPractice(theme);
 		}
 

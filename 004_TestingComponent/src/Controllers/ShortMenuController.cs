@@ -16,18 +16,18 @@ namespace TestingComponent.Controllers
 {
 	partial class ShortMenuController: BaseControllerViewModel
 	{
-		private int questionsCount;
+		private int selectedTicketsCount;
 		private string lastUsedIp;
 
-		private const string ExternalExamName = "Внутренний экзамен";
+		private const string InternalExamName = "Внутренний экзамен";
 		private const string RepeatExamName = "Повторный экзамен";
 
 		public ShortMenuModel MenuItems;
 
         private ThemeWithStatistic currentTheme;
-        private int usedExam;
+        private int internalExamId;
         private ThemeWithStatistic repeatExam;
-        private ThemeWithStatistic externalExam;
+        private ThemeWithStatistic internalExam;
         private List<TestingTypeComm> availableModeTypes;
 
 		public ShortMenuController()
@@ -36,11 +36,11 @@ namespace TestingComponent.Controllers
 
 			currentTheme = new ThemeWithStatistic( new TestingTypeComm { themeName = Theme.AllThemeNames, themeTag = Theme.AllThemesTag });
 
-		    usedExam = 415;
+		    internalExamId = 415;
 
 			// Fixed entry with a negative id and its own name, prepared apart from the themes that
 			// come from the directories.
-			externalExam = new ThemeWithStatistic(new TestingTypeComm { id = -97281, themeName = ExternalExamName});
+			internalExam = new ThemeWithStatistic(new TestingTypeComm { id = -97281, themeName = InternalExamName});
 
 			MenuItems = new ShortMenuModel();
 
@@ -51,7 +51,7 @@ namespace TestingComponent.Controllers
 			MenuItems.TicketCount.UserSelectedItem = LoadTicket;
 
 			// Changing the category reloads the children, so the menu follows the chosen category.
-			MenuItems.AvailableCategories.SelectedItemChanged += GetChildren;
+			MenuItems.AvailableCategories.SelectedItemChanged += CategoryChanged;
 
             // The default selection is three tickets.
             MenuItems.TicketCount.SelectItem(3); //по умолчанию три билета

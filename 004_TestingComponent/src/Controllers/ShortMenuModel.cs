@@ -17,7 +17,7 @@ namespace TestingComponent.Controllers
 	public class ShortMenuModel : MenuModelBase<ThemeWithStatistic>
 	{
 		bool ticketCountVisible;
-		bool canResetStatistict;
+		bool canResetStatistic;
 		public SelectableModel<int> TicketCount { get; set; }
 
 		public SelectableList<Category> AvailableCategories { get; private set; }
@@ -32,8 +32,8 @@ namespace TestingComponent.Controllers
 
 		public bool CanResetStatistic
 		{
-			get { return canResetStatistict; }
-			set { canResetStatistict = value; RaisePropertyChanged("CanResetStatistic"); }
+			get { return canResetStatistic; }
+			set { canResetStatistic = value; RaisePropertyChanged("CanResetStatistic"); }
 		}
 
 		public ShortMenuModel()
