@@ -17,8 +17,8 @@ namespace TestingComponent.Controllers
 	public class StartStopPracticeController : BaseControllerViewModel
 	{
 		private  StudentTestState _state;
-		private MainFormStates _oldState;
-		private MainFormStates _state2;
+		private MainFormStates _enteredState;
+		private MainFormStates _previousState;
         private bool _isPracticeAvailable;
 		private bool _showBackButton;
 		private bool _isMenuVisible;
@@ -89,22 +89,21 @@ namespace TestingComponent.Controllers
 		}
 
         /// <summary>
-        /// The mediator passes the state being entered first and the state left second, so
-        /// oldState is the new screen and newState the one before it.
+        /// The mediator passes the state being entered first and the state left second.
         /// </summary>
-        internal override void SwitchControlersTo(MainFormStates oldState, MainFormStates newState)
+        internal override void SwitchControlersTo(MainFormStates stateToSwitch, MainFormStates prevState)
         {
-			_oldState = oldState;
-			_state2 = newState;
+			_enteredState = stateToSwitch;
+			_previousState = prevState;
 
 			// Back is offered when practice setup is entered from anything other than the
 			// synopsis.
-			ShowBackButton = oldState == MainFormStates.InitializingPractice && newState != MainFormStates.Synopsis;
-			if (newState == MainFormStates.FinishedForcibly || oldState == MainFormStates.FinishedForcibly || newState == MainFormStates.Synopsis) IsMenuVisible = false;
+			ShowBackButton = stateToSwitch == MainFormStates.InitializingPractice && prevState != MainFormStates.Synopsis;
+			if (prevState == MainFormStates.FinishedForcibly || stateToSwitch == MainFormStates.FinishedForcibly || prevState == MainFormStates.Synopsis) IsMenuVisible = false;
 			// Entering the synopsis forces the menu on, so the student can leave it, even if the last
 			// test-state update had disabled practice.
-			if (oldState == MainFormStates.Synopsis) IsMenuVisible = IsPracticeAvailable = true;
-			if (oldState == MainFormStates.ThemeTrainingDetails) ShowBackButton = IsMenuVisible = true;
+			if (stateToSwitch == MainFormStates.Synopsis) IsMenuVisible = IsPracticeAvailable = true;
+			if (stateToSwitch == MainFormStates.ThemeTrainingDetails) ShowBackButton = IsMenuVisible = true;
         }
 
         /// <summary>
@@ -136,7 +135,7 @@ namespace TestingComponent.Controllers
 		{
 			if (ShowBackButton)
 			{
-				if (this._oldState == MainFormStates.ThemeTrainingDetails)
+				if (this._enteredState == MainFormStates.ThemeTrainingDetails)
 				{
 					Mediator.RaiseSwitchToState(MainFormStates.InitializingPractice, null);
 					return;
