@@ -16,7 +16,7 @@ namespace TestingComponent.Controllers
     public class ShowResultsController : BaseControllerViewModel
     {
         private StudentTestInformation test;
-        private TicketState resulttest;
+        private TicketState resultTicket;
         /// <summary>
         /// Результаты тестирования
         /// </summary>
@@ -139,8 +139,8 @@ namespace TestingComponent.Controllers
         }
 
         private TestingTypeComm chapterTraining;
-        private TestingTypeComm currenttest;
-        private TicketState laststateticket;
+        private TestingTypeComm currentChapter;
+        private TicketState lastResultTicket;
         private bool _isResultsAvailable;
         private bool? _isPassed;
         private bool _showMessage;
@@ -157,26 +157,26 @@ namespace TestingComponent.Controllers
         public override void Load()
         {
             test = Mediator.NewTestState;
-            var theme = (TestingTypeComm) test.Theme;
+            var theme = test.Theme;
 
-            resulttest = null;
+            resultTicket = null;
             foreach (var ticket in test.TicketsState)
             {
                 // Only the last ticket in the list that is both started and ended becomes the
                 // result ticket. Earlier finished tickets are overwritten.
                 if (ticket.State.Has(TestStates.Started) && ticket.State.Has(TestStates.Finished))
                 {
-                    resulttest = ticket;
+                    resultTicket = ticket;
                 }
             }
             ExamResults = null;
-            currenttest = null;
+            currentChapter = null;
             chapterTraining = null;
 
             IsRetestAvailable = false;
             IsChapterTraining = false;
 
-            if (resulttest == null)
+            if (resultTicket == null)
             {
                 throw new ArgumentNullException(Resources.ShowResultsController_Load_None_of_StudentTestingInformation_has_passed_tests);
             }
@@ -184,13 +184,13 @@ namespace TestingComponent.Controllers
             IsPassed = test.State.Has(TestStates.Passed);
             // The beep plays once per result ticket. The last ticket is remembered, so reloading
             // the same result stays silent, and training themes never beep.
-            if ((!Equals(laststateticket, resulttest)) && !(test.Theme.IsTraining))
+            if ((!Equals(lastResultTicket, resultTicket)) && !(test.Theme.IsTraining))
             {
                 // IsPassed is always non-null here, because it was just set from a bool; the Value
                 // read below depends on that.
                 if (IsPassed != null)
                 {
-                    laststateticket = resulttest;
+                    lastResultTicket = resultTicket;
                     if (IsPassed.Value)
                     {
                         Console.Beep(5000, 500);
@@ -223,10 +223,10 @@ namespace TestingComponent.Controllers
                     var studentProgressInfoComm = CommunicationCtrl.GetStudentProgress();
                     // First() throws if the theme has no external themes or no matching student
                     // theme. The catch below absorbs that.
-                    currenttest = CommunicationCtrl.GetThemesForStudents().First(n => n.id == theme.ExternalThemes.First().id);
-                    ChapterTrainingRes.ChapterName = currenttest.themeName;
-                    ChapterTrainingRes.ChapterDescription = currenttest.themeTag;
-                    var chapterQuestionIds = studentProgressInfoComm.GetQuestionIds(((ExternalBaseThemeId)currenttest.UnderlyingObject).Id, StudentSettings.CurrentCategoryId);
+                    currentChapter = CommunicationCtrl.GetThemesForStudents().First(n => n.id == theme.ExternalThemes.First().id);
+                    ChapterTrainingRes.ChapterName = currentChapter.themeName;
+                    ChapterTrainingRes.ChapterDescription = currentChapter.themeTag;
+                    var chapterQuestionIds = studentProgressInfoComm.GetQuestionIds(currentChapter.UnderlyingObject.Id, StudentSettings.CurrentCategoryId);
                     var questionToResultsMap = studentProgressInfoComm.QuestionToResultsMap;
                     // Questions with no recorded result are skipped, so AllCountQuestions can be
                     // lower than the number of chapter questions.
@@ -243,18 +243,16 @@ namespace TestingComponent.Controllers
                             }
                         }
                     }
-                    var allCountQuestions = AllQuestions;
-                    var allCountErrors = Mistakes;
-                    ChapterTrainingRes.CountQuestions = allCountQuestions;
-                    ChapterTrainingRes.CountErrors = allCountErrors;
+                    ChapterTrainingRes.CountQuestions = AllQuestions;
+                    ChapterTrainingRes.CountErrors = Mistakes;
                     ChapterTrainingRes.AllCountQuestions = countQuestions;
                     ChapterTrainingRes.AllCountErrors = questionFailed;
                     // A missing progress value counts as 0, which keeps the chapter unfinished.
-                    ChapterTrainingRes.PassedPercentage = studentProgressInfoComm.GetProgress(((ExternalBaseThemeId)currenttest.UnderlyingObject).Id, StudentSettings.CurrentCategoryId, 7) ?? 0;
+                    ChapterTrainingRes.PassedPercentage = studentProgressInfoComm.GetProgress(currentChapter.UnderlyingObject.Id, StudentSettings.CurrentCategoryId, (int)LessonTypes.ChapterTraining) ?? 0;
                     // Only an exact 100 counts as finished. That value later decides whether
                     // StartTrainingCommand restarts the chapter or returns to practice selection.
                     ChapterTrainingRes.IsFinished = (ChapterTrainingRes.PassedPercentage == 100);
-                    Message = (!ChapterTrainingRes.IsFinished) ? string.Format(Resources.ShowResultsController_Load_Lerning_is__not__finished_for_chapter__TheAreResultsAreNotAwailable, currenttest.themeName) : Resources.ShowResultsController_Load_ChaperLearnCongratulations;
+                    Message = (!ChapterTrainingRes.IsFinished) ? string.Format(Resources.ShowResultsController_Load_Lerning_is__not__finished_for_chapter__TheAreResultsAreNotAwailable, currentChapter.themeName) : Resources.ShowResultsController_Load_ChaperLearnCongratulations;
                     IsRetestAvailable = true;
                 }
                 catch (Exception e)
@@ -292,7 +290,7 @@ namespace TestingComponent.Controllers
                 }
             }
             // The time-out notice is appended to whatever message the branch above produced.
-            if (resulttest.IsTimeIsUp)
+            if (resultTicket.IsTimeIsUp)
             {
                 Message += Resources.ShowResultsController_Load_Time_is_up;
             }
@@ -335,24 +333,24 @@ namespace TestingComponent.Controllers
             theme.id = test.Theme.id;
             // The attempt number comes from the theme name. A plain name gives 1, a retest name
             // without "(N<digits>)" gives 2, and "(N3)" gives 4.
-            var counttry = 1;
+            var attempt = 1;
             string s = test.Theme.themeName;
             if (s.Contains(TestingTypeComm.RetestStr))
             {
-                counttry = 2;
+                attempt = 2;
                 var m = new Regex(@"\(N\d+\)").Match(s);
                 if (!string.IsNullOrEmpty(m.Value))
                 {
                     // Regex \d+ guarantees digits only, but a very long digit run would overflow
                     // in int.Parse.
-                    counttry = int.Parse(m.Value.Replace("(N", "").Replace(")", "")) + 1;
+                    attempt = int.Parse(m.Value.Replace("(N", "").Replace(")", "")) + 1;
                 }
             }
             theme.themeName = TestingTypeComm.RetestStr;
             // The attempt suffix is added only from the second attempt on.
-            if (counttry > 1)
+            if (attempt > 1)
             {
-                theme.themeName = theme.themeName + string.Format(Resources.ShowResultsController_startTestingThisTheme__Attempt___0_, counttry);
+                theme.themeName = theme.themeName + string.Format(Resources.ShowResultsController_startTestingThisTheme__Attempt___0_, attempt);
             }
             theme.ticketsCount = 1;
             // The limits of 500 are set so that a retest of any realistic size fits in one ticket
@@ -411,7 +409,7 @@ namespace TestingComponent.Controllers
         /// </summary>
         private void ResetStatisticCommandImp(object obj)
         {
-            if (currenttest == null)
+            if (currentChapter == null)
             {
                 return;
             }
@@ -421,7 +419,7 @@ namespace TestingComponent.Controllers
                 return;
             }
 
-            CommunicationCtrl.ResetTestStatistic(StudentSettings.CurrentCategoryId, ((ExternalBaseThemeId)currenttest.UnderlyingObject).Id,false);
+            CommunicationCtrl.ResetTestStatistic(StudentSettings.CurrentCategoryId, currentChapter.UnderlyingObject.Id,false);
 
             Mediator.RaiseSwitchToState(MainFormStates.InitializingPractice);
         }
