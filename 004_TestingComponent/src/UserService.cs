@@ -59,19 +59,19 @@ namespace TestingComponent
     {
       var startTime = DateTime.Now;
 
-      MessageWindowBase be;
+      MessageWindowBase aboutWindow;
 
       if (!GlobalSettings.IsChildrenApp)
       {
-        be = new MessageWindow();
+        aboutWindow = new MessageWindow();
       }
       else
       {
-        be = new CustomWpfControls.Children.MessageWindow();
+        aboutWindow = new CustomWpfControls.Children.MessageWindow();
       }
 
       // F1 closes the about dialog as well as the usual escape keys.
-      be.SetAdditionalEscapeKeys(new Key[] { Key.F1 });
+      aboutWindow.SetAdditionalEscapeKeys(new Key[] { Key.F1 });
 
       string logo;
 
@@ -102,9 +102,9 @@ namespace TestingComponent
         UIHelpers.TryFindParent<MessageWindowBase>(img).NeedClose();
       });
 
-      be.SetChild(img);
+      aboutWindow.SetChild(img);
 
-      TestApplication.ShowMessageDialog(be);
+      TestApplication.ShowMessageDialog(aboutWindow);
     }
 
     public static void ShowUpdate()
