@@ -30,7 +30,7 @@ namespace TestingComponent
                 // The children's dictionary is addressed by a pack path written inline, while the
                 // plain one comes from Consts.
                 rd.Source = new Uri("/CustomWpfControls;component/Styles/StyleDictionaryMedium.xaml", UriKind.RelativeOrAbsolute);
-                ((ResourceDictionary)Application.Current.Resources).MergedDictionaries.Add(rd);
+                Application.Current.Resources.MergedDictionaries.Add(rd);
             }
             else
             {
@@ -39,7 +39,7 @@ namespace TestingComponent
                 LoadHigh();
                 var rd = new ResourceDictionary();
                 rd.Source = new Uri(Consts.StyleDictionaryHigh, UriKind.RelativeOrAbsolute);
-                ((ResourceDictionary)Application.Current.Resources).MergedDictionaries.Add(rd);
+                Application.Current.Resources.MergedDictionaries.Add(rd);
             }
         }
 

@@ -31,7 +31,7 @@ namespace TestingComponent.Models
                     // parent is the external id of its underlying object; otherwise they are
                     // chapters whose parent is its id.
                     List<ThemeWithStatistic> childThemes = Items.Find(t => t.Theme.id == statItem.Theme.id).Theme.containOnlyChapters
-                        ? Items.FindAll(th => th.Theme.containOnlyThemes && th.Theme.parentID == ((ExternalBaseThemeId)statItem.Theme.UnderlyingObject).Id)
+                        ? Items.FindAll(th => th.Theme.containOnlyThemes && th.Theme.parentID == statItem.Theme.UnderlyingObject.Id)
                         : Items.FindAll(th => th.Theme.containOnlyChapters && th.Theme.parentID == statItem.Theme.id);
                     
                     // A theme with no children is reported straight away as the final choice.

@@ -24,7 +24,7 @@ namespace TestingComponent.Models
             // on each pass.
             for (int i = 0; i < testInfo.GetCurrentTicketState().QuestionsState.Count; i++)
             {
-                QuestionStateComm state = (QuestionStateComm)testInfo.GetCurrentTicketState().QuestionsState[i];
+                QuestionStateComm state = testInfo.GetCurrentTicketState().QuestionsState[i];
                 buttonState = new QuestionButtonState();
                 buttonState.IsCorrect = state.State == QuestionStates.Correct;
                 buttonState.IsWrong = state.State == QuestionStates.Mistaken;
@@ -49,9 +49,9 @@ namespace TestingComponent.Models
         {
             // Clicking a question already marked correct or wrong does not select it; the buttons
             // are rebuilt from the ticket state instead.
-            if (Extensions.Has(((QuestionStateComm) (((SelectableItem<QuestionButtonState>)selected).Item.BaseObject)).State,
+            if (Extensions.Has(((SelectableItem<QuestionButtonState>)selected).Item.BaseObject.State,
                 QuestionStates.Correct)
-                || Extensions.Has(((QuestionStateComm) (((SelectableItem<QuestionButtonState>)selected).Item.BaseObject)).State,
+                || Extensions.Has(((SelectableItem<QuestionButtonState>)selected).Item.BaseObject.State,
                 QuestionStates.Mistaken))
             {
                 this.UpdateState();
