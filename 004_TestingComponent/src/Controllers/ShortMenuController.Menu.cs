@@ -26,7 +26,7 @@ namespace TestingComponent.Controllers
 
 			MenuItems.ClearState();
 			MenuItems.Clear();
-			MenuItems.AddItem(currentTheme, -1);
+			MenuItems.AddItem(allThemesEntry, -1);
 			foreach (var theme in availableModeTypes.Where(m => m.isTheme).OrderBy(m => m.SortOrder))
 				MenuItems.AddItem(new ThemeWithStatistic(theme), -1);
 			if (availableModeTypes.Any(m => m.id == internalExamId))
@@ -44,7 +44,7 @@ namespace TestingComponent.Controllers
 		/// <summary>The chapters of a theme in the current category; the entries without a theme of their own have none.</summary>
 		List<ThemeWithStatistic> GetChildren(ThemeWithStatistic theme)
 		{
-			if (theme == currentTheme || theme == internalExam)
+			if (theme == allThemesEntry || theme == internalExam)
 				return new List<ThemeWithStatistic>();
 			return CommunicationCtrl.GetChildrenThemesForTheme(theme.Theme.UnderlyingObject.Id)
 				.Where(m => m.Category.Contains(StudentSettings.CurrentCategoryId))
@@ -73,9 +73,9 @@ namespace TestingComponent.Controllers
 		void LoadTicket(int ticketsCount)
 		{
 			selectedTicketsCount = ticketsCount;
-			var selected = MenuItems.SelectedItem == null ? currentTheme : MenuItems.SelectedItem.Item;
+			var selected = MenuItems.SelectedItem == null ? allThemesEntry : MenuItems.SelectedItem.Item;
 			TestingTypeComm theme;
-			if (selected == currentTheme)
+			if (selected == allThemesEntry)
 				theme = availableModeTypes.First(m => m.isComplex && m.forStudent && !m.IsHomeExam);
 			else if (selected == internalExam)
 				theme = availableModeTypes.First(m => m.id == internalExamId);

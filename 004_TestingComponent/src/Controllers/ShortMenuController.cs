@@ -24,7 +24,7 @@ namespace TestingComponent.Controllers
 
 		public ShortMenuModel MenuItems;
 
-        private ThemeWithStatistic currentTheme;
+        private ThemeWithStatistic allThemesEntry;
         private int internalExamId;
         private ThemeWithStatistic repeatExam;
         private ThemeWithStatistic internalExam;
@@ -34,7 +34,7 @@ namespace TestingComponent.Controllers
 		{
 		    lastUsedIp = StudentSettings.CurrentIP;
 
-			currentTheme = new ThemeWithStatistic( new TestingTypeComm { themeName = Theme.AllThemeNames, themeTag = Theme.AllThemesTag });
+			allThemesEntry = new ThemeWithStatistic( new TestingTypeComm { themeName = Theme.AllThemeNames, themeTag = Theme.AllThemesTag });
 
 		    internalExamId = 415;
 
