@@ -40,11 +40,11 @@ namespace TestingComponent
     /// <summary>Texts of the waiting and summary screens.</summary>
     internal static class TextResource
     {
-        internal const string ProgramTitle = "Нажмите «Приступить к работе» или Enter";
+        internal const string StartTicketHint = "Нажмите «Приступить к работе» или Enter";
         internal const string ViewSummaryResultManual = "Esc - вернуться к результатам";
         /// <summary>{0} is the theme, {1} the ticket number.</summary>
         internal const string ViewWaitingForUserTopicNameFormat = "{0}. Билет № {1}";
-        internal const string ViewWaitingForUserExamWarningFormat = "Внимание! ";
+        internal const string ViewWaitingForUserExamWarningPrefix = "Внимание! ";
         internal const string ViewWaitingForUserExamWarning = "Это экзамен. ";
         internal const string ViewFromThematicExamWaitingForUserExamWarning = "Это тематический экзамен. ";
         internal const string ViewWaitingForUserExamWarningManual = "Подсказки и комментарии во время экзамена недоступны.";

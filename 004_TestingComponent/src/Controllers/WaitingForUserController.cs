@@ -13,7 +13,7 @@ namespace TestingComponent.Controllers
         public override void Load()
         {
             base.Load();
-            StatusBarViewModel.SetText(TextResource.ProgramTitle);
+            StatusBarViewModel.SetText(TextResource.StartTicketHint);
             var data = Mediator.NewTestState;
             // Outside training, the header shows the student and the text shows theme and ticket
             // number; training shows only the theme name.
@@ -31,7 +31,7 @@ namespace TestingComponent.Controllers
             // type-specific middle and a shared manual text.
             var isExam = data.Theme.id == (int)TypeThemes.Exam || 
                data.Theme.id == (int)TypeThemes.ThematicExam;
-            var examWarning = isExam ? TextResource.ViewWaitingForUserExamWarningFormat +
+            var examWarning = isExam ? TextResource.ViewWaitingForUserExamWarningPrefix +
                     (data.Theme.id != (int)TypeThemes.ThematicExam ? TextResource.ViewWaitingForUserExamWarning :
                     TextResource.ViewFromThematicExamWaitingForUserExamWarning) +
                     TextResource.ViewWaitingForUserExamWarningManual : "";
