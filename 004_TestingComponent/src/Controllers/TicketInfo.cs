@@ -48,7 +48,7 @@ namespace TestingComponent.Controllers
             get
             {
                 // Hidden until some progress exists; zero or negative values stay hidden.
-                return Progress > 00;
+                return Progress > 0;
             }
         }
         #endregion Public Properties

@@ -125,10 +125,10 @@ namespace TestingComponent.Controllers
             // Both view types carry a results control; other keys are passed on to it for
             // navigation.
             if (View is ViewSummaryResultView)
-                ((TestResultsControl)((ViewSummaryResultView)View).testResult).KeyPress(
+                ((ViewSummaryResultView)View).testResult.KeyPress(
                     e.Key);
             if (View is ChildrenViewSummaryResultView)
-                ((TestResultsControl)((ChildrenViewSummaryResultView)View).testResult).KeyPress(
+                ((ChildrenViewSummaryResultView)View).testResult.KeyPress(
                     e.Key);
         }
         public void ReturnBack()
