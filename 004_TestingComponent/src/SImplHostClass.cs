@@ -22,8 +22,8 @@ namespace TestingComponent
             // constructor; the type must implement IStudentHost.
             try
             {
-                Assembly a = Assembly.Load(ServerNames.AssemblyName());
-                сервер = (IStudentHost)a.GetType(ServerNames.TypeName()).GetConstructor(new Type[] { }).Invoke(null);
+                Assembly assembly = Assembly.Load(ServerNames.AssemblyName());
+                сервер = (IStudentHost)assembly.GetType(ServerNames.TypeName()).GetConstructor(new Type[] { }).Invoke(null);
             }
             catch(Exception ex)
             {

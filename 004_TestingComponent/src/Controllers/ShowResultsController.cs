@@ -334,16 +334,16 @@ namespace TestingComponent.Controllers
             // The attempt number comes from the theme name. A plain name gives 1, a retest name
             // without "(N<digits>)" gives 2, and "(N3)" gives 4.
             var attempt = 1;
-            string s = test.Theme.themeName;
-            if (s.Contains(TestingTypeComm.RetestStr))
+            string testName = test.Theme.themeName;
+            if (testName.Contains(TestingTypeComm.RetestStr))
             {
                 attempt = 2;
-                var m = new Regex(@"\(N\d+\)").Match(s);
-                if (!string.IsNullOrEmpty(m.Value))
+                var attemptMatch = new Regex(@"\(N\d+\)").Match(testName);
+                if (!string.IsNullOrEmpty(attemptMatch.Value))
                 {
                     // Regex \d+ guarantees digits only, but a very long digit run would overflow
                     // in int.Parse.
-                    attempt = int.Parse(m.Value.Replace("(N", "").Replace(")", "")) + 1;
+                    attempt = int.Parse(attemptMatch.Value.Replace("(N", "").Replace(")", "")) + 1;
                 }
             }
             theme.themeName = TestingTypeComm.RetestStr;
