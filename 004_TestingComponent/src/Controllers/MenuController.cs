@@ -78,7 +78,7 @@ namespace TestingComponent.Controllers
                     // picker.
                     if (item.id == 408)
                     {
-                        item.StartFromTicket = -55;
+                        item.StartFromTicket = GlobalSettings.RandomTicket;
                     }
                     else
                     {

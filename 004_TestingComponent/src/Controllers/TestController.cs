@@ -217,11 +217,11 @@ namespace TestingComponent.Controllers
 					// Negative indexes are passed to the server as navigation codes rather than
 					// positions: Right sends -1, Ctrl+Right -3, Left -2, Ctrl+Left -4. The same -3
 					// is the default used by Accept and by the first load.
-					LoadQuestion(-3);
+					LoadQuestion(GlobalSettings.NextUnansweredQuestion);
 				}
 				else
 				{
-					LoadQuestion(-1);
+					LoadQuestion(GlobalSettings.NextQuestion);
 				}
 			}
 			else if (e.Key == System.Windows.Input.Key.Left)
@@ -229,11 +229,11 @@ namespace TestingComponent.Controllers
 				e.Handled = true;
 				if (Keyboard.Modifiers.HasFlag(System.Windows.Input.ModifierKeys.Control))
 				{
-					LoadQuestion(-4);
+					LoadQuestion(GlobalSettings.PrevUnansweredQuestion);
 				}
 				else
 				{
-					LoadQuestion(-2);
+					LoadQuestion(GlobalSettings.PrevQuestion);
 				}
 			}
 			else if (e.Key == System.Windows.Input.Key.Back)
@@ -310,7 +310,7 @@ namespace TestingComponent.Controllers
 			{
 				// On the first show, with no question yet, the -3 navigation code is requested
 				// with doUpdate set, so the view is filled.
-				LoadQuestion(-3, true);
+				LoadQuestion(GlobalSettings.NextUnansweredQuestion, true);
 			}
 		}
 
@@ -337,7 +337,7 @@ namespace TestingComponent.Controllers
 				SendAnswer();
 				return;
 			}
-			LoadQuestion(-3);
+			LoadQuestion(GlobalSettings.NextUnansweredQuestion);
 		}
 
 		private void OnShowQuestion_Click(int index = -1)
@@ -345,7 +345,7 @@ namespace TestingComponent.Controllers
 			LoadQuestion(index);
 		}
 
-		public void LoadQuestion(int questionIndex = -3, bool doUpdate = false)
+		public void LoadQuestion(int questionIndex = GlobalSettings.NextUnansweredQuestion, bool doUpdate = false)
 		{
 			if (!IsActive)
 				return;
