@@ -17,10 +17,9 @@ namespace TeacherGroups
 
     using App.Questions.Cache;
     using QuestionCaching;
-    using Resources2;
+    using Resources;
     using Startup;
     using Storage;
-    using TeacherGroups2;
     using TestEngine.StateMapping;
 
     using Log = CommunicationsClasses.Others.Log;

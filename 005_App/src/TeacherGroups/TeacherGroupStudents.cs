@@ -3,7 +3,7 @@ using System.Linq;
 using CommunicationsClasses.Contracts;
 using QuestionCaching;
 
-namespace TeacherGroups2
+namespace TeacherGroups
 {
     // Keeps the students of every group of a teacher
     public class TeacherGroupStudents

@@ -2,7 +2,7 @@ using App.Questions.Cache;
 using CommunicationsClasses.Others;
 using Storage;
 
-namespace Resources2
+namespace Resources
 {
     public class PackedFileSource : IStreamProvider
     {
