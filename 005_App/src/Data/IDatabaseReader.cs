@@ -10,6 +10,6 @@ namespace Data
         /// sql text.
         /// </summary>
         DbDataReader ExecuteQuery(string sql, Dictionary<string, object> parameters);
-        DbDataReader ExecuteReader2(string sql, Dictionary<string, object> parameters);
+        DbDataReader ExecuteResultsQuery(string sql, Dictionary<string, object> parameters);
     }
 }

@@ -52,7 +52,7 @@ namespace QuestionCaching
         /// <summary>
         /// Results database.
         /// </summary>
-        public DbDataReader ExecuteReader2(string sql, Dictionary<string, object> parameters)
+        public DbDataReader ExecuteResultsQuery(string sql, Dictionary<string, object> parameters)
         {
             return Execute(localConnection, sql, parameters);
         }
@@ -118,7 +118,7 @@ namespace QuestionCaching
         public IEnumerable<GroupComm> GetTeacherGroups(int teacherId)
         {
             var groups = new List<GroupComm>();
-            using (var reader = ExecuteReader2("SELECT g.* FROM [Group] g JOIN TeacherGroup t ON t.GroupId = g.id WHERE t.TeacherId = @teacher",
+            using (var reader = ExecuteResultsQuery("SELECT g.* FROM [Group] g JOIN TeacherGroup t ON t.GroupId = g.id WHERE t.TeacherId = @teacher",
                 new Dictionary<string, object> { { "@teacher", teacherId } }))
             {
                 while (reader.Read())
@@ -133,7 +133,7 @@ namespace QuestionCaching
         public List<StudentComm> GetGroupStudents(int groupId)
         {
             var students = new List<StudentComm>();
-            using (var reader = ExecuteReader2("SELECT * FROM Student WHERE groupID = @group", new Dictionary<string, object> { { "@group", groupId } }))
+            using (var reader = ExecuteResultsQuery("SELECT * FROM Student WHERE groupID = @group", new Dictionary<string, object> { { "@group", groupId } }))
             {
                 while (reader.Read())
                 {

@@ -31,12 +31,12 @@ namespace TestEngine.StateMapping
 
         private void Write(string sql, Dictionary<string, object> parameters)
         {
-            database.ExecuteReader2(sql, parameters).Dispose();
+            database.ExecuteResultsQuery(sql, parameters).Dispose();
         }
 
         private int LastId(string table)
         {
-            using (var reader = database.ExecuteReader2("SELECT MAX(id) FROM " + table, null))
+            using (var reader = database.ExecuteResultsQuery("SELECT MAX(id) FROM " + table, null))
             {
                 reader.Read();
                 return Convert.ToInt32(reader[0]);
@@ -80,7 +80,7 @@ namespace TestEngine.StateMapping
         public StudentProgressInfoComm GetStudentProgress(int studentId, int category)
         {
             var progress = new StudentProgressInfoComm { ChapterCategoryQuestionsMap = new SerializableDictionary<int, SerializableDictionary<int, List<int>>>() };
-            using (var reader = database.ExecuteReader2("SELECT * FROM QuestionAttempt WHERE StudentId = @s AND Category = @c ORDER BY Date",
+            using (var reader = database.ExecuteResultsQuery("SELECT * FROM QuestionAttempt WHERE StudentId = @s AND Category = @c ORDER BY Date",
                 new Dictionary<string, object> { { "@s", studentId }, { "@c", category } }))
             {
                 while (reader.Read())
@@ -124,7 +124,7 @@ namespace TestEngine.StateMapping
                     progress.ThemeToChapterMap[theme].Add(Convert.ToInt32(reader[1]));
                 }
             }
-            using (var reader = database.ExecuteReader2("SELECT l.LessonType, t.TicketNumber, q.QuestionId FROM QuestionResult q JOIN TicketResult t ON t.id = q.TicketResultId " +
+            using (var reader = database.ExecuteResultsQuery("SELECT l.LessonType, t.TicketNumber, q.QuestionId FROM QuestionResult q JOIN TicketResult t ON t.id = q.TicketResultId " +
                 "JOIN Lesson l ON l.id = t.LessonId WHERE l.StudentId = @s AND q.State = @correct", new Dictionary<string, object> { { "@s", studentId }, { "@correct", (int)QuestionStates.Correct } }))
             {
                 while (reader.Read())
@@ -155,7 +155,7 @@ namespace TestEngine.StateMapping
         public StudentHistoryComm GetStudentHistory(int studentId, int? themeId)
         {
             var history = new StudentHistoryComm { StudentId = studentId };
-            using (var reader = database.ExecuteReader2("SELECT * FROM Lesson WHERE StudentId = @s AND (@theme IS NULL OR ThemeId = @theme) ORDER BY Date DESC, id DESC",
+            using (var reader = database.ExecuteResultsQuery("SELECT * FROM Lesson WHERE StudentId = @s AND (@theme IS NULL OR ThemeId = @theme) ORDER BY Date DESC, id DESC",
                 new Dictionary<string, object> { { "@s", studentId }, { "@theme", themeId } }))
             {
                 while (reader.Read())
@@ -168,7 +168,7 @@ namespace TestEngine.StateMapping
             foreach (var lesson in history.TestHistory)
             {
                 var ticketIds = new List<int>();
-                using (var reader = database.ExecuteReader2("SELECT * FROM TicketResult WHERE LessonId = @l ORDER BY id", new Dictionary<string, object> { { "@l", lesson.id } }))
+                using (var reader = database.ExecuteResultsQuery("SELECT * FROM TicketResult WHERE LessonId = @l ORDER BY id", new Dictionary<string, object> { { "@l", lesson.id } }))
                 {
                     while (reader.Read())
                     {
@@ -181,7 +181,7 @@ namespace TestEngine.StateMapping
                 }
                 for (int i = 0; i < ticketIds.Count; i++)
                 {
-                    using (var reader = database.ExecuteReader2("SELECT * FROM QuestionResult WHERE TicketResultId = @t ORDER BY QuestionIndex", new Dictionary<string, object> { { "@t", ticketIds[i] } }))
+                    using (var reader = database.ExecuteResultsQuery("SELECT * FROM QuestionResult WHERE TicketResultId = @t ORDER BY QuestionIndex", new Dictionary<string, object> { { "@t", ticketIds[i] } }))
                     {
                         while (reader.Read())
                         {

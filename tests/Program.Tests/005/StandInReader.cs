@@ -43,7 +43,7 @@ namespace Program.Tests.Engine
             return command.ExecuteReader();
         }
 
-        public DbDataReader ExecuteReader2(string sql, Dictionary<string, object> parameters)
+        public DbDataReader ExecuteResultsQuery(string sql, Dictionary<string, object> parameters)
         {
             return ExecuteQuery(sql, parameters);
         }
