@@ -13,9 +13,9 @@ namespace RandomPicks
         {
         }
 
-        public int FindIndex(int testNumber, List<int> clients)
+        public int FindIndex(int testNumber, List<int> questionIds)
         {
-            return Randomize.Next(clients.Count);
+            return Randomize.Next(questionIds.Count);
         }
     }
 }

@@ -28,10 +28,10 @@ namespace Requests
         /// </summary>
         private readonly TestSession session;
 
-        public RequestHandler(QuestionDataCache slot, TestSession student)
+        public RequestHandler(QuestionDataCache cache, TestSession session)
         {
-            questionCache = slot;
-            session = student;
+            questionCache = cache;
+            this.session = session;
         }
 
         private TicketStateMapper mapper;

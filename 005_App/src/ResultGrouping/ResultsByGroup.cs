@@ -31,10 +31,10 @@ namespace ResultGrouping
         /// <summary>
         /// Prefers the first question the student has not yet passed; otherwise any.
         /// </summary>
-        public int FindIndex(int testNumber, List<int> clients)
+        public int FindIndex(int testNumber, List<int> questionIds)
         {
-            int index = clients.FindIndex(id => !_groupAttempts.Values.Any(list => list.Any(a => a.QuestionId == id && a.IsPassed)));
-            return index >= 0 ? index : CommunicationsClasses.Others.Randomize.Next(clients.Count);
+            int index = questionIds.FindIndex(id => !_groupAttempts.Values.Any(list => list.Any(a => a.QuestionId == id && a.IsPassed)));
+            return index >= 0 ? index : CommunicationsClasses.Others.Randomize.Next(questionIds.Count);
         }
     }
 }

@@ -7,6 +7,6 @@ namespace Search
     /// </summary>
     interface IIndexSearch
     {
-        int FindIndex(int testNumber, List<int> clients);
+        int FindIndex(int testNumber, List<int> questionIds);
     }
 }

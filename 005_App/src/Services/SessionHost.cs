@@ -10,14 +10,14 @@ namespace Services
         /// <summary>
         /// GroupSession passes the cache returned by QuestionDataCache.GetInstance() here.
         /// </summary>
-        public SessionHost(QuestionDataCache placement)
+        public SessionHost(QuestionDataCache cache)
         {
-            questionCache = placement;
+            questionCache = cache;
         }
 
-        public CommunicationsClasses.Contracts.TestingTypeComm GetTestingType(int clientNum)
+        public CommunicationsClasses.Contracts.TestingTypeComm GetTestingType(int id)
         {
-            return questionCache.GetTestingType(clientNum);
+            return questionCache.GetTestingType(id);
         }
     }
 }

@@ -29,10 +29,10 @@ namespace Sessions
         /// </summary>
         private int lastIndex = -1;
 
-        public TestSessionTracker(QuestionDataCache slot, TestSession student)
+        public TestSessionTracker(QuestionDataCache cache, TestSession session)
         {
-            questionCache = slot;
-            session = student;
+            questionCache = cache;
+            this.session = session;
         }
 
         private List<int> questionIds;

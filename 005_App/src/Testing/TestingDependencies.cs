@@ -7,9 +7,9 @@ namespace Testing
     interface ITestingTypeLookup
     {
         /// <summary>
-        /// Keyed by client number; this contract is internal, like the other unmodified ones here.
+        /// Keyed by testing type id; this contract is internal, like the other unmodified ones here.
         /// </summary>
-        TestingTypeComm GetTestingType(int clientNum);
+        TestingTypeComm GetTestingType(int id);
     }
 }
 
