@@ -30,7 +30,7 @@ namespace StudentTesting
 
         internal TicketSession CurrentTicket => Tickets[TestInformation.CurrentTicketIndex];
 
-        private QuestionItem CurrentQuestionState => CurrentTicket.CurrentQuestion;
+        private QuestionItem CurrentQuestion => CurrentTicket.CurrentQuestion;
 
         private TestStates State
         {
@@ -138,7 +138,7 @@ namespace StudentTesting
                 var ticket = CurrentTicket;
                 if (!ticket.IsEnded && ticket.SetAnswer(answer.id, isRightAnswer(answer.id)))
                 {
-                    var question = CurrentQuestionState;
+                    var question = CurrentQuestion;
                     var result = question.QuestionState.State & ~QuestionStates.Current;
                     overallTestProgress[question.Question.id] = result;
                     TestInformation.AllQuestionsState[question.Question.id] = result;

@@ -79,7 +79,7 @@ namespace StudentTesting
         {
             // The candidate must be an answer id, because it is compared with the id of the
             // current question's correct answer.
-            return candidateAnswer == CurrentQuestionState.CorrectAnswer.id;
+            return candidateAnswer == CurrentQuestion.CorrectAnswer.id;
         }
 
         private CommunicationsClasses.Contracts.QuestionStates GetQuestionState(QuestionItem question)
