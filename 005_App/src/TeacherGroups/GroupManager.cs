@@ -49,8 +49,8 @@ namespace TeacherGroups
             teacherGroups = new Dictionary<TeacherComm, TeacherGroupStudents>();
             // The mapper uses the instance returned by QuestionDataCache.GetInstance().
             ticketStateMapper = new TicketStateMapper(QuestionDataCache.GetInstance());
-            // Every manager starts with one session built with -5000 and two null arguments.
-            groupSessions.Add(new GroupSession(-5000, null, null));
+            // Every manager starts with one session built with PracticeGroupTest and two null arguments.
+            groupSessions.Add(new GroupSession(CommunicationsClasses.Others.GlobalSettings.PracticeGroupTest, null, null));
             try
             {
                 // With no resources file path configured, the startup object supplies streams;
