@@ -17,26 +17,26 @@ namespace TestingTypes
         /// <summary>
         /// Builds a testing type from the current TestingType row.
         /// </summary>
-        public TestingTypeComm Read(DbDataReader r)
+        public TestingTypeComm Read(DbDataReader reader)
         {
             return new TestingTypeComm
             {
-                id = Int(r, "id"), themeName = r["themeName"] as string, themeTag = r["themeTag"] as string, shortName = r["shortName"] as string,
-                isTheme = Int(r, "isTheme") != 0, isChapter = Int(r, "isChapter") != 0, forStudent = Int(r, "forStudent") != 0,
-                containOnlyChapters = Int(r, "containOnlyChapters") != 0, containOnlyThemes = Int(r, "containOnlyThemes") != 0,
-                isComplex = Int(r, "isComplex") != 0, isExam = Int(r, "isExam") != 0, ticketsCount = Int(r, "ticketsCount"),
-                maxErrorCount = Int(r, "maxErrorCount"), maxErrorPerTicketCount = Int(r, "maxErrorPerTicketCount"),
-                questionsPerTicketCount = Int(r, "questionsPerTicketCount"), testDuration = Int(r, "testDuration"),
-                asOneTicket = Int(r, "asOneTicket") != 0, continueOnError = Int(r, "continueOnError") != 0, Level = Int(r, "Level"),
-                SortOrder = Int(r, "SortOrder"), IsTraining = Int(r, "IsTraining") != 0, IgnoreQuestionGroups = Int(r, "IgnoreQuestionGroups") != 0,
-                LessonType = (LessonTypes)Int(r, "LessonType"),
-                UnderlyingObject = new ExternalBaseThemeId { Id = Int(r, "UnderlyingId"), Source = (ThemeTables)Int(r, "Source") }
+                id = Int(reader, "id"), themeName = reader["themeName"] as string, themeTag = reader["themeTag"] as string, shortName = reader["shortName"] as string,
+                isTheme = Int(reader, "isTheme") != 0, isChapter = Int(reader, "isChapter") != 0, forStudent = Int(reader, "forStudent") != 0,
+                containOnlyChapters = Int(reader, "containOnlyChapters") != 0, containOnlyThemes = Int(reader, "containOnlyThemes") != 0,
+                isComplex = Int(reader, "isComplex") != 0, isExam = Int(reader, "isExam") != 0, ticketsCount = Int(reader, "ticketsCount"),
+                maxErrorCount = Int(reader, "maxErrorCount"), maxErrorPerTicketCount = Int(reader, "maxErrorPerTicketCount"),
+                questionsPerTicketCount = Int(reader, "questionsPerTicketCount"), testDuration = Int(reader, "testDuration"),
+                asOneTicket = Int(reader, "asOneTicket") != 0, continueOnError = Int(reader, "continueOnError") != 0, Level = Int(reader, "Level"),
+                SortOrder = Int(reader, "SortOrder"), IsTraining = Int(reader, "IsTraining") != 0, IgnoreQuestionGroups = Int(reader, "IgnoreQuestionGroups") != 0,
+                LessonType = (LessonTypes)Int(reader, "LessonType"),
+                UnderlyingObject = new ExternalBaseThemeId { Id = Int(reader, "UnderlyingId"), Source = (ThemeTables)Int(reader, "Source") }
             };
         }
 
-        private static int Int(DbDataReader r, string column)
+        private static int Int(DbDataReader reader, string column)
         {
-            return r[column] is System.DBNull ? 0 : System.Convert.ToInt32(r[column]);
+            return reader[column] is System.DBNull ? 0 : System.Convert.ToInt32(reader[column]);
         }
     }
 }
