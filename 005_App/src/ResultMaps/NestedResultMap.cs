@@ -6,7 +6,7 @@ namespace ResultMaps
     // Base class for the family of the question selection maps
     internal class NestedResultMap
     {
-        readonly Dictionary<int, Dictionary<int, List<int>>> _themeToThemeToQuestions;
+        readonly Dictionary<int, Dictionary<int, List<int>>> _themeToGroupToQuestions;
 
         int _index;
 
@@ -17,15 +17,15 @@ namespace ResultMaps
         {
         }
 
-        public NestedResultMap(Dictionary<int, Dictionary<int, List<int>>> themeToThemeToQuestions)
+        public NestedResultMap(Dictionary<int, Dictionary<int, List<int>>> themeToGroupToQuestions)
         {
             // The caller's dictionary is kept by reference, not copied.
-            this._themeToThemeToQuestions = themeToThemeToQuestions;
+            this._themeToGroupToQuestions = themeToGroupToQuestions;
         }
 
         internal virtual bool IsAvailable(ExternalThemeComm theme)
         {
-            return _themeToThemeToQuestions == null || _themeToThemeToQuestions.ContainsKey(theme.id);
+            return _themeToGroupToQuestions == null || _themeToGroupToQuestions.ContainsKey(theme.id);
         }
     }
 }
