@@ -16,11 +16,11 @@ namespace CategoryPicks
         private readonly Dictionary<int, List<int>> _themeQuestions;
 
         #region Constructor
-        public CategoryPickSelection(TestingTypeComm testType, List<ExternalThemeComm> themes_category, int maxQuestions, IIndexSearch strategy)
-            : base(testType, themes_category, maxQuestions, strategy)
+        public CategoryPickSelection(TestingTypeComm testType, List<ExternalThemeComm> themesCategory, int maxQuestions, IIndexSearch strategy)
+            : base(testType, themesCategory, maxQuestions, strategy)
         {
             // The base constructor has already run over the themes when this check throws.
-            if (themes_category.Count != 1)
+            if (themesCategory.Count != 1)
             {
                 throw new ArgumentException(StringResources.DecodeStringAt804Len44());
             }
@@ -39,7 +39,7 @@ namespace CategoryPicks
                     .OrderBy(x => x));
 
             // This throws KeyNotFoundException if the base left no entry for this theme.
-            _themeQuestions = ThemeResults[themes_category[0].id];
+            _themeQuestions = ThemeResults[themesCategory[0].id];
         }
 
         #endregion

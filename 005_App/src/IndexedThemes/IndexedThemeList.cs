@@ -8,16 +8,16 @@ namespace IndexedThemes
     internal class IndexedThemeList: IIdentifierSource
     {
         #region fields
-        private int _external_category_id;
-        private List<int> _ext_themes;
+        private int _categoryId;
+        private List<int> _themes;
         #endregion
 
         #region constructor
-        public IndexedThemeList(List<int> themes, int theme_category)
+        public IndexedThemeList(List<int> themes, int categoryId)
         {
-            _external_category_id = theme_category;
+            _categoryId = categoryId;
             // A copy is taken, so later changes to the caller's list do not reach this object.
-            _ext_themes = new List<int>(themes);
+            _themes = new List<int>(themes);
         }
         #endregion
 
@@ -26,7 +26,7 @@ namespace IndexedThemes
         /// </summary>
         public List<int> GetIdentifiers()
         {
-            return _ext_themes.SelectMany(theme => QuestionDataCache.Instance.GetQuestionsIDsFromTheme(theme, new List<int> { _external_category_id })).ToList();
+            return _themes.SelectMany(theme => QuestionDataCache.Instance.GetQuestionsIDsFromTheme(theme, new List<int> { _categoryId })).ToList();
         }
     }
 }

@@ -16,9 +16,9 @@ namespace Lessons
         /// <summary>
         /// Fills the record through ReadLesson; the parameterless constructor leaves Lesson null.
         /// </summary>
-        public LessonRecord(DbDataReader customReader)
+        public LessonRecord(DbDataReader reader)
         {
-            ReadLesson(customReader);
+            ReadLesson(reader);
         }
 
         /// <summary>

@@ -47,15 +47,15 @@ namespace StudentTesting
         /// The constructor for testing from existed Identifier and Options
         /// </summary>
         /// <param name="theme">The theme.</param>
-        /// <param name="stId">The Identifier.</param>
-        public TestSession(TestingTypeComm theme, StudentTestId stId)
+        /// <param name="studentTestId">The Identifier.</param>
+        public TestSession(TestingTypeComm theme, StudentTestId studentTestId)
         {
             overallTestProgress = new SerializableDictionary<int, CommunicationsClasses.Contracts.QuestionStates>();
             TestInformation = new StudentTestInformation();
             State = TestStates.Initialized;
             ticketsCreator = new Defaults.DefaultHandler();
 
-            StudentTestId = stId;
+            StudentTestId = studentTestId;
             // A null theme throws here, so Theme and TestInformation.Theme are never null once
             // construction succeeds.
             Theme = theme ?? throw new ArgumentNullException(nameof(theme));

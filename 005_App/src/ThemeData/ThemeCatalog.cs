@@ -28,7 +28,7 @@ namespace ThemeData
         /// <summary>
         /// Readonly, so this same cache instance lives as long as the catalog.
         /// </summary>
-        private readonly SerializableDictionary<int, QuestionComm> questionsLoadedCashed;
+        private readonly SerializableDictionary<int, QuestionComm> loadedQuestions;
 
         private Dictionary<int, TestingTypeComm> themeIdToThemeMap;
 
@@ -44,7 +44,7 @@ namespace ThemeData
             questionsAndAnswersStorage = qnaStorage;
             themeIdToThemeMap = new Dictionary<int, TestingTypeComm>();
 
-            questionsLoadedCashed = new SerializableDictionary<int, QuestionComm>();
+            loadedQuestions = new SerializableDictionary<int, QuestionComm>();
         }
 
         #endregion

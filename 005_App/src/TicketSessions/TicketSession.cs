@@ -59,10 +59,10 @@ namespace TicketSessions
         }
 
         /// <param name="ticketNumber">The number of the ticket</param>
-        public TicketSession(string ticketNumber, List<QuestionItem> questions, TimeSpan timeSpan, int maxWrongAnswers)
+        public TicketSession(string ticketNumber, List<QuestionItem> questions, TimeSpan duration, int maxWrongAnswers)
         {
             _ticketState = new TicketState {TicketNumber = ticketNumber};
-            _ticketState.DefaultTime = timeSpan;
+            _ticketState.DefaultTime = duration;
             _maxWrongAnswers = maxWrongAnswers;
 
             // The array gives a list of nulls sized to the question count. The loop below fills
