@@ -17,10 +17,9 @@ namespace TeacherGroups
 
     using App.Questions.Cache;
     using QuestionCaching;
-    using Resources2;
+    using Resources;
     using Startup;
     using Storage;
-    using TeacherGroups2;
     using TestEngine.StateMapping;
 
     using Log = CommunicationsClasses.Others.Log;
@@ -50,8 +49,8 @@ namespace TeacherGroups
             teacherGroups = new Dictionary<TeacherComm, TeacherGroupStudents>();
             // The mapper uses the instance returned by QuestionDataCache.GetInstance().
             ticketStateMapper = new TicketStateMapper(QuestionDataCache.GetInstance());
-            // Every manager starts with one session built with -5000 and two null arguments.
-            groupSessions.Add(new GroupSession(-5000, null, null));
+            // Every manager starts with one session built with PracticeGroupTest and two null arguments.
+            groupSessions.Add(new GroupSession(CommunicationsClasses.Others.GlobalSettings.PracticeGroupTest, null, null));
             try
             {
                 // With no resources file path configured, the startup object supplies streams;
