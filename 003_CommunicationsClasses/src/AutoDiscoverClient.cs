@@ -7,7 +7,7 @@ namespace CommunicationsClasses
     public class AutoDiscoverClient
     {
         public IPAddress FoundAddress { get; private set; }
-        public string ClinetName { get; private set; }
+        public string ClientName { get; private set; }
 
         readonly int multicastPort;
 
@@ -58,7 +58,7 @@ namespace CommunicationsClasses
             // The reply is expected to be an AutoDiscoverMessage; if it deserializes to something
             // else, msg is null and the next line throws.
             AutoDiscoverMessage msg = serializer.ReadObject(stream) as AutoDiscoverMessage;
-            ClinetName = msg.NameForClient;
+            ClientName = msg.NameForClient;
             }
             finally
             {

@@ -101,12 +101,12 @@ namespace CommunicationsClasses
 
     partial class AutoEnumerationStrategy
     {
-        int i;
+        int lastNumber;
 
         public string GetNextName()
         {
             // Pre-increment makes the first name end in 1, e.g. Name + " 1", then " 2".
-            return Name + ' ' + ++i;
+            return Name + ' ' + ++lastNumber;
         }
     }
 }

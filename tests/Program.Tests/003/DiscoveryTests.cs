@@ -19,7 +19,7 @@ namespace Program.Tests
             var client = new AutoDiscoverClient(port);
             Assert.True(Task.Run(() => client.Find()).Wait(15000));
             Assert.Equal(IPAddress.Loopback, client.FoundAddress);
-            Assert.Equal("PC 1", client.ClinetName);
+            Assert.Equal("PC 1", client.ClientName);
         }
     }
 }
