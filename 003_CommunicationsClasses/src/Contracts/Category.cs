@@ -10,9 +10,9 @@ namespace CommunicationsClasses.Contracts
         /// Membership is checked against the shared static list, which starts empty, so nothing is
         /// available until it is filled.
         /// </summary>
-        public static bool IsCategoryAvailable(int catedoryToCheck)
+        public static bool IsCategoryAvailable(int categoryToCheck)
         {
-            return AvailableCategories.Contains(catedoryToCheck);
+            return AvailableCategories.Contains(categoryToCheck);
         }
 
         public bool IsCategoryAvailable()

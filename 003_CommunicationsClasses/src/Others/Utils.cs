@@ -188,7 +188,7 @@ namespace CommunicationsClasses.Others
             }
         }   
 
-        public static void InitCatogories()
+        public static void InitCategories()
         {
         }
 
