@@ -11,7 +11,7 @@ namespace CommunicationsClasses.Others
     public static class Log
     {
         private const int LoggingTabSize = 33;
-        private static readonly string LoggingTabSpace = new string(' ', 33);
+        private static readonly string LoggingTabSpace = new string(' ', LoggingTabSize);
         private static readonly List<ILog> Loggers = new List<ILog>();
 
         public static void Add(ILog log)

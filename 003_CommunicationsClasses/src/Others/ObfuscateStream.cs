@@ -4,7 +4,7 @@ namespace CommunicationsClasses.Others
 {
     public class ObfuscateStream : Stream
     {
-        private const byte XorignKey = 151;
+        private const byte XorKey = 151;
 
         private readonly Stream _destination;
 
@@ -98,7 +98,7 @@ namespace CommunicationsClasses.Others
                 byte[] buffer = new byte[x.Length];
                 int num = ObfuscateStream.Impl.ReadStream(((ObfuscateStream)e)._destination, buffer, y, ac);
                 for (int index = y; index < y + num; ++index)
-                    x[index] = (byte)((uint)buffer[index] ^ 151U);
+                    x[index] = (byte)(buffer[index] ^ XorKey);
                 return num;
             }
 
@@ -106,7 +106,7 @@ namespace CommunicationsClasses.Others
             {
                 byte[] buffer = new byte[x.Length];
                 for (int index = 0; index < x.Length; ++index)
-                    buffer[index] = (byte)((uint)x[index] ^ 151U);
+                    buffer[index] = (byte)(x[index] ^ XorKey);
                 ObfuscateStream.Impl.WriteStream(((ObfuscateStream)e)._destination, buffer, y, ac);
             }
 
