@@ -62,7 +62,7 @@ namespace CommunicationsClasses
             }
             finally
             {
-                ((System.IDisposable)stream).Dispose();
+                stream.Dispose();
             }
 
         }

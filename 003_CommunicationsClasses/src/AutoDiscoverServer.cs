@@ -59,7 +59,7 @@ namespace CommunicationsClasses
                     }
                     finally
                     {
-                        ((System.IDisposable)stream).Dispose();
+                        stream.Dispose();
                     }
 					// The reply goes back to the port the request came from, where the client is
 					// waiting on Receive.

@@ -31,7 +31,7 @@ namespace CommunicationsClasses.Others
 
         private static void ConvertDataContractSerializer(OperationDescription description)
         {
-            DataContractSerializerOperationBehavior serializerBehavior = description.Behaviors.Find<System.ServiceModel.Description.DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+            DataContractSerializerOperationBehavior serializerBehavior = description.Behaviors.Find<DataContractSerializerOperationBehavior>();
             if (serializerBehavior != null)
             {
                 description.Behaviors.Remove(serializerBehavior);

@@ -45,7 +45,7 @@ namespace CommunicationsClasses.Others
 
                 var pcName = new PcNameComm
                 {
-                    Name = PCDescriptionHelper.Impl.GetSetting(PCDescriptionHelper.Impl.NameSettings(), (string)y),
+                    Name = PCDescriptionHelper.Impl.GetSetting(PCDescriptionHelper.Impl.NameSettings(), y),
                     Room = PCDescriptionHelper.Impl.GetRoomSetting(PCDescriptionHelper.Impl.RoomSettings(), x),
                     SupportedCategories = Category.AvailableCategories
                 };
@@ -54,7 +54,7 @@ namespace CommunicationsClasses.Others
                 if (interfaceArray.Length != 0)
                 foreach (var networkInterface in interfaceArray)
                 {
-                    var bytes = PCDescriptionHelper.Impl.GetAddressBytes(PCDescriptionHelper.Impl.GetPhysicalAddress((object)networkInterface));
+                    var bytes = PCDescriptionHelper.Impl.GetAddressBytes(PCDescriptionHelper.Impl.GetPhysicalAddress(networkInterface));
                     if (bytes.Length != 0)
                     {
                         pcName.Mac = PCDescriptionHelper.Impl.ToHex(bytes);

@@ -84,12 +84,12 @@ namespace CommunicationsClasses.Others
             {
                 lock ((((PackedFilesReader)e)._streamReadLock))
                 {
-                    x = PackedFilesReader.Impl.ToLower((object)x);
+                    x = PackedFilesReader.Impl.ToLower(x);
                     if (!((PackedFilesReader)e)._fileOffsets.ContainsKey(x))
                         throw new ArgumentException(PackedFilesReader.Impl.Concat((string)g.cn(), x));
                     Duple<int, int> duple = ((PackedFilesReader)e)._fileOffsets[x];
                     byte[] buffer = new byte[duple.Item2];
-                    PackedFilesReader.Impl.Seek(((PackedFilesReader)e)._sourceStream, (long)duple.Item1, System.IO.SeekOrigin.Begin);
+                    PackedFilesReader.Impl.Seek(((PackedFilesReader)e)._sourceStream, duple.Item1, System.IO.SeekOrigin.Begin);
                     PackedFilesReader.Impl.ReadFile(((PackedFilesReader)e)._sourceStream, buffer, 0, duple.Item2);
                     var en = new MemoryStream(buffer);
                     PackedFilesReader.Impl.SetPosition(en, 0L);

@@ -29,9 +29,9 @@ namespace CommunicationsClasses.Others
             internal static int NextFrom(object e) { lock (Randomize.Lock) return ((System.Random)e).Next(); }
             internal static int NextFrom(object e, int x) { lock (Randomize.Lock) return ((System.Random)e).Next(x); }
             internal static int NextFrom(object e, int x, int y) { lock (Randomize.Lock) return ((System.Random)e).Next(x, y); }
-            internal static int Next() { return Randomize.Impl.NextFrom((object)Randomize.Random); }
-            internal static int Next(int e) { return Randomize.Impl.NextFrom((object)Randomize.Random, e); }
-            internal static int Next(int e, int x) { return Randomize.Impl.NextFrom((object)Randomize.Random, e, x); }
+            internal static int Next() { return Randomize.Impl.NextFrom(Randomize.Random); }
+            internal static int Next(int e) { return Randomize.Impl.NextFrom(Randomize.Random, e); }
+            internal static int Next(int e, int x) { return Randomize.Impl.NextFrom(Randomize.Random, e, x); }
         }
     }
 

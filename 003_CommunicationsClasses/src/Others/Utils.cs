@@ -144,7 +144,7 @@ namespace CommunicationsClasses.Others
             {
                 if (appVersion == null)
                 {
-                    FileVersionInfo fileVer = (FileVersionInfo)FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location);
+                    FileVersionInfo fileVer = FileVersionInfo.GetVersionInfo(Assembly.GetEntryAssembly().Location);
                     appVersion = string.Format("{0}.{1}.{2}.{3}", fileVer.ProductMajorPart, fileVer.ProductMinorPart, fileVer.ProductBuildPart, fileVer.ProductPrivatePart);
                 }
                 return appVersion;
