@@ -92,10 +92,10 @@ namespace CommunicationsClasses.Others
         internal class Impl
         {
             public Impl() { }
-            internal static void AddBindingParameters(object e, object x, object y) { }
-            internal static void ApplyClientBehavior(object e, object x, object y) { NetDataContractAttribute.ConvertDataContractSerializer((System.ServiceModel.Description.OperationDescription)x); }
-            internal static void ApplyDispatchBehavior(object e, object x, object y) { NetDataContractAttribute.ConvertDataContractSerializer((System.ServiceModel.Description.OperationDescription)x); }
-            internal static void Validate(object e, object x) { }
+            internal static void AddBindingParameters(object attribute, object description, object parameters) { }
+            internal static void ApplyClientBehavior(object attribute, object description, object proxy) { NetDataContractAttribute.ConvertDataContractSerializer((System.ServiceModel.Description.OperationDescription)description); }
+            internal static void ApplyDispatchBehavior(object attribute, object description, object dispatch) { NetDataContractAttribute.ConvertDataContractSerializer((System.ServiceModel.Description.OperationDescription)description); }
+            internal static void Validate(object attribute, object description) { }
         }
     }
 }

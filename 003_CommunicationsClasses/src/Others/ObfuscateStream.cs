@@ -78,45 +78,45 @@ namespace CommunicationsClasses.Others
         internal class Impl
         {
             public Impl() { }
-            internal static void FlushStream(object e) { ((System.IO.Stream)e).Flush(); }
-            internal static long SeekStream(object e, long x, System.IO.SeekOrigin y) { return ((System.IO.Stream)e).Seek(x, y); }
-            internal static void SetStreamLength(object e, long x) { ((System.IO.Stream)e).SetLength(x); }
-            internal static int ReadStream(object e, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] byte[] x, int y, int ac) { return ((System.IO.Stream)e).Read(x, y, ac); }
-            internal static void WriteStream(object e, byte[] x, int y, int ac) { ((System.IO.Stream)e).Write(x, y, ac); }
-            internal static bool StreamCanRead(object e) { return ((System.IO.Stream)e).CanRead; }
-            internal static bool StreamCanSeek(object e) { return ((System.IO.Stream)e).CanSeek; }
-            internal static bool StreamCanWrite(object e) { return ((System.IO.Stream)e).CanWrite; }
-            internal static long StreamLength(object e) { return ((System.IO.Stream)e).Length; }
-            internal static long StreamPosition(object e) { return ((System.IO.Stream)e).Position; }
-            internal static void SetStreamPosition(object e, long x) { ((System.IO.Stream)e).Position = x; }
-            internal static void DisposeStream(object e) { ((System.IO.Stream)e).Dispose(); }
-            internal static void Flush(object e) { ObfuscateStream.Impl.FlushStream(((ObfuscateStream)e)._destination); }
-            internal static long Seek(object e, long x, System.IO.SeekOrigin y) { return ObfuscateStream.Impl.SeekStream(((ObfuscateStream)e)._destination, x, y); }
-            internal static void SetLength(object e, long x) { ObfuscateStream.Impl.SetStreamLength(((ObfuscateStream)e)._destination, x); }
-            internal static int Read(object e, byte[] x, int y, int ac)
+            internal static void FlushStream(object stream) { ((System.IO.Stream)stream).Flush(); }
+            internal static long SeekStream(object stream, long offset, System.IO.SeekOrigin origin) { return ((System.IO.Stream)stream).Seek(offset, origin); }
+            internal static void SetStreamLength(object stream, long value) { ((System.IO.Stream)stream).SetLength(value); }
+            internal static int ReadStream(object stream, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] byte[] buffer, int offset, int count) { return ((System.IO.Stream)stream).Read(buffer, offset, count); }
+            internal static void WriteStream(object stream, byte[] buffer, int offset, int count) { ((System.IO.Stream)stream).Write(buffer, offset, count); }
+            internal static bool StreamCanRead(object stream) { return ((System.IO.Stream)stream).CanRead; }
+            internal static bool StreamCanSeek(object stream) { return ((System.IO.Stream)stream).CanSeek; }
+            internal static bool StreamCanWrite(object stream) { return ((System.IO.Stream)stream).CanWrite; }
+            internal static long StreamLength(object stream) { return ((System.IO.Stream)stream).Length; }
+            internal static long StreamPosition(object stream) { return ((System.IO.Stream)stream).Position; }
+            internal static void SetStreamPosition(object stream, long value) { ((System.IO.Stream)stream).Position = value; }
+            internal static void DisposeStream(object stream) { ((System.IO.Stream)stream).Dispose(); }
+            internal static void Flush(object owner) { ObfuscateStream.Impl.FlushStream(((ObfuscateStream)owner)._destination); }
+            internal static long Seek(object owner, long offset, System.IO.SeekOrigin origin) { return ObfuscateStream.Impl.SeekStream(((ObfuscateStream)owner)._destination, offset, origin); }
+            internal static void SetLength(object owner, long value) { ObfuscateStream.Impl.SetStreamLength(((ObfuscateStream)owner)._destination, value); }
+            internal static int Read(object owner, byte[] target, int offset, int count)
             {
-                byte[] buffer = new byte[x.Length];
-                int num = ObfuscateStream.Impl.ReadStream(((ObfuscateStream)e)._destination, buffer, y, ac);
-                for (int index = y; index < y + num; ++index)
-                    x[index] = (byte)(buffer[index] ^ XorKey);
+                byte[] buffer = new byte[target.Length];
+                int num = ObfuscateStream.Impl.ReadStream(((ObfuscateStream)owner)._destination, buffer, offset, count);
+                for (int index = offset; index < offset + num; ++index)
+                    target[index] = (byte)(buffer[index] ^ XorKey);
                 return num;
             }
 
-            internal static void Write(object e, byte[] x, int y, int ac)
+            internal static void Write(object owner, byte[] source, int offset, int count)
             {
-                byte[] buffer = new byte[x.Length];
-                for (int index = 0; index < x.Length; ++index)
-                    buffer[index] = (byte)(x[index] ^ XorKey);
-                ObfuscateStream.Impl.WriteStream(((ObfuscateStream)e)._destination, buffer, y, ac);
+                byte[] buffer = new byte[source.Length];
+                for (int index = 0; index < source.Length; ++index)
+                    buffer[index] = (byte)(source[index] ^ XorKey);
+                ObfuscateStream.Impl.WriteStream(((ObfuscateStream)owner)._destination, buffer, offset, count);
             }
 
-            internal static bool CanRead(object e) { return ObfuscateStream.Impl.StreamCanRead(((ObfuscateStream)e)._destination); }
-            internal static bool CanSeek(object e) { return ObfuscateStream.Impl.StreamCanSeek(((ObfuscateStream)e)._destination); }
-            internal static bool CanWrite(object e) { return ObfuscateStream.Impl.StreamCanWrite(((ObfuscateStream)e)._destination); }
-            internal static long Length(object e) { return ObfuscateStream.Impl.StreamLength(((ObfuscateStream)e)._destination); }
-            internal static long GetPosition(object e) { return ObfuscateStream.Impl.StreamPosition(((ObfuscateStream)e)._destination); }
-            internal static void SetPosition(object e, long x) { ObfuscateStream.Impl.SetStreamPosition(((ObfuscateStream)e)._destination, x); }
-            internal static void Dispose(object e, bool x) { if (!x) return; ObfuscateStream.Impl.DisposeStream(((ObfuscateStream)e)._destination); }
+            internal static bool CanRead(object owner) { return ObfuscateStream.Impl.StreamCanRead(((ObfuscateStream)owner)._destination); }
+            internal static bool CanSeek(object owner) { return ObfuscateStream.Impl.StreamCanSeek(((ObfuscateStream)owner)._destination); }
+            internal static bool CanWrite(object owner) { return ObfuscateStream.Impl.StreamCanWrite(((ObfuscateStream)owner)._destination); }
+            internal static long Length(object owner) { return ObfuscateStream.Impl.StreamLength(((ObfuscateStream)owner)._destination); }
+            internal static long GetPosition(object owner) { return ObfuscateStream.Impl.StreamPosition(((ObfuscateStream)owner)._destination); }
+            internal static void SetPosition(object owner, long value) { ObfuscateStream.Impl.SetStreamPosition(((ObfuscateStream)owner)._destination, value); }
+            internal static void Dispose(object owner, bool disposing) { if (!disposing) return; ObfuscateStream.Impl.DisposeStream(((ObfuscateStream)owner)._destination); }
         }
     }
 }

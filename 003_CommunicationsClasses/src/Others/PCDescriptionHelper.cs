@@ -14,39 +14,39 @@ namespace CommunicationsClasses.Others
             return (PcNameComm)PCDescriptionHelper.Impl.GetDefaultPcName();
         }
 
-        public static PcNameComm GetPcName(string roomName)
+        public static PcNameComm GetPcName(string roomKey)
         {
-            return (PcNameComm)PCDescriptionHelper.Impl.GetPcName(roomName);
+            return (PcNameComm)PCDescriptionHelper.Impl.GetPcName(roomKey);
         }
 
-        public static PcNameComm GetPcName(string roomName, string pcNameStr)
+        public static PcNameComm GetPcName(string roomKey, string nameKey)
         {
-            return (PcNameComm)PCDescriptionHelper.Impl.GetPcName(roomName, pcNameStr);
+            return (PcNameComm)PCDescriptionHelper.Impl.GetPcName(roomKey, nameKey);
         }
 
         internal class Impl
         {
             public Impl() { }
             internal static object NameSettings() { return System.Configuration.ConfigurationManager.AppSettings; }
-            internal static string GetSetting(object e, string x) { return ((System.Collections.Specialized.NameValueCollection)e).Get(x); }
+            internal static string GetSetting(object settings, string key) { return ((System.Collections.Specialized.NameValueCollection)settings).Get(key); }
             internal static object RoomSettings() { return System.Configuration.ConfigurationManager.AppSettings; }
-            internal static string GetRoomSetting(object e, string x) { return ((System.Collections.Specialized.NameValueCollection)e).Get(x); }
+            internal static string GetRoomSetting(object settings, string key) { return ((System.Collections.Specialized.NameValueCollection)settings).Get(key); }
             internal static System.Net.NetworkInformation.NetworkInterface[] GetInterfaces() { return System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces(); }
-            internal static object GetPhysicalAddress(object e) { return ((System.Net.NetworkInformation.NetworkInterface)e).GetPhysicalAddress(); }
-            internal static byte[] GetAddressBytes(object e) { return ((System.Net.NetworkInformation.PhysicalAddress)e).GetAddressBytes(); }
-            internal static string ToHex(byte[] e) { return System.BitConverter.ToString(e); }
+            internal static object GetPhysicalAddress(object networkInterface) { return ((System.Net.NetworkInformation.NetworkInterface)networkInterface).GetPhysicalAddress(); }
+            internal static byte[] GetAddressBytes(object address) { return ((System.Net.NetworkInformation.PhysicalAddress)address).GetAddressBytes(); }
+            internal static string ToHex(byte[] bytes) { return System.BitConverter.ToString(bytes); }
             internal static object GetDefaultPcName() { return PCDescriptionHelper.GetPcName((string)g.cm(), (string)g.cl()); }
             internal static object GetPcName(string e) { return PCDescriptionHelper.GetPcName(e, (string)g.cl()); }
 
-            internal static object GetPcName(string x, string y)
+            internal static object GetPcName(string roomKey, string nameKey)
             {
                 if (PCDescriptionHelper._pcName != null)
                     return PCDescriptionHelper._pcName;
 
                 var pcName = new PcNameComm
                 {
-                    Name = PCDescriptionHelper.Impl.GetSetting(PCDescriptionHelper.Impl.NameSettings(), y),
-                    Room = PCDescriptionHelper.Impl.GetRoomSetting(PCDescriptionHelper.Impl.RoomSettings(), x),
+                    Name = PCDescriptionHelper.Impl.GetSetting(PCDescriptionHelper.Impl.NameSettings(), nameKey),
+                    Room = PCDescriptionHelper.Impl.GetRoomSetting(PCDescriptionHelper.Impl.RoomSettings(), roomKey),
                     SupportedCategories = Category.AvailableCategories
                 };
 

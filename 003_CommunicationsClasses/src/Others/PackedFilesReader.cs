@@ -64,40 +64,40 @@ namespace CommunicationsClasses.Others
         internal class Impl
         {
             public Impl() { }
-            internal static object OpenFile(string e) { return System.IO.File.OpenRead(e); }
-            internal static int ReadHeader(object e, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] byte[] x, int y, int ac) { return ((System.IO.Stream)e).Read(x, y, ac); }
-            internal static int ToInt32(byte[] e, int x) { return System.BitConverter.ToInt32(e, x); }
-            internal static int ReadIndex(object e, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] byte[] x, int y, int ac) { return ((System.IO.Stream)e).Read(x, y, ac); }
-            internal static object TypeFromHandle(System.RuntimeTypeHandle e) { return System.Type.GetTypeFromHandle(e); }
-            internal static object ReadObject(object e, object x) { return ((System.Runtime.Serialization.XmlObjectSerializer)e).ReadObject((System.IO.Stream)x); }
-            internal static void DisposeObject(object e) { ((System.IDisposable)e).Dispose(); }
-            internal static void EnterLock(object e, ref bool x) { System.Threading.Monitor.Enter(e, ref x); }
-            internal static string ToLower(object e) { return ((string)e).ToLower(); }
-            internal static string Concat(string e, string x) { return e + x; }
-            internal static long Seek(object e, long x, System.IO.SeekOrigin y) { return ((System.IO.Stream)e).Seek(x, y); }
-            internal static int ReadFile(object e, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] byte[] x, int y, int ac) { return ((System.IO.Stream)e).Read(x, y, ac); }
-            internal static void SetPosition(object e, long x) { ((System.IO.Stream)e).Position = x; }
-            internal static void ExitLock(object e) { System.Threading.Monitor.Exit(e); }
-            internal static void DisposeStream(object e) { ((System.IO.Stream)e).Dispose(); }
+            internal static object OpenFile(string path) { return System.IO.File.OpenRead(path); }
+            internal static int ReadHeader(object stream, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] byte[] buffer, int offset, int count) { return ((System.IO.Stream)stream).Read(buffer, offset, count); }
+            internal static int ToInt32(byte[] bytes, int startIndex) { return System.BitConverter.ToInt32(bytes, startIndex); }
+            internal static int ReadIndex(object stream, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] byte[] buffer, int offset, int count) { return ((System.IO.Stream)stream).Read(buffer, offset, count); }
+            internal static object TypeFromHandle(System.RuntimeTypeHandle handle) { return System.Type.GetTypeFromHandle(handle); }
+            internal static object ReadObject(object serializer, object stream) { return ((System.Runtime.Serialization.XmlObjectSerializer)serializer).ReadObject((System.IO.Stream)stream); }
+            internal static void DisposeObject(object disposable) { ((System.IDisposable)disposable).Dispose(); }
+            internal static void EnterLock(object lockObject, ref bool lockTaken) { System.Threading.Monitor.Enter(lockObject, ref lockTaken); }
+            internal static string ToLower(object text) { return ((string)text).ToLower(); }
+            internal static string Concat(string first, string second) { return first + second; }
+            internal static long Seek(object stream, long offset, System.IO.SeekOrigin origin) { return ((System.IO.Stream)stream).Seek(offset, origin); }
+            internal static int ReadFile(object stream, [System.Runtime.InteropServices.In] [System.Runtime.InteropServices.Out] byte[] buffer, int offset, int count) { return ((System.IO.Stream)stream).Read(buffer, offset, count); }
+            internal static void SetPosition(object stream, long position) { ((System.IO.Stream)stream).Position = position; }
+            internal static void ExitLock(object lockObject) { System.Threading.Monitor.Exit(lockObject); }
+            internal static void DisposeStream(object stream) { ((System.IO.Stream)stream).Dispose(); }
 
-            internal static object GetFile(object e, string x)
+            internal static object GetFile(object reader, string x)
             {
-                lock ((((PackedFilesReader)e)._streamReadLock))
+                lock ((((PackedFilesReader)reader)._streamReadLock))
                 {
                     x = PackedFilesReader.Impl.ToLower(x);
-                    if (!((PackedFilesReader)e)._fileOffsets.ContainsKey(x))
+                    if (!((PackedFilesReader)reader)._fileOffsets.ContainsKey(x))
                         throw new ArgumentException(PackedFilesReader.Impl.Concat((string)g.cn(), x));
-                    Duple<int, int> duple = ((PackedFilesReader)e)._fileOffsets[x];
+                    Duple<int, int> duple = ((PackedFilesReader)reader)._fileOffsets[x];
                     byte[] buffer = new byte[duple.Item2];
-                    PackedFilesReader.Impl.Seek(((PackedFilesReader)e)._sourceStream, duple.Item1, System.IO.SeekOrigin.Begin);
-                    PackedFilesReader.Impl.ReadFile(((PackedFilesReader)e)._sourceStream, buffer, 0, duple.Item2);
-                    var en = new MemoryStream(buffer);
-                    PackedFilesReader.Impl.SetPosition(en, 0L);
-                    return en;
+                    PackedFilesReader.Impl.Seek(((PackedFilesReader)reader)._sourceStream, duple.Item1, System.IO.SeekOrigin.Begin);
+                    PackedFilesReader.Impl.ReadFile(((PackedFilesReader)reader)._sourceStream, buffer, 0, duple.Item2);
+                    var file = new MemoryStream(buffer);
+                    PackedFilesReader.Impl.SetPosition(file, 0L);
+                    return file;
                 }
             }
 
-            internal static void Dispose(object e) { PackedFilesReader.Impl.DisposeStream(((PackedFilesReader)e)._sourceStream); }
+            internal static void Dispose(object reader) { PackedFilesReader.Impl.DisposeStream(((PackedFilesReader)reader)._sourceStream); }
         }
     }
 }

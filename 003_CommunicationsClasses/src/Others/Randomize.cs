@@ -26,12 +26,12 @@ namespace CommunicationsClasses.Others
         internal class Impl
         {
             public Impl() { }
-            internal static int NextFrom(object e) { lock (Randomize.Lock) return ((System.Random)e).Next(); }
-            internal static int NextFrom(object e, int x) { lock (Randomize.Lock) return ((System.Random)e).Next(x); }
-            internal static int NextFrom(object e, int x, int y) { lock (Randomize.Lock) return ((System.Random)e).Next(x, y); }
+            internal static int NextFrom(object random) { lock (Randomize.Lock) return ((System.Random)random).Next(); }
+            internal static int NextFrom(object random, int max) { lock (Randomize.Lock) return ((System.Random)random).Next(max); }
+            internal static int NextFrom(object random, int min, int max) { lock (Randomize.Lock) return ((System.Random)random).Next(min, max); }
             internal static int Next() { return Randomize.Impl.NextFrom(Randomize.Random); }
-            internal static int Next(int e) { return Randomize.Impl.NextFrom(Randomize.Random, e); }
-            internal static int Next(int e, int x) { return Randomize.Impl.NextFrom(Randomize.Random, e, x); }
+            internal static int Next(int max) { return Randomize.Impl.NextFrom(Randomize.Random, max); }
+            internal static int Next(int min, int max) { return Randomize.Impl.NextFrom(Randomize.Random, min, max); }
         }
     }
 
@@ -78,10 +78,10 @@ namespace CommunicationsClasses.Others
         internal class Impl
         {
             public Impl() { }
-            internal static object GetTypeOf(object e) { return e.GetType(); }
-            internal static object GetTypeOfOther(object e) { return e.GetType(); }
-            internal static bool TypeNotEqual(object e, object x) { return (System.Type)e != (System.Type)x; }
-            internal static string FormatPair(string e, object x, object y) { return string.Format(e, x, y); }
+            internal static object GetTypeOf(object value) { return value.GetType(); }
+            internal static object GetTypeOfOther(object value) { return value.GetType(); }
+            internal static bool TypeNotEqual(object left, object right) { return (System.Type)left != (System.Type)right; }
+            internal static string FormatPair(string format, object item1, object item2) { return string.Format(format, item1, item2); }
         }
     }
 }
