@@ -108,9 +108,9 @@ namespace CommunicationsClasses.Others
             return new KeyValuePair<StackFrame, MethodInfo>(null, null);
         }
 
-        private static string ToLogString(KeyValuePair<StackFrame, MethodInfo> e)
+        private static string ToLogString(KeyValuePair<StackFrame, MethodInfo> member)
         {
-            return Log.ToLogString(e.Key, e.Value);
+            return Log.ToLogString(member.Key, member.Value);
         }
 
         private static string ToLogString(StackFrame sf, MethodInfo mi)
@@ -153,46 +153,46 @@ namespace CommunicationsClasses.Others
         internal class Impl
         {
             public Impl() { }
-            internal static string FormatInfo(string e, object[] x) { return string.Format(e, x); }
-            internal static string FormatWarning(string e, object[] x) { return string.Format(e, x); }
-            internal static string FormatError(string e, object[] x) { return string.Format(e, x); }
-            internal static string FormatVerbose(string e, object[] x) { return string.Format(e, x); }
-            internal static bool MethodBaseNotEqual(object e, object x) { return (System.Reflection.MethodBase)e != (System.Reflection.MethodBase)x; }
-            internal static System.Reflection.ParameterInfo[] GetParameters(object e) { return ((System.Reflection.MethodBase)e).GetParameters(); }
-            internal static int BuilderLength(object e) { return ((System.Text.StringBuilder)e).Length; }
-            internal static object AppendSeparator(object e, string x) { return ((System.Text.StringBuilder)e).Append(x); }
-            internal static string ParameterName(object e) { return ((System.Reflection.ParameterInfo)e).Name; }
-            internal static object AppendName(object e, string x) { return ((System.Text.StringBuilder)e).Append(x); }
-            internal static object AppendAssignment(object e, string x) { return ((System.Text.StringBuilder)e).Append(x); }
-            internal static object AppendValue(object e, object x) { return ((System.Text.StringBuilder)e).Append(x); }
-            internal static bool MethodInfoNotEqual(object e, object x) { return (System.Reflection.MethodInfo)e != (System.Reflection.MethodInfo)x; }
-            internal static object ReturnType(object e) { return ((System.Reflection.MethodInfo)e).ReturnType; }
-            internal static object TypeFromHandle(System.RuntimeTypeHandle e) { return System.Type.GetTypeFromHandle(e); }
-            internal static bool TypeNotEqual(object e, object x) { return (System.Type)e != (System.Type)x; }
+            internal static string FormatInfo(string format, object[] args) { return string.Format(format, args); }
+            internal static string FormatWarning(string format, object[] args) { return string.Format(format, args); }
+            internal static string FormatError(string format, object[] args) { return string.Format(format, args); }
+            internal static string FormatVerbose(string format, object[] args) { return string.Format(format, args); }
+            internal static bool MethodBaseNotEqual(object left, object right) { return (System.Reflection.MethodBase)left != (System.Reflection.MethodBase)right; }
+            internal static System.Reflection.ParameterInfo[] GetParameters(object method) { return ((System.Reflection.MethodBase)method).GetParameters(); }
+            internal static int BuilderLength(object builder) { return ((System.Text.StringBuilder)builder).Length; }
+            internal static object AppendSeparator(object builder, string text) { return ((System.Text.StringBuilder)builder).Append(text); }
+            internal static string ParameterName(object parameter) { return ((System.Reflection.ParameterInfo)parameter).Name; }
+            internal static object AppendName(object builder, string text) { return ((System.Text.StringBuilder)builder).Append(text); }
+            internal static object AppendAssignment(object builder, string text) { return ((System.Text.StringBuilder)builder).Append(text); }
+            internal static object AppendValue(object builder, object value) { return ((System.Text.StringBuilder)builder).Append(value); }
+            internal static bool MethodInfoNotEqual(object left, object right) { return (System.Reflection.MethodInfo)left != (System.Reflection.MethodInfo)right; }
+            internal static object ReturnType(object method) { return ((System.Reflection.MethodInfo)method).ReturnType; }
+            internal static object TypeFromHandle(System.RuntimeTypeHandle handle) { return System.Type.GetTypeFromHandle(handle); }
+            internal static bool TypeNotEqual(object left, object right) { return (System.Type)left != (System.Type)right; }
             internal static string EmptyString() { return string.Empty; }
-            internal static bool FailedMethodNotEqual(object e, object x) { return (System.Reflection.MethodBase)e != (System.Reflection.MethodBase)x; }
-            internal static object GetFrame(object e, int x) { return ((System.Diagnostics.StackTrace)e).GetFrame(x); }
-            internal static object GetFrameMethod(object e) { return ((System.Diagnostics.StackFrame)e).GetMethod(); }
-            internal static string MethodBaseName(object e) { return ((System.Reflection.MemberInfo)e).Name; }
-            internal static int FrameCount(object e) { return ((System.Diagnostics.StackTrace)e).FrameCount; }
-            internal static string FileName(object e) { return ((System.Diagnostics.StackFrame)e).GetFileName(); }
-            internal static int LineNumber(object e) { return ((System.Diagnostics.StackFrame)e).GetFileLineNumber(); }
-            internal static object FileDeclaringType(object e) { return ((System.Reflection.MemberInfo)e).DeclaringType; }
-            internal static string FileTypeName(object e) { return ((System.Type)e).FullName; }
-            internal static string FileMethodName(object e) { return ((System.Reflection.MemberInfo)e).Name; }
-            internal static string FormatWithFile(string e, object[] x) { return string.Format(e, x); }
-            internal static object DeclaringType(object e) { return ((System.Reflection.MemberInfo)e).DeclaringType; }
-            internal static string TypeName(object e) { return ((System.Type)e).FullName; }
-            internal static string MethodName(object e) { return ((System.Reflection.MemberInfo)e).Name; }
-            internal static string FormatWithoutFile(string e, object x, object y) { return string.Format(e, x, y); }
-            internal static string FormatSafe(string e, object[] x) { return string.Format(e, x); }
-            internal static string ExceptionText(object e) { return e.ToString(); }
-            internal static string ExceptionMessage(object e) { return ((System.Exception)e).Message; }
-            internal static int CollectionCount(object e) { return ((System.Collections.ICollection)e).Count; }
+            internal static bool FailedMethodNotEqual(object left, object right) { return (System.Reflection.MethodBase)left != (System.Reflection.MethodBase)right; }
+            internal static object GetFrame(object trace, int index) { return ((System.Diagnostics.StackTrace)trace).GetFrame(index); }
+            internal static object GetFrameMethod(object frame) { return ((System.Diagnostics.StackFrame)frame).GetMethod(); }
+            internal static string MethodBaseName(object member) { return ((System.Reflection.MemberInfo)member).Name; }
+            internal static int FrameCount(object trace) { return ((System.Diagnostics.StackTrace)trace).FrameCount; }
+            internal static string FileName(object frame) { return ((System.Diagnostics.StackFrame)frame).GetFileName(); }
+            internal static int LineNumber(object frame) { return ((System.Diagnostics.StackFrame)frame).GetFileLineNumber(); }
+            internal static object FileDeclaringType(object member) { return ((System.Reflection.MemberInfo)member).DeclaringType; }
+            internal static string FileTypeName(object type) { return ((System.Type)type).FullName; }
+            internal static string FileMethodName(object member) { return ((System.Reflection.MemberInfo)member).Name; }
+            internal static string FormatWithFile(string format, object[] args) { return string.Format(format, args); }
+            internal static object DeclaringType(object member) { return ((System.Reflection.MemberInfo)member).DeclaringType; }
+            internal static string TypeName(object type) { return ((System.Type)type).FullName; }
+            internal static string MethodName(object member) { return ((System.Reflection.MemberInfo)member).Name; }
+            internal static string FormatWithoutFile(string format, object typeName, object methodName) { return string.Format(format, typeName, methodName); }
+            internal static string FormatSafe(string format, object[] args) { return string.Format(format, args); }
+            internal static string ExceptionText(object exception) { return exception.ToString(); }
+            internal static string ExceptionMessage(object exception) { return ((System.Exception)exception).Message; }
+            internal static int CollectionCount(object collection) { return ((System.Collections.ICollection)collection).Count; }
 
-            internal static void AddLogger(object e)
+            internal static void AddLogger(object logger)
             {
-                Log.Loggers.Add((ILog)e);
+                Log.Loggers.Add((ILog)logger);
             }
 
             internal static void ClearLoggers()
@@ -200,56 +200,56 @@ namespace CommunicationsClasses.Others
                 Log.Loggers.Clear();
             }
 
-            internal static void WriteInfo(string e)
+            internal static void WriteInfo(string text)
             {
-                foreach (CommunicationsClasses.Others.ILog y in Log.Loggers)
-                    y.WriteEntry(e, LogSeverity.Information);
+                foreach (CommunicationsClasses.Others.ILog logger in Log.Loggers)
+                    logger.WriteEntry(text, LogSeverity.Information);
             }
 
-            internal static void WriteInfoFormat(string e, System.Object[] x)
+            internal static void WriteInfoFormat(string format, System.Object[] args)
             {
-                string str = Log.Impl.FormatInfo(e, x);
-                foreach (CommunicationsClasses.Others.ILog ac in Log.Loggers)
-                    ac.WriteEntry(str, LogSeverity.Information);
+                string message = Log.Impl.FormatInfo(format, args);
+                foreach (CommunicationsClasses.Others.ILog logger in Log.Loggers)
+                    logger.WriteEntry(message, LogSeverity.Information);
             }
 
-            internal static void WriteWarning(string e)
+            internal static void WriteWarning(string text)
             {
-                foreach (CommunicationsClasses.Others.ILog y in Log.Loggers)
-                    y.WriteEntry(e, LogSeverity.Warning);
+                foreach (CommunicationsClasses.Others.ILog logger in Log.Loggers)
+                    logger.WriteEntry(text, LogSeverity.Warning);
             }
 
-            internal static void WriteWarningFormat(string e, System.Object[] x)
+            internal static void WriteWarningFormat(string format, System.Object[] args)
             {
-                string str = Log.Impl.FormatWarning(e, x);
-                foreach (CommunicationsClasses.Others.ILog ac in Log.Loggers)
-                    ac.WriteEntry(str, LogSeverity.Warning);
+                string message = Log.Impl.FormatWarning(format, args);
+                foreach (CommunicationsClasses.Others.ILog logger in Log.Loggers)
+                    logger.WriteEntry(message, LogSeverity.Warning);
             }
 
-            internal static void WriteError(string e)
+            internal static void WriteError(string text)
             {
-                foreach (CommunicationsClasses.Others.ILog y in Log.Loggers)
-                    y.WriteEntry(e, LogSeverity.Error);
+                foreach (CommunicationsClasses.Others.ILog logger in Log.Loggers)
+                    logger.WriteEntry(text, LogSeverity.Error);
             }
 
-            internal static void WriteErrorFormat(string e, System.Object[] x)
+            internal static void WriteErrorFormat(string format, System.Object[] args)
             {
-                string str = Log.Impl.FormatError(e, x);
-                foreach (CommunicationsClasses.Others.ILog ac in Log.Loggers)
-                    ac.WriteEntry(str, LogSeverity.Error);
+                string message = Log.Impl.FormatError(format, args);
+                foreach (CommunicationsClasses.Others.ILog logger in Log.Loggers)
+                    logger.WriteEntry(message, LogSeverity.Error);
             }
 
-            internal static void WriteException(object e)
+            internal static void WriteException(object exception)
             {
-                foreach (CommunicationsClasses.Others.ILog y in Log.Loggers)
-                    y.WriteException((System.Exception)e);
+                foreach (CommunicationsClasses.Others.ILog logger in Log.Loggers)
+                    logger.WriteException((System.Exception)exception);
             }
 
-            internal static void WriteVerboseFormat(string e, System.Object[] x)
+            internal static void WriteVerboseFormat(string format, System.Object[] args)
             {
-                string str = Log.Impl.FormatVerbose(e, x);
-                foreach (CommunicationsClasses.Others.ILog ac in Log.Loggers)
-                    ac.WriteEntry(str, LogSeverity.Verbose);
+                string message = Log.Impl.FormatVerbose(format, args);
+                foreach (CommunicationsClasses.Others.ILog logger in Log.Loggers)
+                    logger.WriteEntry(message, LogSeverity.Verbose);
             }
 
             internal static void WriteMethodInfo()
@@ -257,23 +257,23 @@ namespace CommunicationsClasses.Others
                 Log.WriteMethodInfo((object[])null);
             }
 
-            internal static void WriteMethodInfoArgs(object[] x)
+            internal static void WriteMethodInfoArgs(object[] args)
             {
                 KeyValuePair<StackFrame, MethodInfo> method = Log.GetInvokingMember(new string[1] { (string)g.cz() });
                 MethodBase methodbase = method.Value;
                 if (!Log.Impl.MethodBaseNotEqual(methodbase, null))
                     return;
-                if (x != null && x.Length != 0)
+                if (args != null && args.Length != 0)
                 {
                     ParameterInfo[] parameters = Log.Impl.GetParameters(methodbase);
                     StringBuilder stringBuilder = new StringBuilder();
-                    for (int index = 0; index < parameters.Length && index < x.Length; ++index)
+                    for (int index = 0; index < parameters.Length && index < args.Length; ++index)
                     {
                         if (Log.Impl.BuilderLength(stringBuilder) > 0)
                             Log.Impl.AppendSeparator(stringBuilder, (string)g.da());
                         Log.Impl.AppendName(stringBuilder, Log.Impl.ParameterName(parameters[index]));
                         Log.Impl.AppendAssignment(stringBuilder, (string)g.db());
-                        Log.Impl.AppendValue(stringBuilder, Log.PrepareResult(x[index]));
+                        Log.Impl.AppendValue(stringBuilder, Log.PrepareResult(args[index]));
                     }
                     Log.WriteInfo((string)g.dc(), (object)Log.ToLogString(method), (object)stringBuilder);
                 }

@@ -17,15 +17,15 @@ namespace CommunicationsClasses.Others
             NLog.Impl.WriteEntry(this, message, severity);
         }
 
-        private global::NLog.LogLevel Convert(LogSeverity e)
+        private global::NLog.LogLevel Convert(LogSeverity severity)
         {
-            if (e == LogSeverity.Error)
+            if (severity == LogSeverity.Error)
                 return (global::NLog.LogLevel)NLog.Impl.ErrorLevel();
-            if (e == LogSeverity.Warning)
+            if (severity == LogSeverity.Warning)
                 return (global::NLog.LogLevel)NLog.Impl.WarnLevel();
-            if (e == LogSeverity.Information)
+            if (severity == LogSeverity.Information)
                 return (global::NLog.LogLevel)NLog.Impl.InfoLevel();
-            if (e == LogSeverity.Verbose)
+            if (severity == LogSeverity.Verbose)
                 return (global::NLog.LogLevel)NLog.Impl.VerboseLevel();
             return (global::NLog.LogLevel)NLog.Impl.OffLevel();
         }
@@ -38,25 +38,25 @@ namespace CommunicationsClasses.Others
         internal class Impl
         {
             public Impl() { }
-            internal static void LogMessage(object e, object x, string y) { ((global::NLog.Logger)e).Log((global::NLog.LogLevel)x, y); }
+            internal static void LogMessage(object logger, object level, string message) { ((global::NLog.Logger)logger).Log((global::NLog.LogLevel)level, message); }
             internal static object ErrorLevel() { return global::NLog.LogLevel.Error; }
             internal static object WarnLevel() { return global::NLog.LogLevel.Warn; }
             internal static object InfoLevel() { return global::NLog.LogLevel.Info; }
             internal static object VerboseLevel() { return global::NLog.LogLevel.Trace; }
             internal static object OffLevel() { return global::NLog.LogLevel.Off; }
             internal static object ExceptionLevel() { return global::NLog.LogLevel.Error; }
-            internal static void LogException(object e, object x, string y, object ac) { ((global::NLog.Logger)e).LogException((global::NLog.LogLevel)x, y, (System.Exception)ac); }
+            internal static void LogException(object logger, object level, string message, object exception) { ((global::NLog.Logger)logger).LogException((global::NLog.LogLevel)level, message, (System.Exception)exception); }
 
-            internal static void WriteException(object e, object x)
+            internal static void WriteException(object owner, object exception)
             {
                 if (NLog._logger != null)
-                    NLog.Impl.LogException(NLog._logger, NLog.Impl.ExceptionLevel(), "", x);
+                    NLog.Impl.LogException(NLog._logger, NLog.Impl.ExceptionLevel(), "", exception);
             }
 
-            internal static void WriteEntry(object e, string x, CommunicationsClasses.Others.LogSeverity y)
+            internal static void WriteEntry(object owner, string message, CommunicationsClasses.Others.LogSeverity severity)
             {
                 if (NLog._logger != null)
-                    NLog.Impl.LogMessage(NLog._logger, ((NLog)e).Convert(y), x);
+                    NLog.Impl.LogMessage(NLog._logger, ((NLog)owner).Convert(severity), message);
             }
         }
     }
