@@ -23,7 +23,7 @@ namespace CommunicationsClasses
 
             byte[] data = new byte[0];
 
-            byte[] rp = null;
+            byte[] reply = null;
 
             while (true)
             {
@@ -36,7 +36,7 @@ namespace CommunicationsClasses
                     // Each wait gives up after 10 seconds with a SocketException, which restarts
                     // the loop with a fresh broadcast, so Find blocks until some server answers.
                     client.Client.ReceiveTimeout = 10000;
-                    rp = client.Receive(ref endPoint);
+                    reply = client.Receive(ref endPoint);
 
                     // The server's address is taken from the sender of the reply, not from the
                     // message body.
@@ -51,7 +51,7 @@ namespace CommunicationsClasses
             }
             client.Close();
 
-            System.IO.MemoryStream stream = new System.IO.MemoryStream(rp);
+            System.IO.MemoryStream stream = new System.IO.MemoryStream(reply);
             try
             {
             DataContractSerializer serializer = new DataContractSerializer(typeof(AutoDiscoverMessage));

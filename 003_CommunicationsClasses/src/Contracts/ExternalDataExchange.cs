@@ -19,9 +19,9 @@ namespace CommunicationsClasses.Contracts
         /// <summary>
         /// Only Chapter and Theme have a string form; any other value throws.
         /// </summary>
-        public static string EnumValue(this ThemeTables e)
+        public static string EnumValue(this ThemeTables table)
         {
-            switch (e)
+            switch (table)
             {
                 case ThemeTables.Chapter:
                     return "chapter";

@@ -66,26 +66,26 @@ namespace CommunicationsClasses.Contracts
             {
                 return null;
             }
-            var per = (decimal)(QuestionToResultsMap.Where(e => e.Value.LessonTypeId == lessonTypeId).
+            var percent = (decimal)(QuestionToResultsMap.Where(e => e.Value.LessonTypeId == lessonTypeId).
                 Count(t => qIds.Contains(t.Key) && t.Value.IsPassed)) / qIds.Count * 100;
 
-            var str = Math.Round(per);
+            var rounded = Math.Round(percent);
 
-            var res = (int)str;
+            var res = (int)rounded;
 
             // A nonzero share never shows as 0 and an incomplete one never shows as 100, e.g. 1 of
             // 300 = 0.33% gives 1, and 299 of 300 = 99.67% gives 99.
-            if (res == 0 && per > 0)
+            if (res == 0 && percent > 0)
             {
                 return 1;
             }
-            if (res == 100 && per < 100)
+            if (res == 100 && percent < 100)
             {
                 return 99;
             }
 
 
-            return (int)str;
+            return (int)rounded;
         }
 
         /// <summary>

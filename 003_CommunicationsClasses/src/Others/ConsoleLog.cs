@@ -5,18 +5,18 @@ namespace CommunicationsClasses.Others
 {
 	public class ConsoleLog : ILog
 	{
-		private readonly LogSeverity minlogSeverity;
+		private readonly LogSeverity severityMask;
 
 		public ConsoleLog(LogSeverity severity)
 		{
-			this.minlogSeverity = severity;
+			this.severityMask = severity;
 		}
 
 		public void WriteEntry(string message, LogSeverity severity)
 		{
 			// Severity is treated as flags: an entry is written when it shares any bit with the
 			// configured mask.
-			if ((severity & minlogSeverity) > 0)
+			if ((severity & severityMask) > 0)
 			{
                 // ErrorMsg entries are printed bare, without the time and thread prefix.
                 if ((severity & LogSeverity.ErrorMsg) > 0)

@@ -4,11 +4,11 @@ namespace CommunicationsClasses.Others
 {
 	public class DebugLog : CommunicationsClasses.Others.ILog
 	{
-		private readonly LogSeverity minlogSeverity;
+		private readonly LogSeverity severityMask;
 
         public DebugLog(LogSeverity severity)
 		{
-			this.minlogSeverity = severity;
+			this.severityMask = severity;
 		}
 
 		/// <summary>

@@ -30,37 +30,37 @@ namespace CommunicationsClasses.Others
             if (x == y)
                 return 0;
 
-            string[] x1, y1;
-            if (!table.TryGetValue(x, out x1))
+            string[] xParts, yParts;
+            if (!table.TryGetValue(x, out xParts))
             {
                 // Spaces are removed before splitting, and the capture group keeps the digit runs
                 // in the result, e.g. "a10b" becomes ["a","10","b"].
-                x1 = Regex.Split(x.Replace(" ", ""), "([0-9]+)");
-                table.Add(x, x1);
+                xParts = Regex.Split(x.Replace(" ", ""), "([0-9]+)");
+                table.Add(x, xParts);
             }
-            if (!table.TryGetValue(y, out y1))
+            if (!table.TryGetValue(y, out yParts))
             {
-                y1 = Regex.Split(y.Replace(" ", ""), "([0-9]+)");
-                table.Add(y, y1);
+                yParts = Regex.Split(y.Replace(" ", ""), "([0-9]+)");
+                table.Add(y, yParts);
             }
 
             // Splits are cached forever until Dispose, and after Dispose this method throws
             // because the table is null.
-            for (int i = 0; i < x1.Length && i < y1.Length; i++)
+            for (int i = 0; i < xParts.Length && i < yParts.Length; i++)
             {
-                if (x1[i] != y1[i])
+                if (xParts[i] != yParts[i])
                 {
-                    return natural(x1[i], y1[i]);
+                    return ComparePart(xParts[i], yParts[i]);
                 }
             }
-            if (y1.Length > x1.Length)
+            if (yParts.Length > xParts.Length)
                 return 1;
-            if (x1.Length > y1.Length)
+            if (xParts.Length > yParts.Length)
                 return -1;
             return 0;
         }
 
-        private static int natural(string left, string right)
+        private static int ComparePart(string left, string right)
         {
             int x, y;
             if (int.TryParse(left, out x) && int.TryParse(right, out y))
