@@ -9,11 +9,11 @@ namespace CommunicationsClasses
         public IPAddress FoundAddress { get; private set; }
         public string ClientName { get; private set; }
 
-        readonly int multicastPort;
+        readonly int port;
 
-        public AutoDiscoverClient(int multicastPort)
+        public AutoDiscoverClient(int port)
         {
-            this.multicastPort = multicastPort;
+            this.port = port;
         }
 
         public void Find()
@@ -31,8 +31,8 @@ namespace CommunicationsClasses
                 {
                     // Sends an empty datagram to the broadcast address; any reply from the
                     // server's listener ends the search.
-                    client.Send(data, data.Length, new IPEndPoint(IPAddress.Parse(CommLibStrings.BROADCAST), multicastPort));
-                    IPEndPoint endPoint = new IPEndPoint(IPAddress.Any, multicastPort);
+                    client.Send(data, data.Length, new IPEndPoint(IPAddress.Parse(CommLibStrings.BROADCAST), port));
+                    IPEndPoint endPoint = new IPEndPoint(IPAddress.Any, port);
                     // Each wait gives up after 10 seconds with a SocketException, which restarts
                     // the loop with a fresh broadcast, so Find blocks until some server answers.
                     client.Client.ReceiveTimeout = 10000;

@@ -13,14 +13,14 @@ namespace CommunicationsClasses
 	{
         bool setForceName;
         readonly object syncObj = new object();
-        readonly int multicastPort;
+        readonly int port;
 
         AutoEnumerationStrategy strat;
 
-        public AutoDiscoverServer(int multicastPort, bool forceClientNaming = false)
+        public AutoDiscoverServer(int port, bool forceClientNaming = false)
 		{
             strat = new AutoEnumerationStrategy();
-			this.multicastPort = multicastPort;
+			this.port = port;
             setForceName = forceClientNaming;
 		}
 
@@ -28,7 +28,7 @@ namespace CommunicationsClasses
 		{
 			// Runs forever on the calling thread; the socket is bound to every local interface on
 			// the port.
-			UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Any, multicastPort));
+			UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Any, port));
             IPEndPoint ep = new IPEndPoint(IPAddress.Any, 0);
 			Log.WriteVerbose(Strings.SERVER_UDP_LISTEN);
 			while (true)
