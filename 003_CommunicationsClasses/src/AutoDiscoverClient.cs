@@ -7,13 +7,13 @@ namespace CommunicationsClasses
     public class AutoDiscoverClient
     {
         public IPAddress FoundAddress { get; private set; }
-        public string ClinetName { get; private set; }
+        public string ClientName { get; private set; }
 
-        readonly int multicastPort;
+        readonly int port;
 
-        public AutoDiscoverClient(int multicastPort)
+        public AutoDiscoverClient(int port)
         {
-            this.multicastPort = multicastPort;
+            this.port = port;
         }
 
         public void Find()
@@ -23,7 +23,7 @@ namespace CommunicationsClasses
 
             byte[] data = new byte[0];
 
-            byte[] rp = null;
+            byte[] reply = null;
 
             while (true)
             {
@@ -31,12 +31,12 @@ namespace CommunicationsClasses
                 {
                     // Sends an empty datagram to the broadcast address; any reply from the
                     // server's listener ends the search.
-                    client.Send(data, data.Length, new IPEndPoint(IPAddress.Parse(CommLibStrings.BROADCAST), multicastPort));
-                    IPEndPoint endPoint = new IPEndPoint(IPAddress.Any, multicastPort);
+                    client.Send(data, data.Length, new IPEndPoint(IPAddress.Parse(CommLibStrings.BROADCAST), port));
+                    IPEndPoint endPoint = new IPEndPoint(IPAddress.Any, port);
                     // Each wait gives up after 10 seconds with a SocketException, which restarts
                     // the loop with a fresh broadcast, so Find blocks until some server answers.
                     client.Client.ReceiveTimeout = 10000;
-                    rp = client.Receive(ref endPoint);
+                    reply = client.Receive(ref endPoint);
 
                     // The server's address is taken from the sender of the reply, not from the
                     // message body.
@@ -51,18 +51,18 @@ namespace CommunicationsClasses
             }
             client.Close();
 
-            System.IO.MemoryStream stream = new System.IO.MemoryStream(rp);
+            System.IO.MemoryStream stream = new System.IO.MemoryStream(reply);
             try
             {
             DataContractSerializer serializer = new DataContractSerializer(typeof(AutoDiscoverMessage));
             // The reply is expected to be an AutoDiscoverMessage; if it deserializes to something
             // else, msg is null and the next line throws.
             AutoDiscoverMessage msg = serializer.ReadObject(stream) as AutoDiscoverMessage;
-            ClinetName = msg.NameForClient;
+            ClientName = msg.NameForClient;
             }
             finally
             {
-                ((System.IDisposable)stream).Dispose();
+                stream.Dispose();
             }
 
         }

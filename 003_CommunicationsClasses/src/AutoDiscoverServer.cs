@@ -13,14 +13,14 @@ namespace CommunicationsClasses
 	{
         bool setForceName;
         readonly object syncObj = new object();
-        readonly int multicastPort;
+        readonly int port;
 
         AutoEnumerationStrategy strat;
 
-        public AutoDiscoverServer(int multicastPort, bool forceClientNaming = false)
+        public AutoDiscoverServer(int port, bool forceClientNaming = false)
 		{
             strat = new AutoEnumerationStrategy();
-			this.multicastPort = multicastPort;
+			this.port = port;
             setForceName = forceClientNaming;
 		}
 
@@ -28,7 +28,7 @@ namespace CommunicationsClasses
 		{
 			// Runs forever on the calling thread; the socket is bound to every local interface on
 			// the port.
-			UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Any, multicastPort));
+			UdpClient listener = new UdpClient(new IPEndPoint(IPAddress.Any, port));
             IPEndPoint ep = new IPEndPoint(IPAddress.Any, 0);
 			Log.WriteVerbose(Strings.SERVER_UDP_LISTEN);
 			while (true)
@@ -59,7 +59,7 @@ namespace CommunicationsClasses
                     }
                     finally
                     {
-                        ((System.IDisposable)stream).Dispose();
+                        stream.Dispose();
                     }
 					// The reply goes back to the port the request came from, where the client is
 					// waiting on Receive.
@@ -101,12 +101,12 @@ namespace CommunicationsClasses
 
     partial class AutoEnumerationStrategy
     {
-        int i;
+        int lastNumber;
 
         public string GetNextName()
         {
             // Pre-increment makes the first name end in 1, e.g. Name + " 1", then " 2".
-            return Name + ' ' + ++i;
+            return Name + ' ' + ++lastNumber;
         }
     }
 }

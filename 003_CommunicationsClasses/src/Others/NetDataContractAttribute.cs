@@ -31,7 +31,7 @@ namespace CommunicationsClasses.Others
 
         private static void ConvertDataContractSerializer(OperationDescription description)
         {
-            DataContractSerializerOperationBehavior serializerBehavior = description.Behaviors.Find<System.ServiceModel.Description.DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+            DataContractSerializerOperationBehavior serializerBehavior = description.Behaviors.Find<DataContractSerializerOperationBehavior>();
             if (serializerBehavior != null)
             {
                 description.Behaviors.Remove(serializerBehavior);
@@ -92,10 +92,10 @@ namespace CommunicationsClasses.Others
         internal class Impl
         {
             public Impl() { }
-            internal static void AddBindingParameters(object e, object x, object y) { }
-            internal static void ApplyClientBehavior(object e, object x, object y) { NetDataContractAttribute.ConvertDataContractSerializer((System.ServiceModel.Description.OperationDescription)x); }
-            internal static void ApplyDispatchBehavior(object e, object x, object y) { NetDataContractAttribute.ConvertDataContractSerializer((System.ServiceModel.Description.OperationDescription)x); }
-            internal static void Validate(object e, object x) { }
+            internal static void AddBindingParameters(object attribute, object description, object parameters) { }
+            internal static void ApplyClientBehavior(object attribute, object description, object proxy) { NetDataContractAttribute.ConvertDataContractSerializer((System.ServiceModel.Description.OperationDescription)description); }
+            internal static void ApplyDispatchBehavior(object attribute, object description, object dispatch) { NetDataContractAttribute.ConvertDataContractSerializer((System.ServiceModel.Description.OperationDescription)description); }
+            internal static void Validate(object attribute, object description) { }
         }
     }
 }
